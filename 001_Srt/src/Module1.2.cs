@@ -437,14 +437,14 @@ internal partial class Module1 {
         // 178956970 * 24 stays below 2^32, so the byte size cannot wrap; TreeMaxSize reports the
         // same limit.
         if (_Count > 178956970u) {
-            ThrowLengthError();
+            ThrowBadAlloc();
         }
         uint size = _Count * 24u;
         void* memory;
         if (size == 0u) {
             memory = null;
         } else if (size >= 4096u) {
-            memory = AllocateLarge(size);
+            memory = AllocateLargeBlock(size);
         } else {
             memory = @new(size);
         }
@@ -597,17 +597,17 @@ internal partial class Module1 {
     }
 
     internal static unsafe CWnd* GetFocusWnd() {
-        return WndFromHandle(GetFocus());
+        return WindowFromHandle(GetFocus());
     }
 
     internal static unsafe CWnd* FindParentOfType(CRuntimeClass* pCls, CWnd* pWnd) {
         // The search begins at the parent, so pWnd itself is never returned even when it matches.
-        CWnd* parent = WndFromHandle(GetParent(*(WindowHandle**)((nint)pWnd + 32)));
+        CWnd* parent = WindowFromHandle(GetParent(*(WindowHandle**)((nint)pWnd + 32)));
         while (parent != null) {
             if (IsKindOf((CObject*)parent, pCls) != 0) {
                 return parent;
             }
-            parent = WndFromHandle(GetParent(*(WindowHandle**)((nint)parent + 32)));
+            parent = WindowFromHandle(GetParent(*(WindowHandle**)((nint)parent + 32)));
         }
         return null;
     }
@@ -675,7 +675,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe CRuntimeClass* ScriptOptionsDlgGetBaseClass() {
-        return DialogGetThisClass();
+        return GetDialogRuntimeClass();
     }
 
     internal static unsafe void ScriptOptionsDlgDoDataExchange(CScriptOptionsDlg* dialog, CDataExchange* pDX) {
@@ -736,7 +736,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe int SplashWndOnCreate(CSplashWnd* splash, tagCREATESTRUCTW* lpCreateStruct) {
-        if (WndDefault((CWnd*)splash) == -1) {
+        if (DefaultWindowProc((CWnd*)splash) == -1) {
             return -1;
         }
         WndCenterWindow((CWnd*)splash, null);
@@ -751,7 +751,7 @@ internal partial class Module1 {
 
     internal static unsafe int LoadBitmapResource(CBitmap* bitmap, uint nIDResource) {
         ushort resourceId = (ushort)nIDResource;
-        return GdiObjectAttach((CGdiObject*)bitmap, LoadBitmapW(AfxFindResourceHandle((char*)resourceId, (char*)2), (char*)resourceId));
+        return AttachGdiHandle((CGdiObject*)bitmap, LoadBitmapW(AfxFindResourceHandle((char*)resourceId, (char*)2), (char*)resourceId));
     }
 
     internal static unsafe void WelcomeDocTemplateDestroy(CWelcomeDocTemplate* template) {

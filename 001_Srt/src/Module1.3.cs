@@ -9,12 +9,12 @@ internal partial class Module1
 {
     internal unsafe static void ReleaseDocTemplate(CSrtDocTemplate* a)
     {
-	    ggz((CMultiDocTemplate*)(a));
+	    MultiDocTemplateDestroy((CMultiDocTemplate*)(a));
     }
     
     internal unsafe static void ReleaseSecondDocTemplate(CSrt2DocTemplate* a)
     {
-	    ggz((CMultiDocTemplate*)(a));
+	    MultiDocTemplateDestroy((CMultiDocTemplate*)(a));
     }
     
     internal unsafe static void ReleaseApp(CSrtApp* a)
@@ -45,7 +45,7 @@ internal partial class Module1
 	    {
 		    if (!constructed)
 		    {
-			    dsl((void*)app);
+			    OperatorDelete((void*)app);
 		    }
 	    }
 	    return (CObject*)(result);
@@ -84,9 +84,9 @@ internal partial class Module1
     
     internal unsafe static int PreTranslateMessage(CSrtApp* a, tagMSG* pMsg)
     {
-	    // When evd reports the message as handled, it is consumed here and the base
+	    // When SplashPreTranslateAppMessage reports the message as handled, it is consumed here and the base
 	    // pre-translation is skipped.
-	    if (Module1.evd(pMsg) != 0)
+	    if (Module1.SplashPreTranslateAppMessage(pMsg) != 0)
 	    {
 		    return 1;
 	    }
@@ -335,15 +335,15 @@ internal partial class Module1
 	    sbyte* current;
 	    if (ppBuff == null)
 	    {
-		    Module1.emt(unchecked((int)2147942487u));
+		    Module1.ThrowHResult(unchecked((int)2147942487u));
 	    }
 	    if (nLength < 0)
 	    {
-		    Module1.emt(unchecked((int)2147942487u));
+		    Module1.ThrowHResult(unchecked((int)2147942487u));
 	    }
 	    if (pszFixedBuffer == null)
 	    {
-		    Module1.emt(unchecked((int)2147942487u));
+		    Module1.ThrowHResult(unchecked((int)2147942487u));
 	    }
 	    current = *ppBuff;
 	    // The current buffer is on the heap here, so it is either grown in place by _recalloc or
@@ -356,7 +356,7 @@ internal partial class Module1
 			    grown = (sbyte*)(Module1._recalloc(current, (uint)nLength, 1u));
 			    if (grown == null)
 			    {
-				    Module1.emt(unchecked((int)2147942414u));
+				    Module1.ThrowHResult(unchecked((int)2147942414u));
 			    }
 			    *ppBuff = grown;
 		    }
@@ -377,7 +377,7 @@ internal partial class Module1
 	    // This catches a failed calloc on the path that moves from the fixed buffer to the heap.
 	    if (*ppBuff == null)
 	    {
-		    Module1.emt(unchecked((int)2147942414u));
+		    Module1.ThrowHResult(unchecked((int)2147942414u));
 	    }
     }
     
@@ -926,24 +926,24 @@ internal partial class Module1
     /// </summary>
     internal unsafe static bool IsLessPair(NativeInterop.mv* _Left, NativeInterop.mv* _Right)
     {
-	    if (Module1.fyz((ATL.FileNameString*)(_Left), Module1.fxk((ATL.FileNameStringRef*)(_Right))) < 0)
+	    if (Module1.CompareFileName((ATL.FileNameString*)(_Left), Module1.GetFileNameChars((ATL.FileNameStringRef*)(_Right))) < 0)
 	    {
 		    return true;
 	    }
-	    if (Module1.fyz((ATL.FileNameString*)(_Right), Module1.fxk((ATL.FileNameStringRef*)(_Left))) < 0)
+	    if (Module1.CompareFileName((ATL.FileNameString*)(_Right), Module1.GetFileNameChars((ATL.FileNameStringRef*)(_Left))) < 0)
 	    {
 		    return false;
 	    }
-	    return Module1.fyz((ATL.FileNameString*)((byte*)(_Left) + 4), Module1.fxk((ATL.FileNameStringRef*)((byte*)(_Right) + 4))) < 0;
+	    return Module1.CompareFileName((ATL.FileNameString*)((byte*)(_Left) + 4), Module1.GetFileNameChars((ATL.FileNameStringRef*)((byte*)(_Right) + 4))) < 0;
     }
     
     internal unsafe static NativeInterop.nh* AllocateNodes(NativeInterop.nl* a, uint _Count)
     {
 	    // 178956970 is the largest count for which count times 24 bytes fits in 32 bits. Larger
-	    // counts go to dwq before the multiplication could overflow.
+	    // counts go to ThrowBadAlloc before the multiplication could overflow.
 	    if (_Count > 178956970u)
 	    {
-		    Module1.dwq();
+		    Module1.ThrowBadAlloc();
 	    }
 	    uint size = _Count * 24u;
 	    void* memory;
@@ -953,7 +953,7 @@ internal partial class Module1
 	    }
 	    else if (size >= 4096u)
 	    {
-		    memory = Module1.dyh(size);
+		    memory = Module1.AllocateLargeBlock(size);
 	    }
 	    else
 	    {

@@ -977,7 +977,7 @@ internal partial class Module1
             // The length counts the terminator, so "abc" gives 4 and the wide result is terminated
             // too.
             int length = (int)(pChar - psz + 1);
-            AllocateConversionBuffer((char**)self, length, (char*)((IntPtr)(void*)self + 4), 128);
+            ConvAllocMemory((char**)self, length, (char*)((IntPtr)(void*)self + 4), 128);
             if (0U == NativeMethods.MultiByteToWideChar(nCodePage, 0U, psz, length, *(int*)self, length))
             {
                 // 122 is ERROR_INSUFFICIENT_BUFFER. Only that error gets a retry, sized by asking
@@ -985,13 +985,13 @@ internal partial class Module1
                 if (122U == NativeMethods.GetLastError())
                 {
                     int cchWideChar = NativeMethods.MultiByteToWideChar(nCodePage, 0U, psz, length, 0, 0);
-                    AllocateConversionBuffer((char**)self, cchWideChar, (char*)((IntPtr)(void*)self + 4), 128);
+                    ConvAllocMemory((char**)self, cchWideChar, (char*)((IntPtr)(void*)self + 4), 128);
                     if (0U != NativeMethods.MultiByteToWideChar(nCodePage, 0U, psz, length, *(int*)self, cchWideChar))
                         return;
                 }
                 // Any other failure, or a failed retry, releases a heap buffer before throwing so
                 // nothing leaks.
-                FreeConversionBuffer(*(int*)self, (char*)((IntPtr)(void*)self + 4), 128);
+                ConvFreeMemory(*(char**)self, (char*)((IntPtr)(void*)self + 4), 128);
                 ThrowLastError();
             }
         }

@@ -15,17 +15,15 @@ namespace RalriZo
     using System.Windows.Media.Imaging;
     using System.ComponentModel;
     using Microsoft.Win32;
-    using static KM;
+    using KM;
     using RevitApplication = Autodesk.Revit.ApplicationServices.Application;
     using Document = Autodesk.Revit.DB.Document;
     using System.Security;
     using System.IO.Compression;
     using System.ServiceModel.Channels;
-    using Revit.Async;
 
 #pragma warning disable
 
-    [TransactionAttribute(TransactionMode.Manual), RegenerationAttribute(RegenerationOption.Manual)]
     public partial class ExportToLira : IExternalCommand
     {
 

@@ -401,7 +401,7 @@ public partial class ExportToLira : Autodesk.Revit.UI.IExternalCommand
               {
                 bool bResult = false;
                 SecData SecDt = new SecData();
-                bResult = CreateCompatibleToRevitCrossSection( Inst, ref SecDt );
+                bResult = CreateCompatibleToRevitCrossSection( Inst, m_IniFileSec, ref SecDt );
                 if( bResult )
                 {
                   if( SecDt.Steel.iType != 0 )

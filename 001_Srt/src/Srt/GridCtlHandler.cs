@@ -175,7 +175,7 @@ namespace Srt
 			String value = new String(szText);
 			// The search uses the first column in display order, and a match must equal the cell's
 			// formatted text exactly.
-			DataGridViewColumn col = m_Ctl.Columns.GetFirstColumn(DataGridViewElementStates.None, DataGridViewElementStates.None);
+			DataGridViewColumn col = FirstColumn();
 			if (col == null)
 			{
 				GC.KeepAlive(this);
@@ -197,7 +197,7 @@ namespace Srt
 		}
 		public void AllowSelectedCombs([MarshalAs(UnmanagedType.U1)] bool bAllow)
 		{
-			if (eMode == TableEnum.Notes)
+			if (eMode == TableEnum.TeCombs)
 			{
 				if (! m_Ctl.EndEdit())
 				{
@@ -382,7 +382,7 @@ namespace Srt
 							// line) and starts editing there. With no columns there is nothing to
 							// edit, so a row is added to the bound table and the binding is
 							// rebuilt through SetMode.
-							int iCol = m_Ctl.Columns.GetFirstColumn(DataGridViewElementStates.None, DataGridViewElementStates.None).Index;
+							int iCol = FirstColumn().Index;
 							m_Ctl.FirstDisplayedCell = m_Ctl[iCol, m_Ctl.RowCount - 1];
 							m_Ctl.CurrentCell = m_Ctl[iCol, m_Ctl.RowCount - 1];
 							m_Ctl.BeginEdit(true);
@@ -451,9 +451,9 @@ namespace Srt
 						curRow = (curRow + 1 < m_Ctl.RowCount) ? (curRow + 1) : 0;
 					}
 					DataGridViewColumn col = m_Ctl.Columns[curCol];
-					col = m_Ctl.Columns.GetNextColumn(col, DataGridViewElementStates.None, DataGridViewElementStates.None);
+					col = NextColumn(col);
 					if(col == null)
-						col = m_Ctl.Columns.GetFirstColumn(DataGridViewElementStates.None, DataGridViewElementStates.None);
+						col = FirstColumn();
 					curCol = col.Index;
 				}
 			}

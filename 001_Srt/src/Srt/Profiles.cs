@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Dotnet2Mfc;
-using MFCMIFC80;
 using Srt;
 
 namespace Srt
@@ -252,9 +250,8 @@ namespace Srt
 			bool flag = false;
 			try
 			{
-				// The Notes profile type is set through the static SrtDbStdBase.Notes, not per
-				// instance, so the most recently constructed database decides its value.
-				SrtDbStdBase.Notes.eProfType = SrtProfEnum.ePstSquare;
+				// The profile type is set in this instance's Notes.
+				Notes.eProfType = SrtProfEnum.ePstSquare;
 				flag = true;
 			}
 			finally
@@ -335,6 +332,26 @@ namespace Srt
 			num = SrtDbStdBase.Cm6Factor * (double)Module1.eyo(x);
 			srtProfileSquare.Cw = num;
 			// Keeps this instance reachable until the pointer reads finish.
+			GC.KeepAlive(this);
+		}
+
+		/// <summary>
+		/// The inverse of ConvertToProf: same offsets, same factors.
+		/// </summary>
+		protected unsafe override void ConvertFromProf(SrtProfileStdBase From, SrtProfData3* To)
+		{
+			SrtProfileSquare p = (SrtProfileSquare)From;
+			*(float*)((byte*)To + 8) = (float)(p.H / SrtDbStdBase.CmFactor);
+			*(float*)To = (float)(p.Wt / SrtDbStdBase.KNcmFactor);
+			*(float*)((byte*)To + 68) = (float)(p.A / SrtDbStdBase.Cm2Factor);
+			*(float*)((byte*)To + 72) = (float)(p.I / SrtDbStdBase.Cm4Factor);
+			*(float*)((byte*)To + 128) = (float)(p.J / SrtDbStdBase.Cm4Factor);
+			*(float*)((byte*)To + 88) = (float)(p.S / SrtDbStdBase.Cm3Factor);
+			*(float*)((byte*)To + 104) = (float)(p.Z / SrtDbStdBase.Cm3Factor);
+			*(float*)((byte*)To + 4) = (float)(p.Per / SrtDbStdBase.CmFactor);
+			*(float*)((byte*)To + 180) = (float)(p.Au / SrtDbStdBase.Cm2Factor);
+			*(float*)((byte*)To + 140) = (float)(p.Cw / SrtDbStdBase.Cm6Factor);
+			*(short*)((byte*)To + 148) = p.AstmGrp;
 			GC.KeepAlive(this);
 		}
 
@@ -554,7 +571,7 @@ namespace Srt
 			bool flag = false;
 			try
 			{
-				SrtDbStdBase.Notes.eProfType = SrtProfEnum.ePstRound;
+				Notes.eProfType = SrtProfEnum.ePstRound;
 				flag = true;
 			}
 			finally
@@ -623,6 +640,25 @@ namespace Srt
 			x = *(float*)((byte*)From + 180);
 			num = SrtDbStdBase.Cm2Factor * (double)Module1.eyo(x);
 			srtProfileRound.Au = num;
+			GC.KeepAlive(this);
+		}
+
+		/// <summary>
+		/// The inverse of ConvertToProf: same offsets, same factors.
+		/// </summary>
+		protected unsafe override void ConvertFromProf(SrtProfileStdBase From, SrtProfData3* To)
+		{
+			SrtProfileRound p = (SrtProfileRound)From;
+			*(float*)((byte*)To + 8) = (float)(p.H / SrtDbStdBase.CmFactor);
+			*(float*)To = (float)(p.Wt / SrtDbStdBase.KNcmFactor);
+			*(float*)((byte*)To + 68) = (float)(p.A / SrtDbStdBase.Cm2Factor);
+			*(float*)((byte*)To + 72) = (float)(p.I / SrtDbStdBase.Cm4Factor);
+			*(float*)((byte*)To + 128) = (float)(p.J / SrtDbStdBase.Cm4Factor);
+			*(float*)((byte*)To + 88) = (float)(p.S / SrtDbStdBase.Cm3Factor);
+			*(float*)((byte*)To + 104) = (float)(p.Z / SrtDbStdBase.Cm3Factor);
+			*(float*)((byte*)To + 4) = (float)(p.Per / SrtDbStdBase.CmFactor);
+			*(float*)((byte*)To + 180) = (float)(p.Au / SrtDbStdBase.Cm2Factor);
+			*(short*)((byte*)To + 148) = p.AstmGrp;
 			GC.KeepAlive(this);
 		}
 
@@ -757,7 +793,7 @@ namespace Srt
 			bool flag = false;
 			try
 			{
-				SrtDbStdBase.Notes.eProfType = SrtProfEnum.ePstRope;
+				Notes.eProfType = SrtProfEnum.ePstRope;
 				flag = true;
 			}
 			finally
@@ -811,6 +847,19 @@ namespace Srt
 			x = *(float*)((byte*)From + 144);
 			num = SrtDbStdBase.KNPerCm2Factor * (double)Module1.eyo(x);
 			srtProfileRope.E = num;
+			GC.KeepAlive(this);
+		}
+
+		/// <summary>
+		/// The inverse of ConvertToProf: same offsets, same factors.
+		/// </summary>
+		protected unsafe override void ConvertFromProf(SrtProfileStdBase From, SrtProfData3* To)
+		{
+			SrtProfileRope p = (SrtProfileRope)From;
+			*(float*)((byte*)To + 8) = (float)(p.H / SrtDbStdBase.CmFactor);
+			*(float*)To = (float)(p.Wt / SrtDbStdBase.KNcmFactor);
+			*(float*)((byte*)To + 68) = (float)(p.A / SrtDbStdBase.Cm2Factor);
+			*(float*)((byte*)To + 144) = (float)(p.E / SrtDbStdBase.KNPerCm2Factor);
 			GC.KeepAlive(this);
 		}
 
@@ -1290,7 +1339,7 @@ namespace Srt
 			bool flag = false;
 			try
 			{
-				SrtDbStdBase.Notes.eProfType = SrtProfEnum.ePstZ;
+				Notes.eProfType = SrtProfEnum.ePstZ;
 				flag = true;
 			}
 			finally
@@ -1418,6 +1467,42 @@ namespace Srt
 			num = SrtDbStdBase.CmFactor * (double)Module1.eyo(x);
 			srtProfileZ.Per = num;
 			srtProfileZ.AstmGrp = *(short*)((byte*)From + 148);
+			GC.KeepAlive(this);
+		}
+
+		/// <summary>
+		/// The inverse of ConvertToProf: same offsets, same factors. Offset 12 gets Bf + Bfn - Tw,
+		/// offsets 120 and 188 what the eccentricities add to Xo and Yo.
+		/// </summary>
+		protected unsafe override void ConvertFromProf(SrtProfileStdBase From, SrtProfData3* To)
+		{
+			SrtProfileZ p = (SrtProfileZ)From;
+			*(float*)((byte*)To + 8) = (float)(p.H / SrtDbStdBase.CmFactor);
+			*(float*)((byte*)To + 24) = (float)(p.Tw / SrtDbStdBase.CmFactor);
+			*(float*)((byte*)To + 12) = (float)((p.Bf - p.Tw + p.Bfn) / SrtDbStdBase.CmFactor);
+			*(float*)((byte*)To + 16) = (float)(p.Bfn / SrtDbStdBase.CmFactor);
+			*(float*)((byte*)To + 112) = (float)(p.Lt / SrtDbStdBase.CmFactor);
+			*(float*)((byte*)To + 116) = (float)(p.Lb / SrtDbStdBase.CmFactor);
+			*(float*)((byte*)To + 44) = (float)(p.R / SrtDbStdBase.CmFactor);
+			*(float*)To = (float)(p.Wt / SrtDbStdBase.KNcmFactor);
+			*(float*)((byte*)To + 68) = (float)(p.A / SrtDbStdBase.Cm2Factor);
+			*(float*)((byte*)To + 80) = (float)(p.Xo / SrtDbStdBase.CmFactor);
+			*(float*)((byte*)To + 60) = (float)(p.Yo / SrtDbStdBase.CmFactor);
+			*(float*)((byte*)To + 72) = (float)(p.Ix / SrtDbStdBase.Cm4Factor);
+			*(float*)((byte*)To + 76) = (float)(p.Iy / SrtDbStdBase.Cm4Factor);
+			*(float*)((byte*)To + 124) = (float)(p.Iv / SrtDbStdBase.Cm4Factor);
+			*(float*)((byte*)To + 128) = (float)(p.J / SrtDbStdBase.Cm4Factor);
+			*(float*)((byte*)To + 104) = (float)(p.Zx / SrtDbStdBase.Cm3Factor);
+			*(float*)((byte*)To + 108) = (float)(p.Zy / SrtDbStdBase.Cm3Factor);
+			*(float*)((byte*)To + 132) = (float)(p.Xt / SrtDbStdBase.CmFactor);
+			*(float*)((byte*)To + 136) = (float)(p.Yt / SrtDbStdBase.CmFactor);
+			*(float*)((byte*)To + 140) = (float)(p.Cw / SrtDbStdBase.Cm6Factor);
+			*(float*)((byte*)To + 120) = (float)((p.EccentricityX - p.Xo) / SrtDbStdBase.CmFactor);
+			*(float*)((byte*)To + 188) = (float)((p.EccentricityY - p.Yo) / SrtDbStdBase.CmFactor);
+			*(float*)((byte*)To + 180) = (float)(p.Au / SrtDbStdBase.Cm2Factor);
+			*(float*)((byte*)To + 184) = (float)(p.Av / SrtDbStdBase.Cm2Factor);
+			*(float*)((byte*)To + 4) = (float)(p.Per / SrtDbStdBase.CmFactor);
+			*(short*)((byte*)To + 148) = p.AstmGrp;
 			GC.KeepAlive(this);
 		}
 
@@ -1844,7 +1929,7 @@ namespace Srt
 			bool flag = false;
 			try
 			{
-				SrtDbStdBase.Notes.eProfType = SrtProfEnum.ePstP;
+				Notes.eProfType = SrtProfEnum.ePstP;
 				flag = true;
 			}
 			finally
@@ -1951,6 +2036,37 @@ namespace Srt
 			num = SrtDbStdBase.CmFactor * (double)Module1.eyo(x);
 			srtProfileP.Per = num;
 			srtProfileP.AstmGrp = *(short*)((byte*)From + 148);
+			GC.KeepAlive(this);
+		}
+
+		/// <summary>
+		/// The inverse of ConvertToProf: same offsets, same factors.
+		/// </summary>
+		protected unsafe override void ConvertFromProf(SrtProfileStdBase From, SrtProfData3* To)
+		{
+			SrtProfileP p = (SrtProfileP)From;
+			*(float*)((byte*)To + 8) = (float)(p.H / SrtDbStdBase.CmFactor);
+			*(float*)((byte*)To + 12) = (float)(p.B / SrtDbStdBase.CmFactor);
+			*(float*)((byte*)To + 112) = (float)(p.Depth / SrtDbStdBase.CmFactor);
+			*(float*)((byte*)To + 24) = (float)(p.T / SrtDbStdBase.CmFactor);
+			*(float*)((byte*)To + 44) = (float)(p.R / SrtDbStdBase.CmFactor);
+			*(float*)To = (float)(p.Wt / SrtDbStdBase.KNcmFactor);
+			*(float*)((byte*)To + 68) = (float)(p.A / SrtDbStdBase.Cm2Factor);
+			*(float*)((byte*)To + 72) = (float)(p.Ix / SrtDbStdBase.Cm4Factor);
+			*(float*)((byte*)To + 76) = (float)(p.Iy / SrtDbStdBase.Cm4Factor);
+			*(float*)((byte*)To + 128) = (float)(p.J / SrtDbStdBase.Cm4Factor);
+			*(float*)((byte*)To + 56) = (float)(p.Yo / SrtDbStdBase.CmFactor);
+			*(float*)((byte*)To + 88) = (float)(p.S / SrtDbStdBase.Cm3Factor);
+			*(float*)((byte*)To + 92) = (float)(p.Sy / SrtDbStdBase.Cm3Factor);
+			*(float*)((byte*)To + 104) = (float)(p.Zx / SrtDbStdBase.Cm3Factor);
+			*(float*)((byte*)To + 108) = (float)(p.Zy / SrtDbStdBase.Cm3Factor);
+			*(float*)((byte*)To + 136) = (float)(p.Yt / SrtDbStdBase.CmFactor);
+			*(float*)((byte*)To + 188) = (float)(p.Eccentricity / SrtDbStdBase.CmFactor);
+			*(float*)((byte*)To + 140) = (float)(p.Cw / SrtDbStdBase.Cm6Factor);
+			*(float*)((byte*)To + 180) = (float)(p.Au / SrtDbStdBase.Cm2Factor);
+			*(float*)((byte*)To + 184) = (float)(p.Av / SrtDbStdBase.Cm2Factor);
+			*(float*)((byte*)To + 4) = (float)(p.Per / SrtDbStdBase.CmFactor);
+			*(short*)((byte*)To + 148) = p.AstmGrp;
 			GC.KeepAlive(this);
 		}
 

@@ -179,7 +179,7 @@ namespace Srt
 
 			foreach (var item in this)
 			{
-				m_PropDescrs[Dat.Index].SetData(Dat);
+				item.RestorePropertyDescriptions(m_PropDescrs);
 			}
 
 			foreach (var item in this)

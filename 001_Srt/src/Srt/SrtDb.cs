@@ -7,11 +7,11 @@ using System.Windows.Forms;
 using System.IO;
 using System.Drawing;
 using static System.Math;
-using static Srt.Module1;
+using static Module1;
 
 namespace Srt
 {
-	internal abstract class SrtDbStdBase : SrtDbBase
+	internal abstract partial class SrtDbStdBase : SrtDbBase
 	{
 		protected abstract unsafe void ConvertToProf(SrtProfData3* From, SrtProfileStdBase To);
 		protected abstract unsafe void ConvertToComb(SrtProfSteelComb* From, SrtCombinationBase To);
@@ -103,7 +103,7 @@ namespace Srt
 				void* res = null;
 				int nWidth, nHeight;
 
-				if (eT == TableEnum.Profs)
+				if (eT == TableEnum.TeProfiles)
 				{
 					nWidth =
 						MulDiv(190, GetSystemMetrics(49), 16);
@@ -114,7 +114,7 @@ namespace Srt
 						LoadImageW(*(int*)((byte*)AfxGetModuleState() + 12), (ushort)id, 0, nWidth,
 						nWidth, 4096);
 				}
-				else if (eT == TableEnum.Combs)
+				else if (eT == TableEnum.TeCombs)
 				{
 					nWidth =
 						MulDiv(486, GetSystemMetrics(49), 16);
@@ -741,7 +741,7 @@ namespace Srt
 
 	}
 
-	internal abstract class SrtDbStdBaseNoRope : SrtDbStdBase
+	internal abstract partial class SrtDbStdBaseNoRope : SrtDbStdBase
 	{
 		public SrtDbStdBaseNoRope()
 		{

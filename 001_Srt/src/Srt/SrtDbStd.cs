@@ -8,6 +8,7 @@ using System.IO;
 
 
 using System.Runtime.Serialization.Formatters.Binary;
+using Srt;
 
 namespace Srt
 {
@@ -120,7 +121,7 @@ internal unsafe abstract partial class SrtDbBase : IUndoable, IDisposable {
                 p = new SrtDbStdLeq() ;
                 break;
             case 200:
-                p = new SrtDbStdLun() ;
+                p = new LunSectionDatabase() ;
                 break;
             case 300:
                 p = new SrtDbStdI() ;
@@ -132,7 +133,7 @@ internal unsafe abstract partial class SrtDbBase : IUndoable, IDisposable {
                 p = new SrtDbStdSheet() ;
                 break;
             case 600:
-                p = new SrtDbStdT() ;
+                p = new TSectionDatabase() ;
                 break;
             case 700:
                 p = new SrtDbStdPipe() ;

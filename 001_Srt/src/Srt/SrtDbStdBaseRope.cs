@@ -7,7 +7,7 @@ namespace Srt
     /// Base for rope databases: a rope record holds steel grades and load cases but no per-row
     /// permission switch, so the toggles below are fixed off.
     /// </summary>
-    internal abstract class SrtDbStdBaseRope
+    internal abstract partial class SrtDbStdBaseRope
       : SrtDbStdBase
     {
         public SrtDbStdBaseRope()
@@ -139,12 +139,12 @@ namespace Srt
         protected override unsafe void ConvertToComb(SrtProfSteelComb* From, SrtCombinationBase To)
         {
             SrtCombinationR c = (SrtCombinationR)To;
-            c.Cost = Srt.Module1.ToDouble(*(Single*)((Byte*)From + 8));
-            Double n1 = Srt.Module1.ToDouble(*(Single*)((Byte*)From + 16));
+            c.Cost = Module1.ToDouble(*(Single*)((Byte*)From + 8));
+            Double n1 = Module1.ToDouble(*(Single*)((Byte*)From + 16));
             // Both forces are scaled by KNFactor on read and divided by it on write, so a round
             // trip keeps the value apart from float rounding.
             c.AxialForce = KNFactor * n1;
-            Double nn1 = Srt.Module1.ToDouble(*(Single*)((Byte*)From + 12));
+            Double nn1 = Module1.ToDouble(*(Single*)((Byte*)From + 12));
             c.NormAxialForce = KNFactor * nn1;
             GC.KeepAlive(this);
         }

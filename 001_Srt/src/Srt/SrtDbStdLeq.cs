@@ -1,4 +1,5 @@
 using System;
+using static Module1;
 
 namespace Srt
 {
@@ -63,6 +64,34 @@ namespace Srt
 			F = eyo(ProfData(From)->x1+ProfData(From)->x3);  s.ShearCenterDistance= SrtDbStdBase.CmFactor*F;
 			F = eyo(ProfData(From)->de);  s.Au= SrtDbStdBase.Cm2Factor*F;
 			F = eyo(ProfData(From)->dt);  s.Av= SrtDbStdBase.Cm2Factor*F;
+		}
+
+		// inverse of ConvertToProf: same fields, same factors; x3 takes what the shear centre
+		// distance adds to x1
+		protected override unsafe void ConvertFromProf(SrtProfileStdBase From, SrtProfData3 *To)
+		{
+			SrtProfileLeq s = (SrtProfileLeq)From;
+
+			ProfData(To)->bf = (float)(s.Bf/SrtDbStdBase.CmFactor);
+			ProfData(To)->tf = (float)(s.Tf/SrtDbStdBase.CmFactor);
+			ProfData(To)->rm = (float)(s.R/SrtDbStdBase.CmFactor);
+			ProfData(To)->rb = (float)(s.Rbf/SrtDbStdBase.CmFactor);
+			ProfData(To)->wt = (float)(s.Wt/SrtDbStdBase.KNcmFactor);
+			ProfData(To)->a  = (float)(s.A/SrtDbStdBase.Cm2Factor);
+			ProfData(To)->ix = (float)(s.MomentOfInertia/SrtDbStdBase.Cm4Factor);
+			ProfData(To)->iv = (float)(s.Iv/SrtDbStdBase.Cm4Factor);
+			ProfData(To)->j  = (float)(s.J/SrtDbStdBase.Cm4Factor);
+			ProfData(To)->sx = (float)(s.S/SrtDbStdBase.Cm3Factor);
+			ProfData(To)->zx = (float)(s.Snp/SrtDbStdBase.Cm3Factor);
+			ProfData(To)->zy = (float)(s.Z/SrtDbStdBase.Cm3Factor);
+			ProfData(To)->ht = (float)(s.Per/SrtDbStdBase.CmFactor);
+			ProfData(To)->x1 = (float)(s.Zo/SrtDbStdBase.CmFactor);
+			ProfData(To)->ig = s.AstmGrp;
+			ProfData(To)->x2 = (float)(s.Xt/SrtDbStdBase.CmFactor);
+			ProfData(To)->ww = (float)(s.Cw/SrtDbStdBase.Cm6Factor);
+			ProfData(To)->x3 = (float)((s.ShearCenterDistance - s.Zo)/SrtDbStdBase.CmFactor);
+			ProfData(To)->de = (float)(s.Au/SrtDbStdBase.Cm2Factor);
+			ProfData(To)->dt = (float)(s.Av/SrtDbStdBase.Cm2Factor);
 		}
 
 		// overridable to obtain icon index 

@@ -24,12 +24,27 @@ namespace Srt
 		BinaryReader m_Rdr;
 		readonly List<UndoItem> m_UndoPos;
 		int m_iCurState;
+		/// <summary>
+		/// Keeps the states of Doc in a new temporary file; once the file has grown past
+		/// iMaxUndoFileSize bytes, the next state is written from its start again.
+		/// </summary>
+		public UndoManager(IUndoable Doc, long iMaxUndoFileSize)
+		{
+			m_Doc = Doc;
+			m_iMaxUndoFileSize = iMaxUndoFileSize;
+			m_File = new FileStream(Path.GetTempFileName(), FileMode.Create, FileAccess.ReadWrite);
+			m_Fmt = new BinaryFormatter();
+			m_Wri = new BinaryWriter(m_File);
+			m_Rdr = new BinaryReader(m_File);
+			m_UndoPos = new List<UndoItem>();
+			m_iCurState = -1;
+		}
 		void DeleteUndoFile()
 		{
+			if (m_File == null)
+				return;
 			string path = m_File.Name;
-			m_File.Close();
-			if (m_File != null)
-				((IDisposable)m_File).Dispose();
+			((IDisposable)m_File).Dispose();
 			if (m_Wri != null)
 				((IDisposable)m_Wri).Dispose();
 			if (m_Rdr != null)

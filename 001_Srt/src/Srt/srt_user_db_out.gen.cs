@@ -329,6 +329,26 @@ namespace Srt
             GC.KeepAlive(this);
         }
 
+        /// <summary>
+        /// The inverse of ConvertToProf: same offsets, same factors.
+        /// </summary>
+        protected override unsafe void ConvertFromProf(SrtProfileStdBase From, SrtProfData3* To)
+        {
+            SrtProfilePipe p = (SrtProfilePipe)From;
+            *(float*)((byte*)To + 8) = (float)(p.H / SrtDbStdBase.CmFactor);
+            *(float*)((byte*)To + 24) = (float)(p.Tw / SrtDbStdBase.CmFactor);
+            *(float*)To = (float)(p.Wt / SrtDbStdBase.KNcmFactor);
+            *(float*)((byte*)To + 68) = (float)(p.A / SrtDbStdBase.Cm2Factor);
+            *(float*)((byte*)To + 72) = (float)(p.I / SrtDbStdBase.Cm4Factor);
+            *(float*)((byte*)To + 128) = (float)(p.J / SrtDbStdBase.Cm4Factor);
+            *(float*)((byte*)To + 88) = (float)(p.S / SrtDbStdBase.Cm3Factor);
+            *(float*)((byte*)To + 104) = (float)(p.Z / SrtDbStdBase.Cm3Factor);
+            *(float*)((byte*)To + 180) = (float)(p.Au / SrtDbStdBase.Cm2Factor);
+            *(float*)((byte*)To + 4) = (float)(p.Per / SrtDbStdBase.CmFactor);
+            *(short*)((byte*)To + 148) = p.AstmGrp;
+            GC.KeepAlive(this);
+        }
+
         protected override int GetImgListIcon()
         {
             // This is the image-list index for the pipe kind; the other kinds use 9, 10 and 12.
@@ -674,6 +694,29 @@ namespace Srt
             srtProfileTubeSq.AstmGrp = *(short*)(data + 148);
             // This keeps the loader reachable until every read from the native record pointer is
             // done.
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// The inverse of ConvertToProf: same offsets, same factors.
+        /// </summary>
+        protected override unsafe void ConvertFromProf(SrtProfileStdBase From, SrtProfData3* To)
+        {
+            SrtProfileTubeSq p = (SrtProfileTubeSq)From;
+            *(float*)((byte*)To + 8) = (float)(p.H / SrtDbStdBase.CmFactor);
+            *(float*)((byte*)To + 24) = (float)(p.T / SrtDbStdBase.CmFactor);
+            *(float*)((byte*)To + 44) = (float)(p.R / SrtDbStdBase.CmFactor);
+            *(float*)To = (float)(p.Wt / SrtDbStdBase.KNcmFactor);
+            *(float*)((byte*)To + 68) = (float)(p.A / SrtDbStdBase.Cm2Factor);
+            *(float*)((byte*)To + 72) = (float)(p.I / SrtDbStdBase.Cm4Factor);
+            *(float*)((byte*)To + 128) = (float)(p.J / SrtDbStdBase.Cm4Factor);
+            *(float*)((byte*)To + 88) = (float)(p.S / SrtDbStdBase.Cm3Factor);
+            *(float*)((byte*)To + 96) = (float)(p.Svp / SrtDbStdBase.Cm3Factor);
+            *(float*)((byte*)To + 104) = (float)(p.Z / SrtDbStdBase.Cm3Factor);
+            *(float*)((byte*)To + 140) = (float)(p.Cw / SrtDbStdBase.Cm6Factor);
+            *(float*)((byte*)To + 180) = (float)(p.Au / SrtDbStdBase.Cm2Factor);
+            *(float*)((byte*)To + 4) = (float)(p.Per / SrtDbStdBase.CmFactor);
+            *(short*)((byte*)To + 148) = p.AstmGrp;
             GC.KeepAlive(this);
         }
 
@@ -1111,6 +1154,35 @@ namespace Srt
             srtProfileTubeRc.AstmGrp = *(short*)(data + 148);
             // This keeps the loader reachable until all reads through the native pointer are
             // finished.
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// The inverse of ConvertToProf: same offsets, same factors.
+        /// </summary>
+        protected override unsafe void ConvertFromProf(SrtProfileStdBase From, SrtProfData3* To)
+        {
+            SrtProfileTubeRc p = (SrtProfileTubeRc)From;
+            *(float*)((byte*)To + 8) = (float)(p.H / SrtDbStdBase.CmFactor);
+            *(float*)((byte*)To + 12) = (float)(p.Bf / SrtDbStdBase.CmFactor);
+            *(float*)((byte*)To + 24) = (float)(p.Tw / SrtDbStdBase.CmFactor);
+            *(float*)((byte*)To + 28) = (float)(p.Tf / SrtDbStdBase.CmFactor);
+            *(float*)((byte*)To + 44) = (float)(p.R / SrtDbStdBase.CmFactor);
+            *(float*)To = (float)(p.Wt / SrtDbStdBase.KNcmFactor);
+            *(float*)((byte*)To + 68) = (float)(p.A / SrtDbStdBase.Cm2Factor);
+            *(float*)((byte*)To + 72) = (float)(p.Ix / SrtDbStdBase.Cm4Factor);
+            *(float*)((byte*)To + 76) = (float)(p.Iy / SrtDbStdBase.Cm4Factor);
+            *(float*)((byte*)To + 128) = (float)(p.J / SrtDbStdBase.Cm4Factor);
+            *(float*)((byte*)To + 88) = (float)(p.S / SrtDbStdBase.Cm3Factor);
+            *(float*)((byte*)To + 92) = (float)(p.Sy / SrtDbStdBase.Cm3Factor);
+            *(float*)((byte*)To + 96) = (float)(p.Svp / SrtDbStdBase.Cm3Factor);
+            *(float*)((byte*)To + 104) = (float)(p.Zx / SrtDbStdBase.Cm3Factor);
+            *(float*)((byte*)To + 108) = (float)(p.Zy / SrtDbStdBase.Cm3Factor);
+            *(float*)((byte*)To + 140) = (float)(p.Cw / SrtDbStdBase.Cm6Factor);
+            *(float*)((byte*)To + 180) = (float)(p.Au / SrtDbStdBase.Cm2Factor);
+            *(float*)((byte*)To + 184) = (float)(p.Av / SrtDbStdBase.Cm2Factor);
+            *(float*)((byte*)To + 4) = (float)(p.Per / SrtDbStdBase.CmFactor);
+            *(short*)((byte*)To + 148) = p.AstmGrp;
             GC.KeepAlive(this);
         }
 
@@ -1677,6 +1749,42 @@ namespace Srt
             double num26 = Module1.eyo(*(float*)(data + 184));
             srtProfileClike.Av = SrtDbStdBase.Cm2Factor * num26;
             // This keeps the loader reachable until the last read from the native record.
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// The inverse of ConvertToProf: same offsets, same factors.
+        /// </summary>
+        protected override unsafe void ConvertFromProf(SrtProfileStdBase From, SrtProfData3* To)
+        {
+            SrtProfileClike p = (SrtProfileClike)From;
+            *(float*)((byte*)To + 8) = (float)(p.H / SrtDbStdBase.CmFactor);
+            *(float*)((byte*)To + 12) = (float)(p.Bf / SrtDbStdBase.CmFactor);
+            *(float*)((byte*)To + 24) = (float)(p.T / SrtDbStdBase.CmFactor);
+            *(float*)((byte*)To + 44) = (float)(p.R / SrtDbStdBase.CmFactor);
+            *(float*)((byte*)To + 112) = (float)(p.WebDepth / SrtDbStdBase.CmFactor);
+            *(float*)To = (float)(p.Wt / SrtDbStdBase.KNcmFactor);
+            *(float*)((byte*)To + 68) = (float)(p.A / SrtDbStdBase.Cm2Factor);
+            *(float*)((byte*)To + 72) = (float)(p.Ix / SrtDbStdBase.Cm4Factor);
+            *(float*)((byte*)To + 76) = (float)(p.Iy / SrtDbStdBase.Cm4Factor);
+            *(float*)((byte*)To + 128) = (float)(p.J / SrtDbStdBase.Cm4Factor);
+            *(float*)((byte*)To + 88) = (float)(p.S / SrtDbStdBase.Cm3Factor);
+            *(float*)((byte*)To + 92) = (float)(p.Sy / SrtDbStdBase.Cm3Factor);
+            *(float*)((byte*)To + 96) = (float)(p.Svp / SrtDbStdBase.Cm3Factor);
+            *(float*)((byte*)To + 104) = (float)(p.Zx / SrtDbStdBase.Cm3Factor);
+            *(float*)((byte*)To + 108) = (float)(p.Zy / SrtDbStdBase.Cm3Factor);
+            *(float*)((byte*)To + 132) = (float)(p.Xt / SrtDbStdBase.CmFactor);
+            *(float*)((byte*)To + 140) = (float)(p.Cw / SrtDbStdBase.Cm6Factor);
+            *(float*)((byte*)To + 4) = (float)(p.Per / SrtDbStdBase.CmFactor);
+            *(float*)((byte*)To + 80) = (float)(p.Xo / SrtDbStdBase.CmFactor);
+            *(float*)((byte*)To + 120) = (float)(p.ShearCentreOffset / SrtDbStdBase.CmFactor);
+            *(float*)((byte*)To + 152) = (float)(p.Ared / SrtDbStdBase.Cm2Factor);
+            *(float*)((byte*)To + 156) = (float)(p.Wx / SrtDbStdBase.Cm3Factor);
+            *(float*)((byte*)To + 160) = (float)(p.Wy / SrtDbStdBase.Cm3Factor);
+            *(float*)((byte*)To + 164) = (float)(p.L0 / SrtDbStdBase.CmFactor);
+            *(float*)((byte*)To + 180) = (float)(p.Au / SrtDbStdBase.Cm2Factor);
+            *(float*)((byte*)To + 184) = (float)(p.Av / SrtDbStdBase.Cm2Factor);
+            *(short*)((byte*)To + 148) = p.AstmGrp;
             GC.KeepAlive(this);
         }
         

@@ -662,11 +662,11 @@ namespace cliext
 {
 	internal class ValuePair
 	{
-		public MappedValue first;
+		public SortIterator first;
 		
-		public MappedValue second;
+		public SortIterator second;
 		
-		public ValuePair(MappedValue _Val1, MappedValue _Val2)
+		public ValuePair(SortIterator _Val1, SortIterator _Val2)
 			: base()
 		{
 			this.first = _Val1;

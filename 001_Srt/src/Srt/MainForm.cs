@@ -1,0 +1,496 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Srt
+{
+	/// <summary>
+	/// Main window in place of the MFC frame and views: the menu, the grid of the current table
+	/// (driven by GridCtlHandler), the picture of the table and the undo history of the database.
+	/// </summary>
+	internal unsafe class MainForm : Form, IMessageSink
+	{
+		// codes of the standard kinds of SrtDbBase.CreateNew
+		internal static readonly int[] s_iStdKinds = { 100, 200, 300, 400, 500, 600, 700, 800, 900, 1000, 1100, 1200, 1300, 1400, 1500 };
+		static readonly string[] s_strTables = { "Profiles", "Steel grades", "Combinations" };
+		const long c_iMaxUndoFileSize = 64L << 20;
+
+		internal SrtDbBase m_Doc;
+		internal UndoManager m_Undo;
+		internal readonly GridCtlHandler m_Handler = new GridCtlHandler();
+		internal readonly DataGridView m_Grid = new SrtGrid();
+		internal readonly PictureBox m_Pic = new PictureBox();
+		internal readonly ContextMenuStrip m_GridMenu = new ContextMenuStrip();
+		readonly MenuStrip m_Menu = new MenuStrip();
+		readonly List<Action> m_Updates = new List<Action>();
+		ToolStripMenuItem m_FileMenu, m_NewMenu, m_UndoMenu, m_RedoMenu;
+		string m_strPath;
+		string m_strFind = "";
+		bool m_bFullWord;
+
+		public MainForm()
+		{
+			Size = new Size(1000, 640);
+			m_Grid.Dock = DockStyle.Fill;
+			// rows are added and deleted through the menu: Mono's new-row line and Delete key lose
+			// or double the bound rows
+			m_Grid.AllowUserToAddRows = false;
+			m_Grid.AllowUserToDeleteRows = false;
+			m_Grid.CellValueChanged += Grid_CellValueChanged;
+			m_Grid.Sorted += Grid_Sorted;
+			m_Pic.Dock = DockStyle.Right;
+			m_Pic.Width = 260;
+			m_Pic.SizeMode = PictureBoxSizeMode.Zoom;
+			m_Pic.BorderStyle = BorderStyle.Fixed3D;
+			m_Handler.Attach(m_Grid);
+			BuildMenu();
+			Controls.Add(m_Grid);
+			Controls.Add(m_Pic);
+			Controls.Add(m_Menu);
+			MainMenuStrip = m_Menu;
+			UpdateView();
+		}
+
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			base.OnHandleCreated(e);
+			m_Handler.hWndSink = (WindowHandle*)Handle.ToPointer();
+		}
+
+		protected override void Dispose(bool bDisposing)
+		{
+			if (bDisposing)
+				CloseDoc();
+			base.Dispose(bDisposing);
+		}
+
+#region Menus
+		// adds an item running f; fEnabled and fChecked are asked again each time a menu opens
+		ToolStripMenuItem Item(ToolStripItemCollection Items, string strText, Action f, Func<bool> fEnabled = null, Func<bool> fChecked = null)
+		{
+			ToolStripMenuItem I = new ToolStripMenuItem(strText);
+			if (f != null)
+				I.Click += (s, e) => f();
+			if (fEnabled != null)
+				m_Updates.Add(() => I.Enabled = m_Doc != null && fEnabled());
+			if (fChecked != null)
+				m_Updates.Add(() => I.Checked = m_Doc != null && fChecked());
+			Items.Add(I);
+			return I;
+		}
+
+		ToolStripMenuItem TopMenu(string strText)
+		{
+			ToolStripMenuItem M = Item(m_Menu.Items, strText, null);
+			M.DropDownOpening += (s, e) => UpdateMenus();
+			return M;
+		}
+
+		void BuildMenu()
+		{
+			m_FileMenu = TopMenu("&File");
+			m_NewMenu = Item(m_FileMenu.DropDownItems, "&New", null);
+			foreach (int iCode in s_iStdKinds)
+			{
+				int i = iCode;
+				Item(m_NewMenu.DropDownItems, KindName(iCode), () => NewDoc(i));
+			}
+			Item(m_FileMenu.DropDownItems, "&Open...", OpenDlg);
+			m_FileMenu.DropDownItems.Add(new ToolStripSeparator());
+			Item(m_FileMenu.DropDownItems, "E&xit", Close);
+
+			ToolStripItemCollection Edit = TopMenu("&Edit").DropDownItems;
+			m_UndoMenu = Item(Edit, "&Undo", null);
+			m_RedoMenu = Item(Edit, "&Redo", null);
+			Edit.Add(new ToolStripSeparator());
+			AddGridItems(Edit);
+			AddGridItems(m_GridMenu.Items);
+			m_GridMenu.Opening += (s, e) => UpdateMenus();
+
+			ToolStripItemCollection Table = TopMenu("&Table").DropDownItems;
+			for (int i = 0; i < s_strTables.Length; i++)
+			{
+				TableEnum eT = (TableEnum)i;
+				Item(Table, s_strTables[i], () => SetMode(eT), () => true, () => m_Handler.eMode == eT);
+			}
+
+			ToolStripItemCollection Db = TopMenu("&Database").DropDownItems;
+			ToolStripMenuItem Cnt = Item(Db, "Steel &properties", null, () => m_Doc.AllowChangeMatPropCnt() && m_Doc.bAllowEdit);
+			for (int i = 1; i <= 4; i++)
+			{
+				int iCnt = i;
+				Item(Cnt.DropDownItems, iCnt.ToString(), () => SetSteelPropCount(iCnt), null, () => m_Doc.Notes.iSteelPropCount == iCnt);
+			}
+			Item(Db, "&E...", () => AskValue("E", m_Doc.GetE(), m_Doc.SetE), () => true);
+			Item(Db, "&G...", () => AskValue("G", m_Doc.GetG(), m_Doc.SetG), () => true);
+			Item(Db, "&Density...", () => AskValue("Density", m_Doc.GetRo(), m_Doc.SetRo), () => true);
+			Item(Db, "&Font...", FontDlg, () => true);
+		}
+
+		// the grid's entries, in the Edit menu and in the grid's context menu
+		void AddGridItems(ToolStripItemCollection Items)
+		{
+			Func<bool> fEdit = () => m_Doc.bAllowEdit;
+			Func<bool> fRows = () => m_Doc.bAllowEdit && m_Doc.AllowAddRows(m_Handler.eMode);
+			Func<bool> fCombs = () => m_Handler.eMode == TableEnum.TeCombs && m_Doc.CanCombBeAllowed();
+			Item(Items, "Allow &editing", () => AllowEdit(!m_Doc.bAllowEdit), () => true, fEdit);
+			Item(Items, "&Add row", AddRow, fRows);
+			Item(Items, "&Delete rows", DeleteRows, fRows);
+			Item(Items, "&Clear cells", () => { if (ClearCells()) MessageBox.Show(this, Module1.Str(230), Text); }, fEdit);
+			Item(Items, "Fill do&wn", FillDown, () => m_Doc.bAllowEdit && m_Handler.CanFillDown());
+			Item(Items, "&Find...", FindDlg, () => true);
+			Item(Items, "&Go to name...", GoToDlg, () => true);
+			Item(Items, "Allow com&binations", () => AllowCombs(true), fCombs);
+			Item(Items, "Forbid comb&inations", () => AllowCombs(false), fCombs);
+		}
+
+		void UpdateMenus()
+		{
+			foreach (Action f in m_Updates)
+				f();
+			FillStates(m_UndoMenu, m_Undo == null ? 0 : m_Undo.GetUndoStateCount(), i => m_Undo.GetUndoStateName(i), UndoToState);
+			FillStates(m_RedoMenu, m_Undo == null ? 0 : m_Undo.GetRedoStateCount(), i => m_Undo.GetRedoStateName(i), RedoToState);
+		}
+
+		// lists the states to jump to, the nearest first
+		void FillStates(ToolStripMenuItem M, int iCnt, Func<int, string> fName, Action<int> fGo)
+		{
+			M.DropDownItems.Clear();
+			for (int i = 0; i < iCnt; i++)
+			{
+				int j = i;
+				Item(M.DropDownItems, fName(i), () => fGo(j));
+			}
+			M.Enabled = iCnt > 0;
+		}
+
+		// offers File → New when the editor starts without a file
+		internal void ShowNewMenu()
+		{
+			m_FileMenu.ShowDropDown();
+			m_NewMenu.ShowDropDown();
+		}
+
+		static string KindName(int iCode)
+		{
+			using (SrtDbBase Db = SrtDbBase.CreateNew(iCode, false))
+				return iCode + " " + Db.Notes.eProfType;
+		}
+#endregion
+
+#region Database
+		internal void NewDoc(int iCode)
+		{
+			SetDoc(SrtDbBase.CreateNew(iCode, true), null);
+		}
+
+		void OpenDlg()
+		{
+			using (OpenFileDialog Dlg = new OpenFileDialog())
+			{
+				Dlg.Filter = "Srt (*.srt)|*.srt|*.*|*.*";
+				if (Dlg.ShowDialog(this) == DialogResult.OK)
+					OpenFile(Dlg.FileName);
+			}
+		}
+
+		/// <summary>
+		/// The one place that opens a file (command line and File → Open): the issue "Srt: open and
+		/// save .srt files" reads strPath into a database here and shows it with SetDoc(Db, strPath).
+		/// </summary>
+		internal void OpenFile(string strPath)
+		{
+			MessageBox.Show(this, "Opening .srt files is not available yet: " + strPath, "Srt");
+		}
+
+		// shows Doc (read from strPath, or new when strPath is null) in place of the current one
+		internal void SetDoc(SrtDbBase Doc, string strPath)
+		{
+			CloseDoc();
+			m_Doc = Doc;
+			m_strPath = strPath;
+			m_Handler.Doc = Doc;
+			m_Undo = new UndoManager(Doc, c_iMaxUndoFileSize);
+			NewState(strPath == null ? "New" : "Open");
+			Icon = Icon.FromHandle(((Bitmap)Doc.CreateDefIcon()).GetHicon());
+			SetMode(TableEnum.TeProfiles);
+		}
+
+		void CloseDoc()
+		{
+			if (m_Doc == null)
+				return;
+			m_Pic.Image = null;
+			m_Grid.DataSource = null;
+			m_Undo.Dispose();
+			m_Doc.Dispose();
+			m_Doc = null;
+			m_Undo = null;
+		}
+
+		// shows table eMode in the grid; also rebinds the grid after the table was replaced
+		internal void SetMode(TableEnum eMode)
+		{
+			m_Handler.SetMode(eMode);
+			UpdateView();
+		}
+
+		// picture and title of the current table
+		void UpdateView()
+		{
+			foreach (ToolStripItem I in m_Menu.Items)
+				I.Enabled = I == m_FileMenu || m_Doc != null;
+			if (m_Doc == null)
+			{
+				Text = "Srt";
+				return;
+			}
+			TableEnum eMode = m_Handler.eMode;
+			Text = "Srt - " + (m_strPath ?? m_Doc.Notes.eProfType + " (new)") + " - " + s_strTables[(int)eMode];
+			// GetPicture draws profiles and combinations only
+			m_Pic.Image = eMode == TableEnum.TeMaterials ? null : m_Doc.GetPicture(eMode);
+		}
+
+		void NewState(string strName)
+		{
+			fixed (char* p = strName)
+				m_Undo.NewState(p);
+		}
+
+		internal void UndoToState(int i)
+		{
+			m_Grid.CancelEdit();
+			m_Undo.UndoToState(i);
+			SetMode(m_Handler.eMode);
+		}
+
+		internal void RedoToState(int i)
+		{
+			m_Grid.CancelEdit();
+			m_Undo.RedoToState(i);
+			SetMode(m_Handler.eMode);
+		}
+
+		internal void SetSteelPropCount(int iCnt)
+		{
+			if (!m_Grid.EndEdit())
+				return;
+			m_Doc.SetNewSteelPropCount(iCnt);
+			SetMode(m_Handler.eMode);
+			NewState("Steel properties " + iCnt);
+		}
+
+		// asks a new value of E, G or the density and sets it with fSet
+		void AskValue(string strName, double fVal, Func<double, bool> fSet)
+		{
+			bool b = false;
+			string str = Ask(strName, fVal.ToString(), null, ref b);
+			if (str != null && !SetValue(str, fSet))
+				MessageBox.Show(this, strName + ": a positive number is expected.", Text);
+		}
+
+		internal static bool SetValue(string str, Func<double, bool> fSet)
+		{
+			double f;
+			return double.TryParse(str, out f) && fSet(f);
+		}
+
+		void FontDlg()
+		{
+			using (FontDialog Dlg = new FontDialog())
+			{
+				Dlg.Font = m_Doc.Notes.Font;
+				if (Dlg.ShowDialog(this) == DialogResult.OK)
+					SetFont(Dlg.Font);
+			}
+		}
+
+		internal void SetFont(Font F)
+		{
+			m_Doc.Notes.Font = F;
+			m_Handler.UpdateFont();
+			NewState("Font");
+		}
+#endregion
+
+#region Grid
+		internal void AllowEdit(bool bAllow)
+		{
+			m_Grid.EndEdit();
+			m_Doc.bAllowEdit.Ref.Value = bAllow;
+			m_Handler.OnEditModeChanged();
+			SetMode(m_Handler.eMode);
+		}
+
+		internal void AddRow()
+		{
+			if (!m_Grid.EndEdit())
+				return;
+			IBindingList Table = m_Doc.GetTable(m_Handler.eMode);
+			using (new SwitchOffBool(m_Doc.bHandleModified))
+				m_Doc.AddRows(m_Handler.eMode, 1);
+			((ICancelAddNew)Table).EndNew(Table.Count - 1);
+			m_Handler.NewLine();
+			NewState("Add row");
+		}
+
+		internal void DeleteRows()
+		{
+			int iCnt = m_Doc.GetTable(m_Handler.eMode).Count;
+			m_Handler.DeleteSelectedRows();
+			if (m_Doc.GetTable(m_Handler.eMode).Count == iCnt)
+				return;
+			// puts the current cell back inside the grid
+			SetMode(m_Handler.eMode);
+			NewState("Delete rows");
+		}
+
+		// returns true when some cell could not be cleared
+		internal bool ClearCells()
+		{
+			bool bErr;
+			using (new SwitchOffBool(m_Doc.bHandleModified))
+				m_Handler.ClearSelectedCells(&bErr);
+			NewState("Clear cells");
+			return bErr;
+		}
+
+		internal void FillDown()
+		{
+			m_Handler.FillDown();
+			NewState("Fill down");
+		}
+
+		internal bool Find(string strText, bool bFullWord)
+		{
+			fixed (char* p = strText)
+				return m_Handler.FindTextW(p, bFullWord);
+		}
+
+		void FindDlg()
+		{
+			string str = Ask("Find", m_strFind, "Whole cell text", ref m_bFullWord);
+			if (str != null)
+			{
+				m_strFind = str;
+				Find(str, m_bFullWord);
+			}
+		}
+
+		internal void GoTo(string strName)
+		{
+			fixed (char* p = strName)
+				m_Handler.SelectInFirstColumn(p);
+		}
+
+		void GoToDlg()
+		{
+			bool b = false;
+			string str = Ask("Go to name", "", null, ref b);
+			if (str != null)
+				GoTo(str);
+		}
+
+		internal void AllowCombs(bool bAllow)
+		{
+			m_Handler.AllowSelectedCombs(bAllow);
+			NewState(bAllow ? "Allow combinations" : "Forbid combinations");
+		}
+
+		// an edit of the user; changes made with bHandleModified off record their own state
+		void Grid_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+		{
+			if (m_Doc != null && m_Doc.bHandleModified && e.RowIndex >= 0)
+				NewState("Edit " + m_Grid.Columns[e.ColumnIndex].HeaderText);
+		}
+
+		// a click on a column header sorted the table (only while editing is allowed)
+		void Grid_Sorted(object sender, EventArgs e)
+		{
+			if (!m_Doc.bAllowEdit)
+				return;
+			m_Doc.OnSorted(m_Handler.eMode, m_Grid.SortedColumn.DataPropertyName);
+			NewState("Sort " + m_Grid.SortedColumn.HeaderText);
+		}
+
+		/// <summary>
+		/// Messages GridCtlHandler posts to hWndSink: 1058 rows were added to table wParam;
+		/// 1059 right click, 1060 Shift+F10, 1061 Apps key ask for the grid's context menu.
+		/// </summary>
+		public void OnPostedMessage(uint msg, uint wParam, int lParam)
+		{
+			if (m_Doc == null)
+				return;
+			if (msg == 1058)
+			{
+				NewState("Add profiles");
+				UpdateView();
+			}
+			else if (msg >= 1059 && msg <= 1061)
+			{
+				Point P = m_Grid.PointToClient(Cursor.Position);
+				if (msg != 1059 && m_Grid.CurrentCell != null)
+				{
+					Rectangle R = m_Grid.GetCellDisplayRectangle(m_Grid.CurrentCell.ColumnIndex, m_Grid.CurrentCell.RowIndex, false);
+					P = new Point(R.Left, R.Bottom);
+				}
+				m_GridMenu.Show(m_Grid, P);
+			}
+		}
+#endregion
+
+		// small dialog asking one value, with a check box when strCheck is given
+		string Ask(string strTitle, string strValue, string strCheck, ref bool bCheck)
+		{
+			using (Form Dlg = new Form())
+			{
+				TextBox Txt = new TextBox { Text = strValue, Bounds = new Rectangle(8, 8, 264, 20) };
+				CheckBox Chk = new CheckBox { Text = strCheck, Checked = bCheck, Visible = strCheck != null, Bounds = new Rectangle(8, 34, 264, 20) };
+				Button Ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Bounds = new Rectangle(116, 60, 75, 24) };
+				Button Cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Bounds = new Rectangle(197, 60, 75, 24) };
+				Dlg.Text = strTitle;
+				Dlg.ClientSize = new Size(280, 92);
+				Dlg.FormBorderStyle = FormBorderStyle.FixedDialog;
+				Dlg.MinimizeBox = Dlg.MaximizeBox = Dlg.ShowInTaskbar = false;
+				Dlg.StartPosition = FormStartPosition.CenterParent;
+				Dlg.AcceptButton = Ok;
+				Dlg.CancelButton = Cancel;
+				Dlg.Controls.AddRange(new Control[] { Txt, Chk, Ok, Cancel });
+				if (Dlg.ShowDialog(this) != DialogResult.OK)
+					return null;
+				bCheck = Chk.Checked;
+				return Txt.Text;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Grid whose Rows.RemoveAt removes the bound item from its list, as .NET's grid does; Mono's
+	/// grid removes only its own row and keeps the item.
+	/// </summary>
+	internal class SrtGrid : DataGridView
+	{
+		protected override DataGridViewRowCollection CreateRowsInstance()
+		{
+			return new RowCollection(this);
+		}
+
+		class RowCollection : DataGridViewRowCollection
+		{
+			public RowCollection(DataGridView Grid) : base(Grid)
+			{
+			}
+
+			public override void RemoveAt(int iIndex)
+			{
+				System.Collections.IList List = DataGridView.DataSource as System.Collections.IList;
+				if (List != null)
+					List.RemoveAt(iIndex);
+				else
+					base.RemoveAt(iIndex);
+			}
+		}
+	}
+}
