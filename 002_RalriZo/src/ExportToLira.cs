@@ -108,6 +108,7 @@ public partial class ExportToLira : Autodesk.Revit.UI.IExternalCommand
     m_KmModel = (KmModel)KmCreator.New("Km.KmModel");
     m_KmModel.InitNew();
     m_BrepFinder.Initialize( CmdData.Application );
+    m_IniFileSec = ReadProfilesIni( Path.Combine( Utility.GetDir( LiraDirEnum.kSett ), "RevitProfiles.ini" ) );
     // Closes files left open by an earlier run, so the finder only holds the default set and the
     // user's list.
     m_SrtFinder.CloseFiles();
@@ -240,6 +241,10 @@ public partial class ExportToLira : Autodesk.Revit.UI.IExternalCommand
     
     try
     {
+      // The FE options are those the form stored on the document's project information.
+      Autodesk.Revit.DB.ExtensibleStorage.Schema Sch = ExportToLiraForm.GetOrCreateDefParsEStorageSchema();
+      Autodesk.Revit.DB.ExtensibleStorage.Entity Ent = GetDocument().ProjectInformation.GetEntity( Sch );
+      if( Ent.IsValid() ) ExportToLiraForm.ReadSapfirOptions( Sch, Ent, ref m_FeaOps );
       // The selected tab picks the target: S2L and Visor, or LiraKm, IFC and Sapfir.
       if( m_s_Frm.tab.SelectedTab == m_s_Frm.tabPageLira )
       {
@@ -560,8 +565,8 @@ public partial class ExportToLira : Autodesk.Revit.UI.IExternalCommand
             
             // допустимое перемещение узла 1
             int iXtra = 0;
-            // Start releases go only on the first segment of a curve.
-            if( i == 1 )
+            // Start releases go only on the first segment of the member's first curve.
+            if( i == 1 && Crv == Crvs[0] )
             {
               iXtra |= 1 * AnMdl.get_Parameter( (BuiltInParameter)BUILTIN_SUPPORT_DISPLACEMENT_X1 ).AsInteger();
               iXtra |= 2 * AnMdl.get_Parameter( (BuiltInParameter)BUILTIN_SUPPORT_DISPLACEMENT_Y1 ).AsInteger();
@@ -571,7 +576,7 @@ public partial class ExportToLira : Autodesk.Revit.UI.IExternalCommand
               iXtra |= 32 * AnMdl.get_Parameter( (BuiltInParameter)BUILTIN_SUPPORT_ROTATION_Z1 ).AsInteger();
             }
             // допустимое перемещение узла 2
-            if( i == Sz-1 )
+            if( i == Sz-1 && Crv == Crvs[Crvs.Count-1] )
             {
               iXtra |= 256 * AnMdl.get_Parameter( (BuiltInParameter)BUILTIN_SUPPORT_DISPLACEMENT_X2 ).AsInteger();
               iXtra |= 512 * AnMdl.get_Parameter( (BuiltInParameter)BUILTIN_SUPPORT_DISPLACEMENT_Y2 ).AsInteger();
@@ -633,10 +638,10 @@ public partial class ExportToLira : Autodesk.Revit.UI.IExternalCommand
       {
         PlSec = FindPlateSectionAP( T, AnMdl );
         m_PanelSecs[T] = PlSec;
-        if( PlSec != null )
-        {
-          Thk = PlSec.Thickness;
-        }
+      }
+      if( PlSec != null )
+      {
+        Thk = PlSec.Thickness;
       }
       KmUcs UCS = Contour.DefinePlane( new CurveEnumeratorCurveArray( Cs ) );
 
@@ -686,10 +691,10 @@ public partial class ExportToLira : Autodesk.Revit.UI.IExternalCommand
       {
         PlSec = FindPlateSection( FlrTyp, FlrTyp.GetCompoundStructure().GetLayers(), Flr );
         m_FloorSecs[FlrTyp] = PlSec;
-        if( PlSec != null )
-        {
-          Thk = PlSec.Thickness;
-        }
+      }
+      if( PlSec != null )
+      {
+        Thk = PlSec.Thickness;
       }
       KmUcs UCS = Contour.DefinePlane( new CurveEnumeratorCurveArray( Cs ) );
       

@@ -294,7 +294,7 @@ namespace RalriZo
 	            new ParData(RalriZo.Properties.Resources.PARS_PLATE_TRI_OPTS, RalriZo.Properties.Resources.PARS_PLATE_TRI_OPTS_DESCR, m_s_GuidOptTriOpts, iStrParDataType),
 	            new ParData(RalriZo.Properties.Resources.PARS_BAR_DIV_STEP, RalriZo.Properties.Resources.PARS_BAR_DIV_STEP_DESCR, m_s_GuidDefBarLen, iDoubleParDataType),
 
-                new ParData(RalriZo.Properties.Resources.SETT_NAME_EPS_COINC1, RalriZo.Properties.Resources.SETT_DESCR_EPS_COINC2, m_s_GuidEpsCoinc1, iDoubleParDataType),
+                new ParData(RalriZo.Properties.Resources.SETT_NAME_EPS_COINC1, RalriZo.Properties.Resources.SETT_DESCR_EPS_COINC1, m_s_GuidEpsCoinc1, iDoubleParDataType),
 				new ParData(RalriZo.Properties.Resources.SETT_NAME_EPS_COINC2, RalriZo.Properties.Resources.SETT_DESCR_EPS_COINC2, m_s_GuidEpsCoinc2, iDoubleParDataType),
 
 				new ParData(RalriZo.Properties.Resources.SETT_NAME_ARB1, RalriZo.Properties.Resources.SETT_DESCR_ARB, m_s_GuidArb1, iBoolParDataType),
@@ -427,7 +427,10 @@ namespace RalriZo
 
 		private void buttonOptions_Click(object sender, EventArgs e)
 		{
-			Process.Start("notepad.exe", Utility.GetDir(LiraDirEnum.kSett) + @"\KmRst.ini");
+			// The editor is looked up on the PATH; a missing one is reported, not thrown. The path is
+			// quoted, so spaces and backslashes reach the editor as they are.
+			try { Process.Start(new ProcessStartInfo("notepad.exe", "\"" + Utility.GetDir(LiraDirEnum.kSett) + @"\KmRst.ini""") { UseShellExecute = false }); }
+			catch (Win32Exception ex) { MessageBox.Show(ex.Message, RalriZo.Properties.Resources.LIRA_SAPR, MessageBoxButtons.OK, MessageBoxIcon.Error); }
 		}
 
         private void buttonOptions2_Click(object sender, EventArgs e)
@@ -588,9 +591,10 @@ namespace RalriZo
 					if (strBarDiv != null && strBarDiv.Length == 0)
 					{
 						Parameter elParam1 = analytEl.get_Parameter(m_s_GuidDefBarLen);
-						if (elParam1 != null)
+						// The step is stored as a number; 0 means none of its own, as the export reads it.
+						if (elParam1 != null && elParam1.AsDouble() != 0)
 						{
-							strBarDiv = elParam1.AsString();
+							strBarDiv = Utility.ToStringC_G(elParam1.AsDouble());
 						}
 					}
 					if (strTriOpts != null && strTriOpts.Length == 0)
@@ -931,7 +935,10 @@ namespace RalriZo
 
 		private void buttonEdit_Click(object sender, EventArgs e)
 		{
-			Process.Start("notepad.exe", Utility.GetDir(LiraDirEnum.kSett) + @"\RevitProfiles.ini");
+			// The editor is looked up on the PATH; a missing one is reported, not thrown. The path is
+			// quoted, so spaces and backslashes reach the editor as they are.
+			try { Process.Start(new ProcessStartInfo("notepad.exe", "\"" + Utility.GetDir(LiraDirEnum.kSett) + @"\RevitProfiles.ini""") { UseShellExecute = false }); }
+			catch (Win32Exception ex) { MessageBox.Show(ex.Message, RalriZo.Properties.Resources.LIRA_SAPR, MessageBoxButtons.OK, MessageBoxIcon.Error); }
 		}
 
 		private void buttonApplyRcNorms_Click(object sender, EventArgs e)

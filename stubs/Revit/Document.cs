@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
 {
-  public class Document
+  public partial class Document
   {
     readonly Dictionary<ElementId,Element> m_Els = new Dictionary<ElementId,Element>();
     int m_iNextId = 1000;

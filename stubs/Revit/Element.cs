@@ -8,7 +8,7 @@ using Autodesk.Revit.DB.ExtensibleStorage;
 
 namespace Autodesk.Revit.DB
 {
-  public class Element
+  public partial class Element
   {
     readonly List<Parameter> m_Pars = new List<Parameter>();
     readonly Dictionary<Guid,Entity> m_Entities = new Dictionary<Guid,Entity>();
@@ -146,7 +146,7 @@ namespace Autodesk.Revit.DB
     public IEnumerator GetEnumerator() { return m_Pars.GetEnumerator(); }
   }
 
-  public abstract class Definition
+  public abstract partial class Definition
   {
     protected Definition( string Name ) { this.Name = Name; }
     public string Name { get; }
@@ -155,7 +155,7 @@ namespace Autodesk.Revit.DB
   /// <summary>
   /// A parameter definition of the host or of a family: by name, or a built-in one by its id.
   /// </summary>
-  public class InternalDefinition : Definition
+  public partial class InternalDefinition : Definition
   {
     public InternalDefinition( string Name, BuiltInParameter Bip = BuiltInParameter.INVALID ) : base( Name )
     {

@@ -37,7 +37,7 @@ namespace Autodesk.Revit.DB
     public Material( string Name ) : base( Name ) {}
   }
 
-  public class CompoundStructureLayer {}
+  public partial class CompoundStructureLayer {}
 
   public class CompoundStructure
   {

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
 {
-  public class ExternalDefinition : Definition
+  public partial class ExternalDefinition : Definition
   {
     internal ExternalDefinition( ExternalDefinitionCreationOptions Opts ) : base( Opts.Name )
     {

@@ -16,7 +16,7 @@ namespace Autodesk.Revit.DB.Structure
     public ElementId MaterialId { get; set; }
   }
 
-  public class AnalyticalMember : AnalyticalElement
+  public partial class AnalyticalMember : AnalyticalElement
   {
     readonly Curve m_Curve;
     public AnalyticalMember( string Name, Curve Crv ) : base( Name, BuiltInCategory.OST_AnalyticalMember ) { m_Curve = Crv; }
@@ -24,7 +24,7 @@ namespace Autodesk.Revit.DB.Structure
     public Curve GetCurve() { return m_Curve; }
   }
 
-  public class AnalyticalPanel : AnalyticalElement
+  public partial class AnalyticalPanel : AnalyticalElement
   {
     public AnalyticalPanel( string Name ) : base( Name, BuiltInCategory.OST_AnalyticalPanel ) {}
     public double Thickness { get; set; }

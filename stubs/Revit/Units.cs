@@ -15,7 +15,7 @@ namespace Autodesk.Revit.DB
     public override string ToString() { return TypeId; }
   }
 
-  public static class SpecTypeId
+  public static partial class SpecTypeId
   {
     public static ForgeTypeId Number { get; } = new ForgeTypeId( "spec:number" );
 

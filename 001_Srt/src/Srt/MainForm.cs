@@ -97,6 +97,7 @@ namespace Srt
 				int i = iCode;
 				Item(m_NewMenu.DropDownItems, KindName(iCode), () => NewDoc(i));
 			}
+			Item(m_NewMenu.DropDownItems, "Custom", () => NewDoc(c_iCustKind));
 			Item(m_FileMenu.DropDownItems, "&Open...", OpenDlg);
 			m_FileMenu.DropDownItems.Add(new ToolStripSeparator());
 			Item(m_FileMenu.DropDownItems, "E&xit", Close);
@@ -127,6 +128,14 @@ namespace Srt
 			Item(Db, "&G...", () => AskValue("G", m_Doc.GetG(), m_Doc.SetG), () => true);
 			Item(Db, "&Density...", () => AskValue("Density", m_Doc.GetRo(), m_Doc.SetRo), () => true);
 			Item(Db, "&Font...", FontDlg, () => true);
+
+			// the columns of a custom database (SupportConstructorMode); Edit and Delete act on the
+			// current column
+			ToolStripItemCollection Cols = TopMenu("&Columns").DropDownItems;
+			Func<bool> fCol = () => m_Doc.bAllowEdit && m_Grid.CurrentCell != null && m_Doc.CanEditCol(m_Handler.eMode, m_Grid.CurrentCell.OwningColumn.DisplayIndex);
+			Item(Cols, "&Insert...", () => ColumnDlg(false), () => m_Doc.SupportConstructorMode() && m_Doc.bAllowEdit);
+			Item(Cols, "&Edit...", () => ColumnDlg(true), fCol);
+			Item(Cols, "&Delete", DeleteColumn, fCol);
 		}
 
 		// the grid's entries, in the Edit menu and in the grid's context menu
@@ -248,7 +257,7 @@ namespace Srt
 				return;
 			}
 			TableEnum eMode = m_Handler.eMode;
-			Text = "Srt - " + (m_strPath ?? m_Doc.Notes.eProfType + " (new)") + " - " + s_strTables[(int)eMode];
+			Text = "Srt - " + (m_strPath ?? (m_Doc is SrtDbCust ? "Custom" : m_Doc.Notes.eProfType.ToString()) + " (new)") + " - " + s_strTables[(int)eMode];
 			// GetPicture draws profiles and combinations only
 			m_Pic.Image = eMode == TableEnum.TeMaterials ? null : m_Doc.GetPicture(eMode);
 		}
@@ -312,6 +321,96 @@ namespace Srt
 			m_Doc.Notes.Font = F;
 			m_Handler.UpdateFont();
 			NewState("Font");
+		}
+#endregion
+
+#region Columns
+		// the code CreateNew makes a custom database of: any code that is not a standard kind
+		internal const int c_iCustKind = 0;
+
+		// shows the table again with its new columns
+		void Rebind()
+		{
+			m_Grid.DataSource = null;
+			SetMode(m_Handler.eMode);
+		}
+
+		// iOrder counts the grid's columns; the column count appends
+		internal void InsertColumn(string strTitle, string strDescr, ColumnEnum eType, int iOrder, UnitsAttribute Units)
+		{
+			if (!m_Grid.EndEdit())
+				return;
+			m_Doc.InsertColumn(m_Handler.eMode, strTitle, strDescr, eType, iOrder, Units);
+			Rebind();
+			NewState("Insert column " + strTitle);
+		}
+
+		// changes the current column
+		internal void SetColumn(string strTitle, string strDescr, ColumnEnum eType, UnitsAttribute Units)
+		{
+			if (!m_Grid.EndEdit())
+				return;
+			m_Doc.SetColumnData(m_Handler.eMode, m_Handler.GetCurrentColumn(), strTitle, strDescr, eType, Units);
+			Rebind();
+			NewState("Edit column " + strTitle);
+		}
+
+		internal void DeleteColumn()
+		{
+			if (!m_Handler.ColumnDelete())
+				return;
+			Rebind();
+			NewState("Delete column");
+		}
+
+		// title, description, type, order (on insert) and units ("category/kind", empty for none)
+		void ColumnDlg(bool bEdit)
+		{
+			string strTitle = "", strDescr = "";
+			ColumnEnum eType = ColumnEnum.CE_String;
+			UnitsAttribute Units = null;
+			if (bEdit)
+				m_Doc.GetColumnData(m_Handler.eMode, m_Handler.GetCurrentColumn(), ref strTitle, ref strDescr, &eType, ref Units);
+			using (Form Dlg = new Form())
+			{
+				TableLayoutPanel P = new TableLayoutPanel { ColumnCount = 2, Dock = DockStyle.Fill, AutoSize = true };
+				TextBox Title = new TextBox { Text = strTitle, Width = 200 }, Descr = new TextBox { Text = strDescr, Width = 200 };
+				TextBox Unit = new TextBox { Text = Units == null ? "" : Units.Category + "/" + Units.Kind, Width = 200 };
+				ComboBox Type = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 200 };
+				Type.Items.AddRange(new object[] { ColumnEnum.CE_String, ColumnEnum.CE_Int, ColumnEnum.CE_Double });
+				Type.SelectedItem = eType;
+				// the added columns stand after the fixed ones
+				int iMin = 0;
+				while (iMin < m_Grid.ColumnCount && !m_Doc.CanEditCol(m_Handler.eMode, iMin))
+					iMin++;
+				NumericUpDown Order = new NumericUpDown { Minimum = iMin, Maximum = m_Grid.ColumnCount, Value = m_Grid.ColumnCount, Enabled = !bEdit, Width = 200 };
+				Button Ok = new Button { Text = "OK", DialogResult = DialogResult.OK }, Cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+				foreach (Control[] Row in new Control[][] { new Control[] { new Label { Text = "Title" }, Title }, new Control[] { new Label { Text = "Description" }, Descr },
+					new Control[] { new Label { Text = "Type" }, Type }, new Control[] { new Label { Text = "Order" }, Order }, new Control[] { new Label { Text = "Units" }, Unit }, new Control[] { Ok, Cancel } })
+					P.Controls.AddRange(Row);
+				Dlg.Text = bEdit ? "Edit column" : "Insert column";
+				Dlg.ClientSize = new Size(320, 190);
+				Dlg.FormBorderStyle = FormBorderStyle.FixedDialog;
+				Dlg.StartPosition = FormStartPosition.CenterParent;
+				Dlg.AcceptButton = Ok;
+				Dlg.CancelButton = Cancel;
+				Dlg.Controls.Add(P);
+				if (Dlg.ShowDialog(this) != DialogResult.OK)
+					return;
+				int iSlash = Unit.Text.IndexOf('/');
+				Units = iSlash < 0 ? null : new UnitsAttribute(Unit.Text.Substring(0, iSlash), Unit.Text.Substring(iSlash + 1));
+				try
+				{
+					if (bEdit)
+						SetColumn(Title.Text, Descr.Text, (ColumnEnum)Type.SelectedItem, Units);
+					else
+						InsertColumn(Title.Text, Descr.Text, (ColumnEnum)Type.SelectedItem, (int)Order.Value, Units);
+				}
+				catch (Exception e)
+				{
+					MessageBox.Show(this, e.Message, Text);
+				}
+			}
 		}
 #endregion
 

@@ -57,6 +57,14 @@ namespace Srt {
             iIndex = i;
         }
 
+        // the column's definition; its display order and title make the View attribute, so the
+        // column stands after the fixed properties
+        public PropertyData Data;
+
+        public override AttributeCollection Attributes {
+            get { return Data == null ? base.Attributes : new AttributeCollection(new ViewAttribute(Data.Order, 0, Data.Name)); }
+        }
+
         /// <summary>
         /// Obj must implement IPropertyList, otherwise the cast throws InvalidCastException.
         /// </summary>
@@ -131,7 +139,7 @@ namespace Srt {
             m_Data = D;
             Nm = D.Name;
             iI = D.Index;
-            m_Descr = new PropertyListDescriptor(iI, Nm, GetValueType(D.eType));
+            m_Descr = new PropertyListDescriptor(iI, Nm, GetValueType(D.eType)) { Data = D };
             GC.KeepAlive(this);
         }
 
@@ -139,7 +147,7 @@ namespace Srt {
             m_Data = D;
             String Nm = D.Name;
             int iI = D.Index;
-            m_Descr = new PropertyListDescriptor(iI, Nm, GetValueType(D.eType));
+            m_Descr = new PropertyListDescriptor(iI, Nm, GetValueType(D.eType)) { Data = D };
             GC.KeepAlive(this);
         }
 
@@ -155,7 +163,7 @@ namespace Srt {
             m_Data = D;
             String Nm = D.Name;
             int iI = D.Index;
-            m_Descr = new PropertyListDescriptor(iI, Nm, GetValueType(D.eType));
+            m_Descr = new PropertyListDescriptor(iI, Nm, GetValueType(D.eType)) { Data = D };
             GC.KeepAlive(this);
         }
 

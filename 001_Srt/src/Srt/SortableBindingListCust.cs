@@ -12,7 +12,7 @@ namespace Srt
 	/// </summary>
 	[Serializable]
 	[DefaultMember("Item")]
-	class SortableBindingListCust<TElem> : SortableBindingList<TElem>, ITableCust where TElem : class, IPropertyList, new()
+	class SortableBindingListCust<TElem> : SortableBindingList<TElem>, ITableCust, ITypedList where TElem : class, IPropertyList, new()
 	{
 		public SortableBindingListCust(ValueRef<bool> AllowSrt) 
 			: base(AllowSrt)
@@ -70,7 +70,8 @@ namespace Srt
 					throw new Exception(Module1.Format(172, D.Name));
 			}
 
-			// The returned count is discarded here.
+			// The returned count is discarded here: D.Index counts the added columns only (as in
+			// SetPropertyData and DeleteProperty), so the fixed properties do not shift it.
 			GetElemBasePropertyCount();
 			if (D.Index < 0 || D.Index > m_PropDescrs.Count)
 				throw new IndexOutOfRangeException();
@@ -229,6 +230,39 @@ namespace Srt
 			base.OnAddingNew(e);
 		}
 
+		/// <summary>
+		/// The columns bound controls show, also for an empty list: the fixed properties, then the
+		/// added columns.
+		/// </summary>
+		public PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] listAccessors)
+		{
+			return ((ICustomTypeDescriptor)NewElem()).GetProperties();
+		}
+
+		public string GetListName(PropertyDescriptor[] listAccessors)
+		{
+			return typeof(TElem).Name;
+		}
+
+		public int GetPropertyCount()
+		{
+			return m_PropDescrs.Count;
+		}
+
 		protected List<PropertyListItemDescriptor> m_PropDescrs; 
 	};
+
+	// the members of a table with user-defined columns that the database calls
+	internal partial interface ITableCust
+	{
+		void InsertProperty(PropertyData D);
+		PropertyListItemDescriptor GetProperty(int i);
+		int GetPropertyCount();
+		int GetElemBasePropertyCount();
+		PropertyListItemDescriptor GetPropertyData(string Name);
+		PropertyListItemDescriptor GetPropertyData(int iCol);
+		void SetPropertyData(PropertyData Dat);
+		void DeleteProperty(int iIndex);
+		void RestoreDescriptions();
+	}
 }

@@ -49,6 +49,24 @@ namespace Srt
 	{
 		public SrtProfileBase m_Prof;
 		public SrtMaterialBase m_Mat;
+
+		// the name of the profile; a custom profile, which has no name, goes by its first column
+		[View(0, 0, "Profile")]
+		public string Profile
+		{
+			get
+			{
+				SrtProfileStdBase P = m_Prof as SrtProfileStdBase;
+				IPropertyList L = m_Prof as IPropertyList;
+				return P != null ? P.Name : L != null ? L.GetPropertyList(0).ToString() : null;
+			}
+		}
+
+		[View(1, 0, "Material")]
+		public string Material
+		{
+			get { return m_Mat == null ? null : m_Mat.m_Name; }
+		}
 	}
 
 	// point of a profile sketch

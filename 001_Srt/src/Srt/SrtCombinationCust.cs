@@ -75,5 +75,14 @@ namespace Srt {
     class SrtCombinationCust : CombinationPropertyListBase  {
         public SrtCombinationCust() : base() {
         }
+        // the values of the user columns are saved; after loading the rows get the column list
+        // again (SortableBindingListCust.RestoreDescriptions), the profile and the material are
+        // linked again by SrtDbBase.LoadState
+        protected SrtCombinationCust(System.Runtime.Serialization.SerializationInfo Info, System.Runtime.Serialization.StreamingContext Ctx) {
+            PropertyList = (List<Object>)Info.GetValue("PropertyList", typeof(List<Object>));
+        }
+        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo Info, System.Runtime.Serialization.StreamingContext Ctx) {
+            Info.AddValue("PropertyList", PropertyList);
+        }
     }
 }

@@ -19,7 +19,10 @@ namespace Srt
 			try
 			{
 				p = CreateNew(Rd.Kind, true);
-				((SrtDbStdBase)p).ReadFile();
+				if (p is SrtDbCust)
+					((SrtDbCust)p).ReadFile(Rd);
+				else
+					((SrtDbStdBase)p).ReadFile();
 				return p;
 			}
 			catch

@@ -31,7 +31,7 @@ namespace Srt
 	}
 
 	// a table with user-defined columns
-	internal interface ITableCust
+	internal partial interface ITableCust
 	{
 	}
 }

@@ -87,5 +87,15 @@ namespace Srt {
     class SrtMaterialCust : MaterialPropertyListBase  {
         public SrtMaterialCust() : base() {
         }
+        // the name and the values of the user columns are saved; the rows get the column list
+        // again after loading (SortableBindingListCust.RestoreDescriptions)
+        protected SrtMaterialCust(System.Runtime.Serialization.SerializationInfo Info, System.Runtime.Serialization.StreamingContext Ctx) {
+            PropertyList = (List<Object>)Info.GetValue("PropertyList", typeof(List<Object>));
+            m_Name = Info.GetString("Name");
+        }
+        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo Info, System.Runtime.Serialization.StreamingContext Ctx) {
+            Info.AddValue("PropertyList", PropertyList);
+            Info.AddValue("Name", m_Name);
+        }
     }
 }

@@ -74,6 +74,14 @@ namespace Srt {
     class SrtProfileCust : ProfilePropertyListBase  {
         public SrtProfileCust() : base() {
         }
+        // the values of the user columns are saved; the rows get the column list again after
+        // loading (SortableBindingListCust.RestoreDescriptions)
+        protected SrtProfileCust(System.Runtime.Serialization.SerializationInfo Info, System.Runtime.Serialization.StreamingContext Ctx) {
+            PropertyList = (List<Object>)Info.GetValue("PropertyList", typeof(List<Object>));
+        }
+        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo Info, System.Runtime.Serialization.StreamingContext Ctx) {
+            Info.AddValue("PropertyList", PropertyList);
+        }
     }
     
 }

@@ -34,7 +34,8 @@ namespace RalriZo.Properties
 
     internal static string SETT_NAME_EPS_COINC1 { get { return "Tolerance of coincident nodes of bar"; } }
     internal static string SETT_NAME_EPS_COINC2 { get { return "Tolerance of coincident nodes of plate"; } }
-    internal static string SETT_DESCR_EPS_COINC2 { get { return "Nodes closer than this, m, are joined"; } }
+    internal static string SETT_DESCR_EPS_COINC1 { get { return "Nodes of the bar closer than this, m, are joined"; } }
+    internal static string SETT_DESCR_EPS_COINC2 { get { return "Nodes of the plate closer than this, m, are joined"; } }
     internal static string SETT_NAME_ARB1 { get { return "Rigid body of bar"; } }
     internal static string SETT_NAME_ARB2 { get { return "Rigid body of plate"; } }
     internal static string SETT_DESCR_ARB { get { return "The element is modelled as a rigid body"; } }
