@@ -14,6 +14,7 @@ namespace Srt
 			m_Ctl = Ctl;
 			m_Ctl.MouseClick += Grid_MouseClick;
 			m_Ctl.KeyDown += Grid_KeyDown;
+			m_Ctl.CellEndEdit += Grid_CellEndEdit;
 		}
 
 		// shows table eMode of the document, keeping the current cell where it can
@@ -37,6 +38,7 @@ namespace Srt
 					DataGridViewColumn Col = P.PropertyType == typeof(bool) ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
 					Col.Name = Col.DataPropertyName = Col.HeaderText = P.Name;
 					Col.ValueType = P.PropertyType;
+					Col.ReadOnly = P.IsReadOnly;
 					m_Ctl.Columns.Add(Col);
 				}
 				m_Ctl.DataSource = Table;
@@ -46,7 +48,6 @@ namespace Srt
 			m_Ctl.Font = Doc.Notes.Font;
 			m_Ctl.ColumnHeadersDefaultCellStyle.Font = Doc.Notes.Font;
 			SetCurrentCol();
-			GC.KeepAlive(this);
 		}
 
 		static int ViewOrder(PropertyDescriptor P)

@@ -145,7 +145,6 @@ namespace Srt
 			}
 			if (Doc.bAutoValidateMode)
 				ValidateRow(iRow);
-			GC.KeepAlive(this);
 		}
 	}
 }
