@@ -1,5 +1,6 @@
-// Stands in for the analysis program's viewer and modeller (host programs): it notes the name it
-// was started under and its arguments in opened.log beside itself, then exits.
+// Stands in for the analysis program's viewer and modeller, the system's text editor and the help
+// viewer (host programs): it notes the name it was started under and its arguments in opened.log
+// beside itself, then exits.
 using System;
 using System.IO;
 using System.Reflection;

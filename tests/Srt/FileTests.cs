@@ -165,5 +165,30 @@ namespace Tests.Srt
 				}
 			}
 		}
+
+		// profiles of another file join the profile table, with a combination for each steel grade
+		[Fact]
+		public void ProfilesOfAnotherFileAreAddedWithTheirCombinations()
+		{
+			string strPath = Path.Combine(m_Dir, "other.srt");
+			SrtDbBase Other = SrtDbBase.CreateNew(300, true);
+			Other.AddRows(TableEnum.TeProfiles, 2);
+			((SrtProfileStdBase)Other.GetTable(TableEnum.TeProfiles)[0]).Name = "Q0";
+			((SrtProfileStdBase)Other.GetTable(TableEnum.TeProfiles)[1]).Name = "Q1";
+			SaveAndOpen(Other, strPath).Dispose();
+
+			using (MainForm F = new MainForm())
+			{
+				IntPtr h = F.Handle;
+				F.NewDoc(300);
+				F.AllowEdit(true);
+				F.SetMode(TableEnum.TeMaterials);
+				F.AddRow();
+				F.AddProfs(strPath);
+				IList Profs = F.m_Doc.GetTable(TableEnum.TeProfiles);
+				Assert.Equal(new[] { "Q0", "Q1" }, new[] { ((SrtProfileStdBase)Profs[0]).Name, ((SrtProfileStdBase)Profs[1]).Name });
+				Assert.Equal(2, F.m_Doc.GetTable(TableEnum.TeCombs).Count);
+			}
+		}
 	}
 }

@@ -99,6 +99,11 @@ namespace Srt
 			}
 			Item(m_NewMenu.DropDownItems, "Custom", () => NewDoc(c_iCustKind));
 			Item(m_FileMenu.DropDownItems, "&Open...", OpenDlg);
+			Item(m_FileMenu.DropDownItems, "&Save", () => Save(), () => true);
+			Item(m_FileMenu.DropDownItems, "Save &as...", () => SaveAsDlg(), () => true);
+			m_FileMenu.DropDownItems.Add(new ToolStripSeparator());
+			Item(m_FileMenu.DropDownItems, "Export &KCC files...", ExportKccDlg, () => m_Doc is SrtDbStdBase && m_Handler.eMode == TableEnum.TeProfiles);
+			Item(m_FileMenu.DropDownItems, "Add &profiles...", AddProfsDlg, () => m_Doc.bAllowEdit && m_Handler.eMode == TableEnum.TeProfiles);
 			m_FileMenu.DropDownItems.Add(new ToolStripSeparator());
 			Item(m_FileMenu.DropDownItems, "E&xit", Close);
 
@@ -206,12 +211,120 @@ namespace Srt
 		}
 
 		/// <summary>
-		/// The one place that opens a file (command line and File → Open): the issue "Srt: open and
-		/// save .srt files" reads strPath into a database here and shows it with SetDoc(Db, strPath).
+		/// The one place that opens a file (command line and File → Open).
 		/// </summary>
 		internal void OpenFile(string strPath)
 		{
-			MessageBox.Show(this, "Opening .srt files is not available yet: " + strPath, "Srt");
+			SrtDbBase Db;
+			try
+			{
+				Db = SrtDbBase.OpenFile(strPath);
+			}
+			catch (Exception e)
+			{
+				MessageBox.Show(this, strPath + ": " + e.Message, "Srt");
+				return;
+			}
+			SetDoc(Db, strPath);
+		}
+
+		// saves to the file the database was opened from or last saved to; asks one if none
+		internal bool Save()
+		{
+			return m_strPath == null ? SaveAsDlg() : SaveAs(m_strPath);
+		}
+
+		bool SaveAsDlg()
+		{
+			using (SaveFileDialog Dlg = new SaveFileDialog())
+			{
+				Dlg.Filter = "Srt (*.srt)|*.srt|*.*|*.*";
+				Dlg.DefaultExt = "srt";
+				return Dlg.ShowDialog(this) == DialogResult.OK && SaveAs(Dlg.FileName);
+			}
+		}
+
+		internal bool SaveAs(string strPath)
+		{
+			if (!m_Grid.EndEdit())
+				return false;
+			try
+			{
+				fixed (char* p = strPath)
+					m_Doc.SaveToFile(p);
+			}
+			catch (Exception e)
+			{
+				MessageBox.Show(this, strPath + ": " + e.Message, Text);
+				return false;
+			}
+			m_strPath = strPath;
+			UpdateView();
+			return true;
+		}
+
+		void ExportKccDlg()
+		{
+			using (FolderBrowserDialog Dlg = new FolderBrowserDialog())
+			{
+				if (Dlg.ShowDialog(this) == DialogResult.OK)
+					ExportKcc(Dlg.SelectedPath);
+			}
+		}
+
+		// writes the KCC files of the profiles in the selected rows into strFolder
+		internal void ExportKcc(string strFolder)
+		{
+			System.Collections.IList Profs = m_Doc.GetTable(TableEnum.TeProfiles);
+			SortedSet<int> Rows = new SortedSet<int>();
+			foreach (DataGridViewCell C in m_Grid.SelectedCells)
+				if (C.RowIndex >= 0 && C.RowIndex < Profs.Count)
+					Rows.Add(C.RowIndex);
+			try
+			{
+				foreach (int iRow in Rows)
+					((SrtDbStdBase)m_Doc).SaveKccFile(strFolder, (SrtProfileStdBase)Profs[iRow]);
+			}
+			catch (Exception e)
+			{
+				MessageBox.Show(this, e.Message, Text);
+			}
+		}
+
+		void AddProfsDlg()
+		{
+			using (OpenFileDialog Dlg = new OpenFileDialog())
+			{
+				Dlg.Filter = "Srt (*.srt)|*.srt|*.*|*.*";
+				if (Dlg.ShowDialog(this) == DialogResult.OK)
+					AddProfs(Dlg.FileName);
+			}
+		}
+
+		// adds the profiles of the file strPath, a database of the same kind, to the profile
+		// table; the combinations with the steel grades follow
+		internal void AddProfs(string strPath)
+		{
+			SrtDbBase Other;
+			try
+			{
+				Other = SrtDbBase.OpenFile(strPath);
+			}
+			catch (Exception e)
+			{
+				MessageBox.Show(this, strPath + ": " + e.Message, Text);
+				return;
+			}
+			using (Other)
+			{
+				if (Other.GetRowType(TableEnum.TeProfiles) != m_Doc.GetRowType(TableEnum.TeProfiles))
+				{
+					MessageBox.Show(this, strPath + ": the profiles are of another kind.", Text);
+					return;
+				}
+				SetMode(TableEnum.TeProfiles);
+				m_Handler.AddProfs(new System.Collections.ArrayList(Other.GetTable(TableEnum.TeProfiles)));
+			}
 		}
 
 		// shows Doc (read from strPath, or new when strPath is null) in place of the current one

@@ -7,8 +7,10 @@
 //   beam|column <Family>:<Type> x1 y1 z1 x2 y2 z2 [<Material>]
 //   floor <Type> thk=<t> material=<Material> x y z x y z x y z ...
 //   panel <Name> thk=<t> material=<Material> x y z x y z x y z ...
+//   select <Id> [<Id> ...]      (the user's selection: ids in the order elements are added, from 1001)
 // A beam or column is a family instance with its analytical member; a floor gets its analytical
-// panel with the same contour; a panel stands alone.
+// panel with the same contour; a panel stands alone. A material with analysis data (parameters)
+// also goes into the modeller's material set.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -23,12 +25,12 @@ namespace RevitHost
     /// <summary>
     /// The document of the model file; its title is the file name with ".rvt", as a saved project.
     /// </summary>
-    public static Document Read( string strFile )
+    public static Document Read( string strFile, ICollection<ElementId> Selected = null )
     {
-      return Read( Path.GetFileNameWithoutExtension( strFile ) + ".rvt", File.ReadAllLines( strFile ) );
+      return Read( Path.GetFileNameWithoutExtension( strFile ) + ".rvt", File.ReadAllLines( strFile ), Selected );
     }
 
-    public static Document Read( string strTitle, IEnumerable<string> Lines )
+    public static Document Read( string strTitle, IEnumerable<string> Lines, ICollection<ElementId> Selected = null )
     {
       Document Doc = new Document( strTitle );
       Dictionary<string,Element> Named = new Dictionary<string,Element>();
@@ -48,6 +50,7 @@ namespace RevitHost
               break;
             case "material":
               AddParams( Named[W[1]] = Doc.Add( new Material( W[1] ) ), W, 2 );
+              Sapfir.SapfirApplication.Materials.Add( W[1], W.Length > 2 );
               break;
             case "symbol":
               AddSymbol( Doc, Named, W );
@@ -59,6 +62,14 @@ namespace RevitHost
             case "floor":
             case "panel":
               AddPlate( Doc, Named, W );
+              break;
+            case "select":
+              for( int i = 1; i < W.Length; i++ )
+              {
+                ElementId Id = new ElementId( (int)Num( W[i] ) );
+                if( Doc.GetElement( Id ) == null ) throw new FormatException( "no element " + W[i] );
+                Selected?.Add( Id );
+              }
               break;
             default:
               throw new FormatException( "unknown element " + W[0] );

@@ -1,8 +1,10 @@
 // Plays the host's part (stand-in for Revit): opens a model file as the active document, runs the
 // add-in's command as the host runs an external command, and keeps the host's message loop going
 // while the add-in's windows are open, running each raised external event's handler when idle.
+// The model file's select lines give the user's selection when the command starts.
 //   RevitHost.exe <model file>
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
@@ -21,7 +23,9 @@ namespace RevitHost
         Console.Error.WriteLine( "Usage: RevitHost <model file>" );
         return 2;
       }
-      UIApplication App = new UIApplication( new Autodesk.Revit.ApplicationServices.Application(), ModelReader.Read( Args[0] ) );
+      List<ElementId> Sel = new List<ElementId>();
+      UIApplication App = new UIApplication( new Autodesk.Revit.ApplicationServices.Application(), ModelReader.Read( Args[0], Sel ) );
+      App.ActiveUIDocument.Selection.SetElementIds( Sel );
       string strMsg = "";
       Result Res = RunCommand( App, ref strMsg );
       if( Res != Result.Succeeded )
