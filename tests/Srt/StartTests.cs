@@ -230,7 +230,7 @@ namespace Tests.Srt
 			using (MainForm F = Open())
 			{
 				F.SetFont(new Font("Tahoma", 20));
-				Assert.Equal(20, F.m_Grid.Font.Size);
+				Assert.Equal(20, F.m_Grid.Font.SizeInPoints, 0);
 			}
 		}
 

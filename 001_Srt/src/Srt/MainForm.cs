@@ -22,6 +22,7 @@ namespace Srt
 		internal readonly GridCtlHandler m_Handler = new GridCtlHandler();
 		internal readonly DataGridView m_Grid = new SrtGrid();
 		internal readonly PictureBox m_Pic = new PictureBox();
+		internal readonly Panel m_Sketch = new Panel();
 		internal readonly ContextMenuStrip m_GridMenu = new ContextMenuStrip();
 		readonly MenuStrip m_Menu = new MenuStrip();
 		readonly List<Action> m_Updates = new List<Action>();
@@ -32,7 +33,7 @@ namespace Srt
 
 		public MainForm()
 		{
-			Size = new Size(1000, 640);
+			Size = new Size(1200, 640);
 			m_Grid.Dock = DockStyle.Fill;
 			// rows are added and deleted through the menu: Mono's new-row line and Delete key lose
 			// or double the bound rows
@@ -44,10 +45,18 @@ namespace Srt
 			m_Pic.Width = 260;
 			m_Pic.SizeMode = PictureBoxSizeMode.Zoom;
 			m_Pic.BorderStyle = BorderStyle.Fixed3D;
+			// the sketch of the current profile, beside the picture
+			m_Sketch.Dock = DockStyle.Right;
+			m_Sketch.Width = 260;
+			m_Sketch.BorderStyle = BorderStyle.Fixed3D;
+			m_Sketch.BackColor = Color.White;
+			m_Sketch.Paint += Sketch_Paint;
+			m_Grid.CurrentCellChanged += (s, e) => m_Sketch.Invalidate();
 			m_Handler.Attach(m_Grid);
 			BuildMenu();
 			Controls.Add(m_Grid);
 			Controls.Add(m_Pic);
+			Controls.Add(m_Sketch);
 			Controls.Add(m_Menu);
 			MainMenuStrip = m_Menu;
 			UpdateView();
@@ -133,6 +142,12 @@ namespace Srt
 			Item(Db, "&G...", () => AskValue("G", m_Doc.GetG(), m_Doc.SetG), () => true);
 			Item(Db, "&Density...", () => AskValue("Density", m_Doc.GetRo(), m_Doc.SetRo), () => true);
 			Item(Db, "&Font...", FontDlg, () => true);
+
+			ToolStripItemCollection Data = TopMenu("Da&ta").DropDownItems;
+			Item(Data, "&Autocomplete selected rows", AutoComplete, () => m_Doc.bAllowEdit && m_Handler.eMode == TableEnum.TeProfiles);
+			Item(Data, "&Validate selected rows", m_Handler.ValidateSelectedRows, () => true);
+			Item(Data, "Validation &options...", () => m_Doc.ValidationOptionsDlg(), () => true);
+			Item(Data, "Autocomplete &settings...", AutocompleteSettingsDlg, () => true);
 
 			// the columns of a custom database (SupportConstructorMode); Edit and Delete act on the
 			// current column
@@ -373,6 +388,7 @@ namespace Srt
 			Text = "Srt - " + (m_strPath ?? (m_Doc is SrtDbCust ? "Custom" : m_Doc.Notes.eProfType.ToString()) + " (new)") + " - " + s_strTables[(int)eMode];
 			// GetPicture draws profiles and combinations only
 			m_Pic.Image = eMode == TableEnum.TeMaterials ? null : m_Doc.GetPicture(eMode);
+			m_Sketch.Invalidate();
 		}
 
 		void NewState(string strName)
@@ -431,9 +447,39 @@ namespace Srt
 
 		internal void SetFont(Font F)
 		{
-			m_Doc.Notes.Font = F;
+			SrtLogFont Lf = SrtLogFont.FromFont(F);
+			m_Doc.OnFontChanged((tagLOGFONTW*)&Lf);
 			m_Handler.UpdateFont();
 			NewState("Font");
+		}
+#endregion
+
+#region Data
+		internal void AutoComplete()
+		{
+			if (!m_Grid.EndEdit())
+				return;
+			using (new SwitchOffBool(m_Doc.bHandleModified))
+				m_Handler.AutoCompleteSelectedRows();
+			m_Sketch.Invalidate();
+			NewState("Autocomplete");
+		}
+
+		void AutocompleteSettingsDlg()
+		{
+			using (AutocompleteSettingsDlg Dlg = new AutocompleteSettingsDlg(m_Doc))
+				Dlg.ShowDialog(this);
+			m_Sketch.Invalidate();
+		}
+
+		// the sketch of the profile in the current row
+		void Sketch_Paint(object sender, PaintEventArgs e)
+		{
+			if (m_Doc == null || m_Handler.eMode != TableEnum.TeProfiles || m_Grid.CurrentCell == null)
+				return;
+			System.Collections.IList Table = m_Doc.GetTable(TableEnum.TeProfiles);
+			if (m_Grid.CurrentCell.RowIndex < Table.Count)
+				SrtSketchPainter.Draw(e.Graphics, m_Sketch.ClientRectangle, m_Doc, Table[m_Grid.CurrentCell.RowIndex]);
 		}
 #endregion
 
@@ -616,6 +662,7 @@ namespace Srt
 		{
 			if (m_Doc != null && m_Doc.bHandleModified && e.RowIndex >= 0)
 				NewState("Edit " + m_Grid.Columns[e.ColumnIndex].HeaderText);
+			m_Sketch.Invalidate();
 		}
 
 		// a click on a column header sorted the table (only while editing is allowed)
