@@ -140,7 +140,6 @@ public interface ISrtReader5
 	SrtProfData3 GetProf(int i);
 	string GetProfKccName(int i);
 	byte[] GetProfKccData(int i);
-	int FindProf(string strName);
 	int SteelCount { get; }
 	string GetSteelName(int i);
 	string GetSteelNorm(int i);

@@ -57,8 +57,8 @@ namespace Tests.Srt
 			}
 		}
 
-		// the job of the issue: two columns of different types, rows with values, saved, opened
-		// again, a column deleted and the deletion undone
+		// two columns of different types, rows with values, saved, opened again, a column
+		// deleted and the deletion undone
 		[Fact]
 		public unsafe void CustomDatabaseIsSavedOpenedAndItsColumnDeletionUndone()
 		{

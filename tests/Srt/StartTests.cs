@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.Srt
 {
-	// the jobs of the start: MainForm joins GridCtlHandler on its grid, the database and UndoManager
+	// MainForm, which joins GridCtlHandler on its grid, the database and UndoManager
 	public class StartTests
 	{
 		// a hidden main window with a new I-beam database, editing allowed, one steel grade and

@@ -46,11 +46,16 @@ namespace Srt
             int id = 339;
             return id;
         }
+        // the record comes by pointer; the conversion below reads it by value
+        protected override unsafe void ConvertToProf(SrtProfData3* From, SrtProfileStdBase To)
+        {
+            ConvertToProf(*From, To);
+        }
         /// <summary>
         /// Each record field is taken as an absolute value, so sign conventions in the library are
         /// lost. Each field is then multiplied by the factor for its unit family.
         /// </summary>
-        protected override unsafe void ConvertToProf(SrtProfData3* From, SrtProfileStdBase To)
+        protected void ConvertToProf(SrtProfData3 From, SrtProfileStdBase To)
         {
             // The cast throws InvalidCastException unless the profile came from CreateNewProf.
             // Keep CreateNewProf, the container element type and GetProfType naming the same
@@ -79,63 +84,63 @@ namespace Srt
 
             // Depth, thickness and the other dimensions here share CmFactor, so they all follow
             // one length unit.
-            depth = Math.Abs(From->Work6);
+            depth = Math.Abs(From.Work6);
             Prof.Depth = CmFactor * depth;
-            webThickness = Math.Abs(From->Work10);
+            webThickness = Math.Abs(From.Work10);
             Prof.WebThickness = CmFactor * webThickness;
-            flangeWidth = Math.Abs(From->Work4);
+            flangeWidth = Math.Abs(From.Work4);
             Prof.FlangeWidth = CmFactor * flangeWidth;
-            flangeThickness = Math.Abs(From->Work14);
+            flangeThickness = Math.Abs(From.Work14);
             Prof.FlangeThickness = CmFactor * flangeThickness;
-            rootRadius = Math.Abs(From->sc);
+            rootRadius = Math.Abs(From.sc);
             Prof.RootRadius = CmFactor * rootRadius;
-            flangeRootRadius = Math.Abs(From->Work12);
+            flangeRootRadius = Math.Abs(From.Work12);
             Prof.FlangeRootRadius = CmFactor * flangeRootRadius;
-            warping = Math.Abs(From->cw);
+            warping = Math.Abs(From.cw);
             Prof.WarpingConstant = Cm6Factor * warping;
             // The two record values are added before the absolute value is taken, so their signs
             // matter. With Work30 = -1.2 and Work19 = 3.0 the result is 1.8, not 4.2. Work19 also
             // feeds CentroidX below.
-            eccentricityX = Math.Abs(From->Work30 + From->Work19);
+            eccentricityX = Math.Abs(From.Work30 + From.Work19);
             Prof.EccentricityX = CmFactor * eccentricityX;
-            principalInertiaV = Math.Abs(From->Work22);
+            principalInertiaV = Math.Abs(From.Work22);
             Prof.PrincipalInertiaV = Cm4Factor * principalInertiaV;
-            torsional = Math.Abs(From->Work23);
+            torsional = Math.Abs(From.Work23);
             Prof.TorsionalConstant = Cm4Factor * torsional;
-            linearWeight = Math.Abs(From->Work3);
+            linearWeight = Math.Abs(From.Work3);
             Prof.LinearWeight = KNcmFactor * linearWeight;
-            area = Math.Abs(From->Work5);
+            area = Math.Abs(From.Work5);
             Prof.Area = Cm2Factor * area;
-            centroidX = Math.Abs(From->Work19);
+            centroidX = Math.Abs(From.Work19);
             Prof.CentroidX = CmFactor * centroidX;
-            centroidY = Math.Abs(From->Work15);
+            centroidY = Math.Abs(From.Work15);
             Prof.CentroidY = CmFactor * centroidY;
-            inertiaX = Math.Abs(From->Work11);
+            inertiaX = Math.Abs(From.Work11);
             Prof.MomentOfInertiaX = Cm4Factor * inertiaX;
-            inertiaY = Math.Abs(From->Work13);
+            inertiaY = Math.Abs(From.Work13);
             Prof.MomentOfInertiaY = Cm4Factor * inertiaY;
-            sectionModulusX = Math.Abs(From->Work16);
+            sectionModulusX = Math.Abs(From.Work16);
             Prof.SectionModulusX = Cm3Factor * sectionModulusX;
-            sectionModulusY = Math.Abs(From->Work17);
+            sectionModulusY = Math.Abs(From.Work17);
             Prof.SectionModulusY = Cm3Factor * sectionModulusY;
-            flangeSectionModulus = Math.Abs(From->Work20);
+            flangeSectionModulus = Math.Abs(From.Work20);
             Prof.FlangeSectionModulus = Cm3Factor * flangeSectionModulus;
-            plasticModulusX = Math.Abs(From->Work21);
+            plasticModulusX = Math.Abs(From.Work21);
             Prof.PlasticModulusX = Cm3Factor * plasticModulusX;
-            Prof.PlasticModulusY = Cm3Factor * Math.Abs(From->Work24);
+            Prof.PlasticModulusY = Cm3Factor * Math.Abs(From.Work24);
             // TangentAlpha gets no unit factor, so it keeps the record's value whatever length
             // unit is active. Only its sign is dropped.
-            Prof.TangentAlpha = Math.Abs(From->tga);
-            Prof.Perimeter = CmFactor * Math.Abs(From->Work2);
-            Prof.TensionCentroidX = CmFactor * Math.Abs(From->Work32);
-            Prof.TensionCentroidY = CmFactor * Math.Abs(From->Work25);
-            Prof.ShearAreaU = Cm2Factor * Math.Abs(From->Work28);
-            Prof.ShearAreaV = Cm2Factor * Math.Abs(From->Work29);
+            Prof.TangentAlpha = Math.Abs(From.tga);
+            Prof.Perimeter = CmFactor * Math.Abs(From.Work2);
+            Prof.TensionCentroidX = CmFactor * Math.Abs(From.Work32);
+            Prof.TensionCentroidY = CmFactor * Math.Abs(From.Work25);
+            Prof.ShearAreaU = Cm2Factor * Math.Abs(From.Work28);
+            Prof.ShearAreaV = Cm2Factor * Math.Abs(From.Work29);
             // Work15 is also the source of CentroidY. As with EccentricityX, the sum is signed and
             // only the total is made positive.
-            Prof.EccentricityY = CmFactor * Math.Abs(From->Work31 + From->Work15);
+            Prof.EccentricityY = CmFactor * Math.Abs(From.Work31 + From.Work15);
             // The group code is copied as is, with no absolute value and no scaling.
-            Prof.AstmGrp = From->papercode;
+            Prof.AstmGrp = From.papercode;
             // GC.KeepAlive keeps this instance reachable until every assignment above has run.
             GC.KeepAlive(this);
             return;
@@ -406,13 +411,18 @@ namespace Srt
             int id = 340;
             return id;
         }
+        // the record comes by pointer; the conversion below reads it by value
+        protected override unsafe void ConvertToProf(SrtProfData3* From, SrtProfileStdBase To)
+        {
+            ConvertToProf(*From, To);
+        }
         /// <summary>
         /// Each value is made positive, then scaled by the factor for its unit family. Lengths use
         /// CmFactor, areas Cm2Factor, moduli Cm3Factor, inertia and torsion Cm4Factor, warping
         /// Cm6Factor and weight KNcmFactor. A negative entry in the record therefore never reaches
         /// the profile.
         /// </summary>
-        protected override unsafe void ConvertToProf(SrtProfData3* From, SrtProfileStdBase To)
+        protected void ConvertToProf(SrtProfData3 From, SrtProfileStdBase To)
         {
             SrtProfileSheet Prof = (SrtProfileSheet)To;
             double webThickness;
@@ -427,47 +437,47 @@ namespace Srt
             double plasticModulusY;
             double height;
 
-            height = Math.Abs(From->Work6);
+            height = Math.Abs(From.Work6);
             Prof.Height = CmFactor * height;
-            webThickness = Math.Abs(From->Work10);
+            webThickness = Math.Abs(From.Work10);
             Prof.WebThickness = CmFactor * webThickness;
             // The local is reused to hold the scaled value before it is assigned. Work3 is the
             // same slot the angle and tee databases read for linear weight.
-            weight = Math.Abs(From->Work3);
+            weight = Math.Abs(From.Work3);
             weight = KNcmFactor * weight;
             Prof.Weight = weight;
-            area = Math.Abs(From->Work5);
+            area = Math.Abs(From.Work5);
             area = Cm2Factor * area;
             Prof.Area = area;
-            inertiaX = Math.Abs(From->Work11);
+            inertiaX = Math.Abs(From.Work11);
             inertiaX = Cm4Factor * inertiaX;
             Prof.MomentInertiaX = inertiaX;
-            inertiaY = Math.Abs(From->Work13);
+            inertiaY = Math.Abs(From.Work13);
             inertiaY = Cm4Factor * inertiaY;
             Prof.MomentInertiaY = inertiaY;
-            torsion = Math.Abs(From->Work23);
+            torsion = Math.Abs(From.Work23);
             torsion = Cm4Factor * torsion;
             Prof.TorsionConstant = torsion;
-            sectionModulusX = Math.Abs(From->Work16);
+            sectionModulusX = Math.Abs(From.Work16);
             sectionModulusX = Cm3Factor * sectionModulusX;
             Prof.SectionModulusX = sectionModulusX;
-            sectionModulusY = Math.Abs(From->Work17);
+            sectionModulusY = Math.Abs(From.Work17);
             sectionModulusY = Cm3Factor * sectionModulusY;
             Prof.SectionModulusY = sectionModulusY;
-            plasticModulusX = Math.Abs(From->Work21);
+            plasticModulusX = Math.Abs(From.Work21);
             plasticModulusX = Cm3Factor * plasticModulusX;
             Prof.PlasticModulusX = plasticModulusX;
-            plasticModulusY = Math.Abs(From->Work24);
+            plasticModulusY = Math.Abs(From.Work24);
             plasticModulusY = Cm3Factor * plasticModulusY;
             Prof.PlasticModulusY = plasticModulusY;
-            Prof.Perimeter = CmFactor * Math.Abs(From->Work2);
+            Prof.Perimeter = CmFactor * Math.Abs(From.Work2);
             // The group code is copied as is, with no absolute value and no scaling.
-            Prof.AstmGrp = From->papercode;
-            Prof.WarpingConstant = Cm6Factor * Math.Abs(From->cw);
+            Prof.AstmGrp = From.papercode;
+            Prof.WarpingConstant = Cm6Factor * Math.Abs(From.cw);
             // Work28 and Work29 are the same slots that give ShearAreaU and ShearAreaV on the
             // angle.
-            Prof.ShearAreaX = Cm2Factor * Math.Abs(From->Work28);
-            Prof.ShearAreaY = Cm2Factor * Math.Abs(From->Work29);
+            Prof.ShearAreaX = Cm2Factor * Math.Abs(From.Work28);
+            Prof.ShearAreaY = Cm2Factor * Math.Abs(From.Work29);
             GC.KeepAlive(this);
             return;
         }
@@ -812,11 +822,16 @@ namespace Srt
             int id = 341;
             return id;
         }
+        // the record comes by pointer; the conversion below reads it by value
+        protected override unsafe void ConvertToProf(SrtProfData3* From, SrtProfileStdBase To)
+        {
+            ConvertToProf(*From, To);
+        }
         /// <summary>
         /// Every record value is made positive before scaling. Radii, the centroid and the
         /// eccentricity are lengths, so they use CmFactor.
         /// </summary>
-        protected override unsafe void ConvertToProf(SrtProfData3* From, SrtProfileStdBase To)
+        protected void ConvertToProf(SrtProfData3 From, SrtProfileStdBase To)
         {
             SrtProfileT Prof = (SrtProfileT)To;
             double webThickness;
@@ -844,64 +859,64 @@ namespace Srt
             double shearAreaY;
             double height;
 
-            height = Math.Abs(From->Work6);
+            height = Math.Abs(From.Work6);
             Prof.Height = CmFactor * height;
-            webThickness = Math.Abs(From->Work10);
+            webThickness = Math.Abs(From.Work10);
             Prof.WebThickness = CmFactor * webThickness;
             // The tee reads flange width and flange thickness from Work8 and Work9. The angle uses
             // Work4 and Work14 for these.
-            flangeWidth = Math.Abs(From->Work8);
+            flangeWidth = Math.Abs(From.Work8);
             Prof.FlangeWidth = CmFactor * flangeWidth;
-            flangeThickness = Math.Abs(From->Work9);
+            flangeThickness = Math.Abs(From.Work9);
             Prof.FlangeThickness = CmFactor * flangeThickness;
-            filletRadius = Math.Abs(From->sc);
+            filletRadius = Math.Abs(From.sc);
             Prof.FilletRadius = CmFactor * filletRadius;
-            flangeFilletRadius = Math.Abs(From->Work12);
+            flangeFilletRadius = Math.Abs(From.Work12);
             Prof.FlangeFilletRadius = CmFactor * flangeFilletRadius;
             // Work42 is read only for the tee's web fillet radius.
-            webFilletRadius = Math.Abs(From->Work42);
+            webFilletRadius = Math.Abs(From.Work42);
             Prof.WebFilletRadius = CmFactor * webFilletRadius;
-            weight = Math.Abs(From->Work3);
+            weight = Math.Abs(From.Work3);
             Prof.Weight = KNcmFactor * weight;
-            area = Math.Abs(From->Work5);
+            area = Math.Abs(From.Work5);
             Prof.Area = Cm2Factor * area;
-            centroidY = Math.Abs(From->Work7);
+            centroidY = Math.Abs(From.Work7);
             Prof.CentroidY = CmFactor * centroidY;
-            inertiaX = Math.Abs(From->Work11);
+            inertiaX = Math.Abs(From.Work11);
             Prof.MomentInertiaX = Cm4Factor * inertiaX;
-            inertiaY = Math.Abs(From->Work13);
+            inertiaY = Math.Abs(From.Work13);
             Prof.MomentInertiaY = Cm4Factor * inertiaY;
-            torsion = Math.Abs(From->Work23);
+            torsion = Math.Abs(From.Work23);
             Prof.TorsionConstant = Cm4Factor * torsion;
-            sectionModulusX = Math.Abs(From->Work16);
+            sectionModulusX = Math.Abs(From.Work16);
             Prof.SectionModulusX = Cm3Factor * sectionModulusX;
-            sectionModulusY = Math.Abs(From->Work17);
+            sectionModulusY = Math.Abs(From.Work17);
             Prof.SectionModulusY = Cm3Factor * sectionModulusY;
-            sectionModulusVp = Math.Abs(From->Work18);
+            sectionModulusVp = Math.Abs(From.Work18);
             Prof.SectionModulusVp = Cm3Factor * sectionModulusVp;
-            plasticModulusX = Math.Abs(From->Work21);
+            plasticModulusX = Math.Abs(From.Work21);
             Prof.PlasticModulusX = Cm3Factor * plasticModulusX;
-            plasticModulusY = Math.Abs(From->Work24);
+            plasticModulusY = Math.Abs(From.Work24);
             Prof.PlasticModulusY = Cm3Factor * plasticModulusY;
-            perimeter = Math.Abs(From->Work2);
+            perimeter = Math.Abs(From.Work2);
             Prof.Perimeter = CmFactor * perimeter;
             // Both slopes are stored unscaled, unlike every dimensioned T property. Changing
             // length units leaves them untouched.
-            Prof.Slope = Math.Abs(From->Work26);
-            Prof.Slope2 = Math.Abs(From->Work27);
-            Prof.AstmGrp = From->papercode;
-            warping = Math.Abs(From->cw);
+            Prof.Slope = Math.Abs(From.Work26);
+            Prof.Slope2 = Math.Abs(From.Work27);
+            Prof.AstmGrp = From.papercode;
+            warping = Math.Abs(From.cw);
             Prof.WarpingConstant = Cm6Factor * warping;
-            centroidYTop = Math.Abs(From->Work25);
+            centroidYTop = Math.Abs(From.Work25);
             Prof.CentroidYTop = CmFactor * centroidYTop;
             // The difference is formed before the absolute value, so which operand is larger does
             // not matter. With Work7 = 2.5 and Work31 = 4.0 the eccentricity is 1.5. Work7 is the
             // same slot that gives CentroidY above.
-            eccentricity = Math.Abs(From->Work7 - From->Work31);
+            eccentricity = Math.Abs(From.Work7 - From.Work31);
             Prof.Eccentricity = CmFactor * eccentricity;
-            shearAreaX = Math.Abs(From->Work28);
+            shearAreaX = Math.Abs(From.Work28);
             Prof.ShearAreaX = Cm2Factor * shearAreaX;
-            shearAreaY = Math.Abs(From->Work29);
+            shearAreaY = Math.Abs(From.Work29);
             Prof.ShearAreaY = Cm2Factor * shearAreaY;
             GC.KeepAlive(this);
             return;

@@ -107,12 +107,12 @@ namespace Srt
 				Item(m_NewMenu.DropDownItems, KindName(iCode), () => NewDoc(i));
 			}
 			Item(m_NewMenu.DropDownItems, "Custom", () => NewDoc(c_iCustKind));
-			Item(m_FileMenu.DropDownItems, "&Open...", OpenDlg);
+			Item(m_FileMenu.DropDownItems, "&Open...", () => OpenDlg(OpenFile));
 			Item(m_FileMenu.DropDownItems, "&Save", () => Save(), () => true);
 			Item(m_FileMenu.DropDownItems, "Save &as...", () => SaveAsDlg(), () => true);
 			m_FileMenu.DropDownItems.Add(new ToolStripSeparator());
 			Item(m_FileMenu.DropDownItems, "Export &KCC files...", ExportKccDlg, () => m_Doc is SrtDbStdBase && m_Handler.eMode == TableEnum.TeProfiles);
-			Item(m_FileMenu.DropDownItems, "Add &profiles...", AddProfsDlg, () => m_Doc.bAllowEdit && m_Handler.eMode == TableEnum.TeProfiles);
+			Item(m_FileMenu.DropDownItems, "Add &profiles...", () => OpenDlg(AddProfs), () => m_Doc.bAllowEdit && m_Handler.eMode == TableEnum.TeProfiles);
 			m_FileMenu.DropDownItems.Add(new ToolStripSeparator());
 			Item(m_FileMenu.DropDownItems, "E&xit", Close);
 
@@ -215,13 +215,14 @@ namespace Srt
 			SetDoc(SrtDbBase.CreateNew(iCode, true), null);
 		}
 
-		void OpenDlg()
+		// asks a .srt file and hands it to fOpen (File → Open, File → Add profiles)
+		void OpenDlg(Action<string> fOpen)
 		{
 			using (OpenFileDialog Dlg = new OpenFileDialog())
 			{
 				Dlg.Filter = "Srt (*.srt)|*.srt|*.*|*.*";
 				if (Dlg.ShowDialog(this) == DialogResult.OK)
-					OpenFile(Dlg.FileName);
+					fOpen(Dlg.FileName);
 			}
 		}
 
@@ -291,28 +292,19 @@ namespace Srt
 		internal void ExportKcc(string strFolder)
 		{
 			System.Collections.IList Profs = m_Doc.GetTable(TableEnum.TeProfiles);
-			SortedSet<int> Rows = new SortedSet<int>();
-			foreach (DataGridViewCell C in m_Grid.SelectedCells)
-				if (C.RowIndex >= 0 && C.RowIndex < Profs.Count)
-					Rows.Add(C.RowIndex);
-			try
+			using (cliext.RowIndexCollection Rows = new cliext.RowIndexCollection())
 			{
-				foreach (int iRow in Rows)
-					((SrtDbStdBase)m_Doc).SaveKccFile(strFolder, (SrtProfileStdBase)Profs[iRow]);
-			}
-			catch (Exception e)
-			{
-				MessageBox.Show(this, e.Message, Text);
-			}
-		}
-
-		void AddProfsDlg()
-		{
-			using (OpenFileDialog Dlg = new OpenFileDialog())
-			{
-				Dlg.Filter = "Srt (*.srt)|*.srt|*.*|*.*";
-				if (Dlg.ShowDialog(this) == DialogResult.OK)
-					AddProfs(Dlg.FileName);
+				Module1.InsertSelectedRowIndices(m_Grid, Rows);
+				cliext.CellIterator itEnd = Rows.end();
+				try
+				{
+					for (cliext.CellIterator it = Rows.begin(); !it.equal_to(ref itEnd); it = cliext.CellIterator.op_Increment(ref it))
+						((SrtDbStdBase)m_Doc).SaveKccFile(strFolder, (SrtProfileStdBase)Profs[it._Mynode._Value]);
+				}
+				catch (Exception e)
+				{
+					MessageBox.Show(this, e.Message, Text);
+				}
 			}
 		}
 

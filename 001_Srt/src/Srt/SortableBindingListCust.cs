@@ -251,18 +251,4 @@ namespace Srt
 
 		protected List<PropertyListItemDescriptor> m_PropDescrs; 
 	};
-
-	// the members of a table with user-defined columns that the database calls
-	internal partial interface ITableCust
-	{
-		void InsertProperty(PropertyData D);
-		PropertyListItemDescriptor GetProperty(int i);
-		int GetPropertyCount();
-		int GetElemBasePropertyCount();
-		PropertyListItemDescriptor GetPropertyData(string Name);
-		PropertyListItemDescriptor GetPropertyData(int iCol);
-		void SetPropertyData(PropertyData Dat);
-		void DeleteProperty(int iIndex);
-		void RestoreDescriptions();
-	}
 }

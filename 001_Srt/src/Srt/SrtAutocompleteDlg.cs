@@ -35,35 +35,6 @@ namespace Srt
 		}
 	}
 
-	internal abstract partial class SrtDbStdBase
-	{
-		// the font of the tables: face, pixel height, style and character set of the LOGFONTW
-		public override unsafe void OnFontChanged(tagLOGFONTW* NewFont)
-		{
-			if (NewFont == null)
-				return;
-			SrtLogFont* Lf = (SrtLogFont*)NewFont;
-			int n = 0;
-			while (n < 32 && Lf->lfFaceName[n] != '\0')
-				n++;
-			string Face = n > 0 ? new string(Lf->lfFaceName, 0, n) : "Tahoma";
-			float fSize = Math.Abs(Lf->lfHeight);
-			if (fSize == 0)
-				fSize = Notes.Font != null ? Notes.Font.Size : calculateFontSize(11);
-			FontStyle eStyle = FontStyle.Regular;
-			if (Lf->lfWeight >= 700)
-				eStyle |= FontStyle.Bold;
-			if (Lf->lfItalic != 0)
-				eStyle |= FontStyle.Italic;
-			if (Lf->lfUnderline != 0)
-				eStyle |= FontStyle.Underline;
-			if (Lf->lfStrikeOut != 0)
-				eStyle |= FontStyle.Strikeout;
-			Notes.Font = new Font(Face, fSize, eStyle, GraphicsUnit.Pixel, Lf->lfCharSet);
-			GC.KeepAlive(this);
-		}
-	}
-
 	/// <summary>
 	/// Autocomplete settings: the arc precision of the sketches (SrtDbBase.fStep, in the units of
 	/// the dimensions; empty for 1% of each radius), whether torsion, warping and shear values
@@ -128,7 +99,7 @@ namespace Srt
 	// autocompletion and validation of a row after it is edited
 	partial class GridCtlHandler
 	{
-		// to be subscribed to the grid's CellEndEdit
+		// the grid's CellEndEdit, subscribed in Attach
 		public void Grid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
 		{
 			AfterRowEdit(e.RowIndex);

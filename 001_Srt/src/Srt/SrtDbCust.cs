@@ -126,17 +126,9 @@ namespace Srt
 		{
 		}
 
-		// face, pixel height and style of the LOGFONTW
 		public override void OnFontChanged(tagLOGFONTW* NewFont)
 		{
-			if (NewFont == null)
-				return;
-			SrtLogFont* Lf = (SrtLogFont*)NewFont;
-			FontStyle eStyle = (Lf->lfWeight >= 700 ? FontStyle.Bold : 0) | (Lf->lfItalic != 0 ? FontStyle.Italic : 0)
-				| (Lf->lfUnderline != 0 ? FontStyle.Underline : 0) | (Lf->lfStrikeOut != 0 ? FontStyle.Strikeout : 0);
-			string Face = new string(Lf->lfFaceName).TrimEnd('\0');
-			float fSize = Math.Abs(Lf->lfHeight);
-			Notes.Font = new Font(Face.Length > 0 ? Face : "Tahoma", fSize > 0 ? fSize : calculateFontSize(11), eStyle, GraphicsUnit.Pixel, Lf->lfCharSet);
+			SetFontFromLogFont(NewFont);
 		}
 
 #region Columns

@@ -1,3 +1,5 @@
+using System;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Srt
@@ -14,6 +16,32 @@ namespace Srt
 			return iSize * SystemInformation.SmallIconSize.Width / 16f;
 		}
 
+		// the font of the tables: face, pixel height (the current one for 0), style and character
+		// set of the LOGFONTW
+		protected unsafe void SetFontFromLogFont(tagLOGFONTW* NewFont)
+		{
+			if (NewFont == null)
+				return;
+			SrtLogFont* Lf = (SrtLogFont*)NewFont;
+			int n = 0;
+			while (n < 32 && Lf->lfFaceName[n] != '\0')
+				n++;
+			string Face = n > 0 ? new string(Lf->lfFaceName, 0, n) : "Tahoma";
+			float fSize = Math.Abs(Lf->lfHeight);
+			if (fSize == 0)
+				fSize = Notes.Font != null ? Notes.Font.Size : calculateFontSize(11);
+			FontStyle eStyle = FontStyle.Regular;
+			if (Lf->lfWeight >= 700)
+				eStyle |= FontStyle.Bold;
+			if (Lf->lfItalic != 0)
+				eStyle |= FontStyle.Italic;
+			if (Lf->lfUnderline != 0)
+				eStyle |= FontStyle.Underline;
+			if (Lf->lfStrikeOut != 0)
+				eStyle |= FontStyle.Strikeout;
+			Notes.Font = new Font(Face, fSize, eStyle, GraphicsUnit.Pixel, Lf->lfCharSet);
+		}
+
 		// the profile record under the names of the angle fields (one layout holds both)
 		protected static SrtProfData3* ProfData(SrtProfData3* p)
 		{
@@ -23,6 +51,12 @@ namespace Srt
 
 	internal abstract partial class SrtDbStdBase
 	{
+		public override unsafe void OnFontChanged(tagLOGFONTW* NewFont)
+		{
+			SetFontFromLogFont(NewFont);
+			GC.KeepAlive(this);
+		}
+
 		// fills the dimensions record of a profile: the base clears it, kinds with dimensions
 		// of their own write them afterwards
 		protected virtual unsafe void ConvertProfToDims(SrtProfData3* Src, SrtProfDims3* Dst)

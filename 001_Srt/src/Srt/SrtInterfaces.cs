@@ -31,7 +31,16 @@ namespace Srt
 	}
 
 	// a table with user-defined columns
-	internal partial interface ITableCust
+	internal interface ITableCust
 	{
+		void InsertProperty(PropertyData D);
+		PropertyListItemDescriptor GetProperty(int i);
+		int GetPropertyCount();
+		int GetElemBasePropertyCount();
+		PropertyListItemDescriptor GetPropertyData(string Name);
+		PropertyListItemDescriptor GetPropertyData(int iCol);
+		void SetPropertyData(PropertyData Dat);
+		void DeleteProperty(int iIndex);
+		void RestoreDescriptions();
 	}
 }
