@@ -1206,6 +1206,17 @@ namespace RalriZo
 
         }
 
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            // F1 asks for help wherever the focus is; Mono gives it only to the focused control
+            if (keyData == Keys.F1)
+            {
+                ExportToLiraForm_HelpRequested(this, new HelpEventArgs(MousePosition));
+                return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
+
         private void buttonCreateIndividualParams_Click(object sender, EventArgs e)
         {
 			// Passing true for bCreateProp stops ApplyPropToSel from returning early when nothing
