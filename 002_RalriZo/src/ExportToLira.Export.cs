@@ -122,8 +122,7 @@ public partial class ExportToLira
     List<AnalyticalMember> Res = new List<AnalyticalMember>();
     foreach( Element El in Collector( Doc, bOnlyVisible ).OfClass( typeof(AnalyticalMember) ) )
     {
-      ElementId PhysId = AnalyticalToPhysicalAssociationManager.GetAnalyticalToPhysicalAssociationManager( Doc ).GetAssociatedElementId( El.Id );
-      Element Phys = Doc.GetElement( PhysId );
+      Element Phys = GetAssociated( El );
       if( bOnlyVisible && Phys != null && Phys.IsHidden( Doc.ActiveView ) ) continue;
       Res.Add( (AnalyticalMember)El );
     }
@@ -402,18 +401,6 @@ static class ParamRvt
   }
 }
 
-static partial class Contour
-{
-  /// <summary>
-  /// An end of the line (0 the start, 1 the end), in the host's units.
-  /// </summary>
-  public static MathD.Point3D EndPoint( Line Ln, int i )
-  {
-    XYZ Pt = Ln.GetEndPoint( i );
-    return new MathD.Point3D( Pt.X, Pt.Y, Pt.Z );
-  }
-}
-
 /// <summary>
 /// Finds the solids of an element in the host's geometry, with the axis of its analytical member.
 /// </summary>
@@ -442,19 +429,10 @@ class BrepFinder
     AnalyticalMember AnMdl = ExportToLira.GetAnalyticalModel( Inst.El ) as AnalyticalMember;
     if( AnMdl != null && AnMdl.GetCurve().IsBound )
     {
-      Ax.Pt1 = Mm( AnMdl.GetCurve().GetEndPoint( 0 ) );
-      Ax.Pt2 = Mm( AnMdl.GetCurve().GetEndPoint( 1 ) );
+      Ax.Pt1 = Contour.Mm( AnMdl.GetCurve().GetEndPoint( 0 ) );
+      Ax.Pt2 = Contour.Mm( AnMdl.GetCurve().GetEndPoint( 1 ) );
     }
     return Solids.ToArray();
-  }
-
-  static KM.Point3D Mm( XYZ Pt )
-  {
-    KM.Point3D Res;
-    Res.x = Pt.X * 304.8;
-    Res.y = Pt.Y * 304.8;
-    Res.z = Pt.Z * 304.8;
-    return Res;
   }
 }
 }

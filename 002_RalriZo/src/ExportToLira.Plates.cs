@@ -22,8 +22,7 @@ public partial class ExportToLira
     foreach( AnalyticalPanel AnMdl in Collector( Doc, bOnlyVisible ).OfClass( typeof(AnalyticalPanel) ).Cast<AnalyticalPanel>() )
     {
       // With bOnlyVisible, the panel of a hidden wall or floor stays out too.
-      ElementId PhysId = AnalyticalToPhysicalAssociationManager.GetAnalyticalToPhysicalAssociationManager( Doc ).GetAssociatedElementId( AnMdl.Id );
-      Element Phys = Doc.GetElement( PhysId );
+      Element Phys = GetAssociated( AnMdl );
       if( bOnlyVisible && Phys != null && Phys.IsHidden( Doc.ActiveView ) ) continue;
       TryCreate( AnMdl, () => CreateKmPlateAP( AnMdl ) );
     }
@@ -36,8 +35,17 @@ public partial class ExportToLira
   internal static AnalyticalElement GetAnalyticalModel( Element El )
   {
     if( El == null || El is AnalyticalElement ) return El as AnalyticalElement;
+    return GetAssociated( El ) as AnalyticalElement;
+  }
+  
+  /// <summary>
+  /// The physical element of an analytical one, or the analytical element of a physical one;
+  /// null when it has none.
+  /// </summary>
+  static Element GetAssociated( Element El )
+  {
     ElementId Id = AnalyticalToPhysicalAssociationManager.GetAnalyticalToPhysicalAssociationManager( El.Document ).GetAssociatedElementId( El.Id );
-    return El.Document.GetElement( Id ) as AnalyticalElement;
+    return El.Document.GetElement( Id );
   }
   
   IList<Curve> GetCurves( AnalyticalPanel AnMdl )
@@ -131,7 +139,7 @@ public partial class ExportToLira
 /// <summary>
 /// Plane and contours of plates. Points are in mm, in the model's coordinates.
 /// </summary>
-static partial class Contour
+static class Contour
 {
   /// <summary>
   /// Points nearer than this (mm) are one point; a plane holds points nearer than this to it.
@@ -351,7 +359,16 @@ static partial class Contour
     return bIn;
   }
   
-  static KM.Point3D Mm( XYZ P )
+  /// <summary>
+  /// An end of the line (0 the start, 1 the end), in the host's units.
+  /// </summary>
+  public static MathD.Point3D EndPoint( Line Ln, int i )
+  {
+    XYZ Pt = Ln.GetEndPoint( i );
+    return new MathD.Point3D( Pt.X, Pt.Y, Pt.Z );
+  }
+  
+  internal static KM.Point3D Mm( XYZ P )
   {
     return Pt( P.X * 304.8, P.Y * 304.8, P.Z * 304.8 );
   }

@@ -12,7 +12,6 @@ namespace KM
   public interface IKmXData
   {
     void SetItem( byte Key, object Value );
-    object GetItem( byte Key );
   }
 
   /// <summary>
@@ -32,12 +31,6 @@ namespace KM
     {
       if( Value == null ) m_Items.Remove( Key );
       else m_Items[Key] = Value;
-    }
-
-    public object GetItem( byte Key )
-    {
-      object Value;
-      return m_Items.TryGetValue( Key, out Value ) ? Value : null;
     }
   }
 

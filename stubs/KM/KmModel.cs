@@ -15,7 +15,6 @@ namespace KM
     internal readonly List<T> m_Items = new List<T>();
 
     public int Count { get { return m_Items.Count; } }
-    public T this[int i] { get { return m_Items[i]; } }
 
     public IEnumerator<T> GetEnumerator() { return m_Items.GetEnumerator(); }
     IEnumerator IEnumerable.GetEnumerator() { return m_Items.GetEnumerator(); }

@@ -14,8 +14,6 @@ namespace KM
     readonly List<string> m_Files = new List<string>();
     readonly Dictionary<string,KeyValuePair<DateTime,SrtContainer>> m_Conts = new Dictionary<string,KeyValuePair<DateTime,SrtContainer>>();
 
-    public IList<string> Files { get { return m_Files.AsReadOnly(); } }
-
     public void CloseFiles()
     {
       m_Files.Clear();
@@ -35,17 +33,17 @@ namespace KM
                             RegexOptions.IgnoreCase );
       string[] Found = Directory.GetFiles( strDir );
       Array.Sort( Found, StringComparer.OrdinalIgnoreCase );
-      int Cnt = 0;
+      int iCnt = 0;
       foreach( string strFile in Found )
       {
         string strFull = Path.GetFullPath( strFile );
         if( Re.IsMatch( Path.GetFileName( strFile ) ) && !m_Files.Contains( strFull ) )
         {
           m_Files.Add( strFull );
-          Cnt++;
+          iCnt++;
         }
       }
-      return Cnt;
+      return iCnt;
     }
 
     /// <summary>
@@ -174,6 +172,8 @@ namespace KM
       m_Profs.Clear();
       m_Steels.Clear();
       m_Cont = new SrtContainer( SrtFinder.KindCodes( eProf )[0] );
+      // A new file has the four steel property groups the section editor starts a database with.
+      m_Cont.SteelPropCount = 4;
       if( !File.Exists( FileName ) ) return;
       SrtContainer Old = SrtContainer.Open( FileName );
       m_Cont.Kind = Old.Kind;

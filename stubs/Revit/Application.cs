@@ -34,7 +34,7 @@ namespace Autodesk.Revit.ApplicationServices
       DefinitionFile F;
       if( !m_DefFiles.TryGetValue( Key, out F ) )
       {
-        F = new DefinitionFile( Key );
+        F = new DefinitionFile();
         m_DefFiles[Key] = F;
       }
       return F;

@@ -51,7 +51,7 @@ namespace Autodesk.Revit.DB
     }
   }
 
-  public enum TransactionStatus { Uninitialized, Started, Committed, RolledBack }
+  public enum TransactionStatus { Uninitialized, Started, Committed }
 
   public class Transaction
   {

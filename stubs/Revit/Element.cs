@@ -146,21 +146,30 @@ namespace Autodesk.Revit.DB
     public IEnumerator GetEnumerator() { return m_Pars.GetEnumerator(); }
   }
 
-  public abstract partial class Definition
+  public abstract class Definition
   {
     protected Definition( string Name ) { this.Name = Name; }
     public string Name { get; }
+    public abstract ForgeTypeId GetDataType();
   }
 
   /// <summary>
   /// A parameter definition of the host or of a family: by name, or a built-in one by its id.
   /// </summary>
-  public partial class InternalDefinition : Definition
+  public class InternalDefinition : Definition
   {
     public InternalDefinition( string Name, BuiltInParameter Bip = BuiltInParameter.INVALID ) : base( Name )
     {
       BuiltInParameter = Bip;
     }
     public BuiltInParameter BuiltInParameter { get; }
+
+    /// <summary>
+    /// A family's own parameter is a length, the kind a family's dimensions are.
+    /// </summary>
+    public override ForgeTypeId GetDataType()
+    {
+      return SpecTypeId.Length;
+    }
   }
 }

@@ -37,7 +37,17 @@ namespace Autodesk.Revit.DB
     public Material( string Name ) : base( Name ) {}
   }
 
-  public partial class CompoundStructureLayer {}
+  public class CompoundStructureLayer
+  {
+    /// <summary>
+    /// Host side: a layer of the given width (feet).
+    /// </summary>
+    public CompoundStructureLayer( double Width )
+    {
+      this.Width = Width;
+    }
+    public double Width { get; }
+  }
 
   public class CompoundStructure
   {

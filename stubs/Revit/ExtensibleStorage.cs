@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB.ExtensibleStorage
 {
-  public enum AccessLevel { Public, Vendor, Application }
+  public enum AccessLevel { Public }
 
   public class Field
   {
@@ -29,11 +29,12 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
     }
     internal string Name { get; }
     internal Type ValueType { get; }
-    internal ForgeTypeId Spec { get; private set; }
 
+    /// <summary>
+    /// The stored values carry no units, so the data type is not kept.
+    /// </summary>
     public FieldBuilder SetSpec( ForgeTypeId Spec )
     {
-      this.Spec = Spec;
       return this;
     }
   }
@@ -42,14 +43,16 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
   {
     readonly Guid m_Guid;
     readonly List<FieldBuilder> m_Fields = new List<FieldBuilder>();
-    string m_strName = "";
-    AccessLevel m_Read = AccessLevel.Public, m_Write = AccessLevel.Public;
 
     public SchemaBuilder( Guid Id ) { m_Guid = Id; }
 
-    public SchemaBuilder SetReadAccessLevel( AccessLevel Lvl ) { m_Read = Lvl; return this; }
-    public SchemaBuilder SetWriteAccessLevel( AccessLevel Lvl ) { m_Write = Lvl; return this; }
-    public SchemaBuilder SetSchemaName( string Name ) { m_strName = Name; return this; }
+    /// <summary>
+    /// Every add-in may read and write every schema here and schemas are found by GUID, so the
+    /// levels and the name are not kept.
+    /// </summary>
+    public SchemaBuilder SetReadAccessLevel( AccessLevel Lvl ) { return this; }
+    public SchemaBuilder SetWriteAccessLevel( AccessLevel Lvl ) { return this; }
+    public SchemaBuilder SetSchemaName( string Name ) { return this; }
 
     public FieldBuilder AddSimpleField( string Name, Type ValueType )
     {
@@ -62,7 +65,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
     public Schema Finish()
     {
       if( Schema.Lookup( m_Guid ) != null ) throw new InvalidOperationException( "The schema exists." );
-      Schema S = new Schema( m_Guid, m_strName );
+      Schema S = new Schema( m_Guid );
       foreach( FieldBuilder F in m_Fields )
       {
         S.m_Fields[F.Name] = new Field( S, F.Name, F.ValueType );
@@ -77,14 +80,9 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
     internal static readonly Dictionary<Guid,Schema> s_Schemas = new Dictionary<Guid,Schema>();
     internal readonly Dictionary<string,Field> m_Fields = new Dictionary<string,Field>();
 
-    internal Schema( Guid Id, string Name )
-    {
-      GUID = Id;
-      SchemaName = Name;
-    }
+    internal Schema( Guid Id ) { GUID = Id; }
 
     public Guid GUID { get; }
-    public string SchemaName { get; }
 
     public static Schema Lookup( Guid Id )
     {

@@ -1,27 +1,13 @@
 // Stands in for the Revit API (Autodesk.Revit.DB, Autodesk.Revit.DB.Structure): what the host
-// keeps of floors and analytical elements beyond their own data: the layers of a floor type,
-// the outer contour of an analytical panel, and which analytical element belongs to which
-// physical element (a beam, a column, a floor). The host example (Host/) sets them up.
+// keeps of analytical elements beyond their own data: the outer contour of an analytical panel,
+// and which analytical element belongs to which physical element (a beam, a column, a floor).
+// The host example (Host/) sets them up.
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 namespace Autodesk.Revit.DB
 {
-  public partial class CompoundStructureLayer
-  {
-    /// <summary>
-    /// Host side: a layer of the given width (feet) and material.
-    /// </summary>
-    public CompoundStructureLayer( double Width, ElementId MaterialId )
-    {
-      this.Width = Width;
-      this.MaterialId = MaterialId;
-    }
-    public double Width { get; set; }
-    public ElementId MaterialId { get; set; }
-  }
-
   /// <summary>
   /// A chain of curves, closed when the last one ends where the first begins.
   /// </summary>
@@ -37,7 +23,6 @@ namespace Autodesk.Revit.DB
     }
 
     public void Append( Curve Crv ) { m_Crvs.Add( Crv ); }
-    public int NumberOfCurves() { return m_Crvs.Count; }
 
     public IEnumerator<Curve> GetEnumerator() { return m_Crvs.GetEnumerator(); }
     IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
@@ -82,7 +67,5 @@ namespace Autodesk.Revit.DB.Structure
       ElementId Other;
       return Id != null && m_Pairs.TryGetValue( Id, out Other ) ? Other : null;
     }
-
-    public bool HasAssociation( ElementId Id ) { return Id != null && m_Pairs.ContainsKey( Id ); }
   }
 }

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
 {
-  public partial class ExternalDefinition : Definition
+  public class ExternalDefinition : Definition
   {
     internal ExternalDefinition( ExternalDefinitionCreationOptions Opts ) : base( Opts.Name )
     {
@@ -19,6 +19,8 @@ namespace Autodesk.Revit.DB
 
     public Guid GUID { get; }
     public string Description { get; }
+
+    public override ForgeTypeId GetDataType() { return m_Type; }
 
     internal StorageType StorageType
     {
@@ -46,11 +48,7 @@ namespace Autodesk.Revit.DB
 
   public class DefinitionFile
   {
-    internal DefinitionFile( string Filename )
-    {
-      this.Filename = Filename;
-    }
-    public string Filename { get; }
+    internal DefinitionFile() {}
     public DefinitionGroups Groups { get; } = new DefinitionGroups();
   }
 
@@ -113,13 +111,13 @@ namespace Autodesk.Revit.DB
 
   /// <summary>
   /// The document's bindings; a bound shared parameter appears on every element of the bound
-  /// categories. Changing the bindings needs an open transaction.
+  /// categories. Changing the bindings needs an open transaction. The host shows no parameter
+  /// groups, so the group is not kept.
   /// </summary>
   public class BindingMap
   {
     readonly Document m_Doc;
     internal readonly Dictionary<Definition,Binding> m_Map = new Dictionary<Definition,Binding>();
-    readonly Dictionary<Definition,ForgeTypeId> m_Groups = new Dictionary<Definition,ForgeTypeId>();
 
     internal BindingMap( Document Doc ) { m_Doc = Doc; }
 
@@ -134,7 +132,6 @@ namespace Autodesk.Revit.DB
       m_Doc.CheckModifiable();
       if( Def == null || B == null || m_Map.ContainsKey( Def ) ) return false;
       m_Map[Def] = B;
-      m_Groups[Def] = Group;
       return true;
     }
 
@@ -143,7 +140,6 @@ namespace Autodesk.Revit.DB
       m_Doc.CheckModifiable();
       if( Def == null || B == null ) return false;
       m_Map[Def] = B;
-      m_Groups[Def] = Group;
       return true;
     }
   }

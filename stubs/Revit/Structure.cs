@@ -16,12 +16,17 @@ namespace Autodesk.Revit.DB.Structure
     public ElementId MaterialId { get; set; }
   }
 
-  public partial class AnalyticalMember : AnalyticalElement
+  public class AnalyticalMember : AnalyticalElement
   {
     readonly Curve m_Curve;
     public AnalyticalMember( string Name, Curve Crv ) : base( Name, BuiltInCategory.OST_AnalyticalMember ) { m_Curve = Crv; }
     public ElementId SectionTypeId { get; set; }
     public Curve GetCurve() { return m_Curve; }
+
+    /// <summary>
+    /// The turn of the section about the member's axis, in radians.
+    /// </summary>
+    public double CrossSectionRotation { get; set; }
   }
 
   public partial class AnalyticalPanel : AnalyticalElement

@@ -8,7 +8,7 @@ using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.UI
 {
-  public enum Result { Failed = -1, Succeeded = 0, Cancelled = 1 }
+  public enum Result { Failed = -1, Succeeded = 0 }
 
   public interface IExternalCommand
   {
@@ -75,7 +75,7 @@ namespace Autodesk.Revit.UI
     string GetName();
   }
 
-  public enum ExternalEventRequest { Accepted, Pending, Denied, TimedOut }
+  public enum ExternalEventRequest { Accepted, Pending, Denied }
 
   public class ExternalEvent : IDisposable
   {

@@ -15,8 +15,9 @@ namespace Autodesk.Revit.DB
     public override string ToString() { return TypeId; }
   }
 
-  public static partial class SpecTypeId
+  public static class SpecTypeId
   {
+    public static ForgeTypeId Length { get; } = new ForgeTypeId( "spec:length" );
     public static ForgeTypeId Number { get; } = new ForgeTypeId( "spec:number" );
 
     public static class String

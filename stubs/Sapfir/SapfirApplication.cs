@@ -1,7 +1,7 @@
 // Stands in for the COM classes of the modeller that the materials page of the options form
 // uses: its set of materials, its active document and its materials dialog. The modeller is a
-// separate program that is not rebuilt; this stand-in holds what its host puts in (materials,
-// an open document) and gives it back.
+// separate program that is not rebuilt; this stand-in holds the materials its host puts in and
+// gives them back.
 using System.Collections.Generic;
 
 namespace Sapfir
@@ -17,16 +17,14 @@ namespace Sapfir
     public SapfirApplication( bool bStart ) {}
 
     /// <summary>
-    /// Host side: the document open in the modeller, or null.
-    /// </summary>
-    public static object ActiveDoc { get; set; }
-
-    /// <summary>
     /// Host side: the modeller's material set.
     /// </summary>
     public static SapfirMaterials Materials { get { return s_Materials; } }
 
-    public object GetActiveDoc() { return ActiveDoc; }
+    /// <summary>
+    /// The stand-in opens no document, so none is active.
+    /// </summary>
+    public object GetActiveDoc() { return null; }
 
     public SapfirMaterials GetSetMaterials() { return s_Materials; }
 
@@ -70,15 +68,14 @@ namespace Sapfir
 
   /// <summary>
   /// The modeller's own materials editor. The stand-in has no editor window: DoModal returns
-  /// at once with the Cancel code (2), as when the user closes the editor unchanged.
+  /// at once with the Cancel code (2), as when the user closes the editor unchanged, so the
+  /// state of its Save button is not kept.
   /// </summary>
   public class SapfirMaterialsDialog
   {
-    bool m_bSave;
-
     internal SapfirMaterialsDialog() {}
 
-    public void EnableSaveButton( bool bEnable ) { m_bSave = bEnable; }
+    public void EnableSaveButton( bool bEnable ) {}
 
     public int DoModal() { return 2; }
   }

@@ -2,54 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.UI;
 using RalriZo;
 using RalriZo.Exceptions;
 using RevitHost;
+using Srt;
 using Xunit;
 
 namespace Tests.RalriZo
 {
-  /// <summary>
-  /// Each test works in a folder tree of its own (LIRA_ROOT): settings, data base, output.
-  /// </summary>
-  public class ExportTests : IDisposable
+  public class ExportTests : LiraRootTest
   {
-    readonly string m_strOldRoot = Environment.GetEnvironmentVariable( "LIRA_ROOT" );
-    readonly string m_strRoot = Path.Combine( Path.GetTempPath(), "ExportTests_" + Guid.NewGuid() );
-
-    public ExportTests()
-    {
-      Environment.SetEnvironmentVariable( "LIRA_ROOT", m_strRoot );
-    }
-
-    public void Dispose()
-    {
-      Environment.SetEnvironmentVariable( "LIRA_ROOT", m_strOldRoot );
-      Directory.Delete( m_strRoot, true );
-    }
-
-    /// <summary>
-    /// The command run on Doc, as the host runs it, with its form closed again.
-    /// </summary>
-    static ExportToLira Start( Document Doc )
-    {
-      UIApplication App = new UIApplication( new Autodesk.Revit.ApplicationServices.Application(), Doc );
-      ExportToLira Exp = new ExportToLira();
-      string strMsg = "";
-      try
-      {
-        Assert.True( Exp.Execute( new ExternalCommandData( App ), ref strMsg, new ElementSet() ) == Result.Succeeded, strMsg );
-      }
-      finally
-      {
-        if( ExportToLira.m_s_Frm != null ) ExportToLira.m_s_Frm.Close();
-      }
-      return Exp;
-    }
-
     string[] ExportS2L( ExportToLira Exp, bool bOnlyVisible )
     {
       string strFile = Path.Combine( m_strRoot, "Model.S2L" );
@@ -117,10 +80,15 @@ namespace Tests.RalriZo
 
       Assert.Contains( "STEEL kDoubleT ", strSec );
       Assert.Contains( "File = |" + strSrt + "|  SteelFile = |" + strSrt + "|  Shape = |I20|  Steel = |C245|", strSec );
-      SrtContainer Srt = SrtContainer.Open( strSrt );
-      Assert.Equal( 300, Srt.Kind );
-      Assert.Equal( 20f, Srt.GetProf( Srt.FindProf( "I20" ) ).Work6, 3 );
-      Assert.Equal( "C245", Srt.GetSteelName( 0 ) );
+      // The section editor opens the file as a rolled I-beam database with the profile and the steel.
+      using( SrtDbBase Db = SrtDbBase.OpenFile( strSrt ) )
+      {
+        Assert.IsType<SrtDbStdI>( Db );
+        Assert.Equal( SrtKindEnum.Standard, Db.GetKind() );
+        SrtProfileI Prof = Db.GetTable( TableEnum.TeProfiles ).Cast<SrtProfileI>().Single( p => p.Name == "I20" );
+        Assert.Equal( 0.2, Prof.H, 6 );
+        Assert.Equal( "C245", Db.GetTable( TableEnum.TeMaterials )[0].ToString() );
+      }
 
       // A later run opens the Revit folder's files and finds the profile there.
       DateTime Old = new DateTime( 2020, 1, 1, 0, 0, 0, DateTimeKind.Utc );
@@ -172,9 +140,7 @@ namespace Tests.RalriZo
       Assert.Contains( "STD kRectangle B=100 H=100 ", Section( S2L, "Decor:Trim" ) );
       // A required dimension that is missing makes the code fail as if there were none.
       Assert.Contains( "STD kRectangle B=100 H=100 ", Section( S2L, "RectBeam:NoHeight" ) );
-      Map<Exception,LinkedList<Element>> Errors = (Map<Exception,LinkedList<Element>>)typeof(ExportToLira)
-        .GetField( "m_Errors", BindingFlags.Instance | BindingFlags.NonPublic ).GetValue( Exp );
-      Assert.Equal( new[] { "NoHeight", "Trim" }, Errors.Where( e => (e.Key as ExportToLiraException)?.Cause == ExportToLiraException.Coz.kUnkSecType )
+      Assert.Equal( new[] { "NoHeight", "Trim" }, Errors( Exp ).Where( e => (e.Key as ExportToLiraException)?.Cause == ExportToLiraException.Coz.kUnkSecType )
                                                         .SelectMany( e => e.Value ).Select( El => El.Name ).OrderBy( s => s ) );
     }
   }

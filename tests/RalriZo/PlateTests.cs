@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
-using Autodesk.Revit.UI;
 using RalriZo;
 using RalriZo.Exceptions;
 using RevitHost;
@@ -14,41 +12,16 @@ using Xunit;
 namespace Tests.RalriZo
 {
   /// <summary>
-  /// Plates of floors and analytical panels in the LiraKm file; each test works in a folder tree
-  /// of its own (LIRA_ROOT).
+  /// Plates of floors and analytical panels in the LiraKm file.
   /// </summary>
-  public class PlateTests : IDisposable
+  public class PlateTests : LiraRootTest
   {
-    readonly string m_strOldRoot = Environment.GetEnvironmentVariable( "LIRA_ROOT" );
-    readonly string m_strRoot = Path.Combine( Path.GetTempPath(), "PlateTests_" + Guid.NewGuid() );
-
-    public PlateTests()
-    {
-      Environment.SetEnvironmentVariable( "LIRA_ROOT", m_strRoot );
-    }
-
-    public void Dispose()
-    {
-      Environment.SetEnvironmentVariable( "LIRA_ROOT", m_strOldRoot );
-      Directory.Delete( m_strRoot, true );
-    }
-
     /// <summary>
     /// Runs the command on Doc as the host does (its form closed again) and exports to LiraKm.
     /// </summary>
     string[] Export( Document Doc, out ExportToLira Exp )
     {
-      UIApplication App = new UIApplication( new Autodesk.Revit.ApplicationServices.Application(), Doc );
-      Exp = new ExportToLira();
-      string strMsg = "";
-      try
-      {
-        Assert.True( Exp.Execute( new ExternalCommandData( App ), ref strMsg, new ElementSet() ) == Result.Succeeded, strMsg );
-      }
-      finally
-      {
-        if( ExportToLira.m_s_Frm != null ) ExportToLira.m_s_Frm.Close();
-      }
+      Exp = Start( Doc );
       string strFile = Path.Combine( m_strRoot, "Model.LiraKm" );
       Exp.ExportToLiraKmFile( strFile, false );
       return File.ReadAllLines( strFile );
@@ -112,9 +85,7 @@ namespace Tests.RalriZo
       string[] Km = Export( Doc, out Exp );
 
       Assert.Contains( "PLATES 1", Km );
-      Map<Exception,LinkedList<Element>> Errors = (Map<Exception,LinkedList<Element>>)typeof(ExportToLira)
-        .GetField( "m_Errors", BindingFlags.Instance | BindingFlags.NonPublic ).GetValue( Exp );
-      KeyValuePair<Exception,LinkedList<Element>> Entry = Errors.Single();
+      KeyValuePair<Exception,LinkedList<Element>> Entry = Errors( Exp ).Single();
       Assert.Equal( ExportToLiraException.Coz.kPlateNoCurves, ((ExportToLiraException)Entry.Key).Cause );
       Assert.Same( Empty, Entry.Value.Single() );
     }

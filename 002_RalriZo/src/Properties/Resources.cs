@@ -3,8 +3,8 @@ using System.Drawing;
 namespace RalriZo.Properties
 {
   /// <summary>
-  /// The add-in's texts and pictures. The pictures are blank placeholders of the mesh previews
-  /// and the info icon; each call gives a new bitmap.
+  /// The add-in's texts and pictures. The mesh previews and the info icon are blank pictures;
+  /// each call gives a new bitmap.
   /// </summary>
   internal static class Resources
   {

@@ -128,7 +128,7 @@ namespace RevitHost
         Element Typ;
         if( !Named.TryGetValue( W[1], out Typ ) )
         {
-          Named[W[1]] = Typ = Doc.Add( new FloorType( W[1], new CompoundStructure( new[] { new CompoundStructureLayer( fThk, Mat.Id ) } ) ) );
+          Named[W[1]] = Typ = Doc.Add( new FloorType( W[1], new CompoundStructure( new[] { new CompoundStructureLayer( fThk ) } ) ) );
         }
         Floor Flr = Doc.Add( new Floor( (FloorType)Typ ) );
         AnalyticalToPhysicalAssociationManager.GetAnalyticalToPhysicalAssociationManager( Doc ).AddAssociation( Ap.Id, Flr.Id );
