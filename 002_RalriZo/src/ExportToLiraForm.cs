@@ -427,10 +427,9 @@ namespace RalriZo
 
 		private void buttonOptions_Click(object sender, EventArgs e)
 		{
-			// The editor is looked up on the PATH; a missing one is reported, not thrown. The path is
-			// quoted, so spaces and backslashes reach the editor as they are.
-			try { Process.Start(new ProcessStartInfo("notepad.exe", "\"" + Utility.GetDir(LiraDirEnum.kSett) + @"\KmRst.ini""") { UseShellExecute = false }); }
-			catch (Win32Exception ex) { MessageBox.Show(ex.Message, RalriZo.Properties.Resources.LIRA_SAPR, MessageBoxButtons.OK, MessageBoxIcon.Error); }
+			// The editor is looked up on the PATH; the path is quoted, so spaces and backslashes reach
+			// it as they are.
+			Process.Start(new ProcessStartInfo("notepad.exe", "\"" + Utility.GetDir(LiraDirEnum.kSett) + @"\KmRst.ini""") { UseShellExecute = false });
 		}
 
         private void buttonOptions2_Click(object sender, EventArgs e)
@@ -935,10 +934,9 @@ namespace RalriZo
 
 		private void buttonEdit_Click(object sender, EventArgs e)
 		{
-			// The editor is looked up on the PATH; a missing one is reported, not thrown. The path is
-			// quoted, so spaces and backslashes reach the editor as they are.
-			try { Process.Start(new ProcessStartInfo("notepad.exe", "\"" + Utility.GetDir(LiraDirEnum.kSett) + @"\RevitProfiles.ini""") { UseShellExecute = false }); }
-			catch (Win32Exception ex) { MessageBox.Show(ex.Message, RalriZo.Properties.Resources.LIRA_SAPR, MessageBoxButtons.OK, MessageBoxIcon.Error); }
+			// The editor is looked up on the PATH; the path is quoted, so spaces and backslashes reach
+			// it as they are.
+			Process.Start(new ProcessStartInfo("notepad.exe", "\"" + Utility.GetDir(LiraDirEnum.kSett) + @"\RevitProfiles.ini""") { UseShellExecute = false });
 		}
 
 		private void buttonApplyRcNorms_Click(object sender, EventArgs e)
