@@ -4,7 +4,7 @@ using System;
 
 namespace Autodesk.Revit.Attributes
 {
-  public enum TransactionMode { Manual, ReadOnly }
+  public enum TransactionMode { Manual }
 
   public enum RegenerationOption { Manual }
 

@@ -89,7 +89,7 @@ namespace Autodesk.Revit.DB
     }
   }
 
-  public enum StorageType { None, Integer, Double, String, ElementId }
+  public enum StorageType { Integer, Double, String, ElementId }
 
   public enum BuiltInParameter { INVALID = -1 }
 

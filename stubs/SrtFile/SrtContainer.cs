@@ -134,7 +134,6 @@ public unsafe class SrtContainer : ISrtReader5, ISrtWriter5
 	public SrtProfData3 GetProf(int i) { return FromBytes<SrtProfData3>(m_Profs[i].Data); }
 	public string GetProfKccName(int i) { return m_Profs[i].Text; }
 	public byte[] GetProfKccData(int i) { return m_Profs[i].Extra.Length == 0 ? null : m_Profs[i].Extra; }
-	public int FindProf(string strName) { return m_Profs.FindIndex(R => R.Name == strName); }
 	public int AddProf(string strName, SrtProfData3 Rec, string strKccName, byte[] KccData)
 	{
 		m_Profs.Add(new Record { Name = strName ?? "", Text = strKccName ?? "", Extra = KccData, Data = ToBytes(Rec) });

@@ -109,8 +109,6 @@ public struct SrtProfSteelComb
 {
 	[FieldOffset(0)] public short bAllowed;
 	[FieldOffset(8)] public float Cost;
-	[FieldOffset(12)] public float NormAxialForce;
-	[FieldOffset(16)] public float AxialForce;
 }
 
 /// <summary>
