@@ -116,8 +116,9 @@ public partial class ExportToLira
   }
   
   /// <summary>
-  /// One KM plate per entry of Contse, with the coordinate system of the same place in Ucss;
-  /// the plates are recorded under the analytical panel, so the panel is not exported again.
+  /// One KM plate per entry of Contse, with the coordinate system of the same place in Ucss and
+  /// the panel's parameters in its extra data; the plates are recorded under the analytical panel,
+  /// so the panel is not exported again.
   /// </summary>
   void CreatePlatesFromContours( LinkedList<KmContour[]> Contse, List<KmUcs> Ucss, KmPlateSection PlSec, Element Src, AnalyticalPanel AnMdl )
   {
@@ -131,7 +132,31 @@ public partial class ExportToLira
     {
       KmPlate Pl = m_KmModel.Plates.Add( PlSec, Conts, Ucss[i++] );
       Pl.Part = Value( Src.Id ).ToString();
+      SetPlateXData( Pl, AnMdl );
       Pls.Add( Pl );
+    }
+  }
+  
+  /// <summary>
+  /// The plate parameters of the panel (the form's pages set them), each left out when unset by
+  /// the rules of a bar's.
+  /// </summary>
+  void SetPlateXData( IKmXData Pl, AnalyticalPanel AnMdl )
+  {
+    Parameter ParA = AnMdl.get_Parameter( ExportToLiraForm.m_s_GuidEpsCoinc2 );
+    if( ParA != null && ParA.AsDouble() != 0 ) Pl.SetItem( XKEY_COINC, (float)ParA.AsDouble() );
+    ParA = AnMdl.get_Parameter( ExportToLiraForm.m_s_GuidIscMethod2 );
+    if( ParA != null && ParA.AsInteger() >= 1 ) Pl.SetItem( XKEY_ISC_MODE, ParA.AsInteger() );
+    ParA = AnMdl.get_Parameter( ExportToLiraForm.m_s_GuidIscEpsS2 );
+    if( ParA != null && ParA.AsDouble() >= 0 ) Pl.SetItem( XKEY_ISC_EPS, (float)ParA.AsDouble() );
+    ParA = AnMdl.get_Parameter( ExportToLiraForm.m_s_GuidArb2 );
+    if( ParA != null && ParA.AsInteger() != 0 ) Pl.SetItem( XKEY_ARB_IN_PERP, ParA.AsInteger() );
+    // Texts: meshing options, ARM file, support and analysis material; an empty one is unset.
+    foreach( Tuple<byte,Guid> Key in new[] { Tuple.Create( XKEY_TRI_OPTS, ExportToLiraForm.m_s_GuidOptTriOpts ), Tuple.Create( XKEY_ARM_LEN, ExportToLiraForm.m_s_GuidArm2 ),
+                                             Tuple.Create( XKEY_SUPPORT, ExportToLiraForm.m_s_GuidSupport ), Tuple.Create( XKEY_SPF_MAT, ExportToLiraForm.m_s_GuidSpfMat2 ) } )
+    {
+      ParA = AnMdl.get_Parameter( Key.Item2 );
+      if( ParA != null && !string.IsNullOrEmpty( ParA.AsString() ) ) Pl.SetItem( Key.Item1, ParA.AsString() );
     }
   }
 }

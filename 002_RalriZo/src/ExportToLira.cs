@@ -67,7 +67,7 @@ public partial class ExportToLira : Autodesk.Revit.UI.IExternalCommand
   SortedDictionary<Element,List<KmPlate>> m_CreatedPlates;
   
   /// <summary>
-  /// Keys for the extra data attached to each bar through IKmXData.
+  /// Keys for the extra data attached to each bar and plate through IKmXData.
   /// </summary>
   const byte XKEY_DIV_STEP = 11;
   const byte XKEY_COINC = 12;
@@ -585,6 +585,8 @@ public partial class ExportToLira : Autodesk.Revit.UI.IExternalCommand
               iXtra |= 4096 * AnMdl.get_Parameter( (BuiltInParameter)BUILTIN_SUPPORT_ROTATION_Y2 ).AsInteger();
               iXtra |= 8192 * AnMdl.get_Parameter( (BuiltInParameter)BUILTIN_SUPPORT_ROTATION_Z2 ).AsInteger();
             }
+            // A flipped bar starts at the member's end: each end's releases go to its own node.
+            if( Flip ) iXtra = (iXtra & 255) << 8 | iXtra >> 8;
             // Zero means no releases, so the key is left out.
             if( iXtra != 0 )
             {

@@ -154,22 +154,23 @@ namespace Autodesk.Revit.DB
   }
 
   /// <summary>
-  /// A parameter definition of the host or of a family: by name, or a built-in one by its id.
+  /// A parameter definition of the host or of a family: by name, or a built-in one by its id; of
+  /// the kind the host gives it (a length, the kind a family's dimensions are, unless it says).
   /// </summary>
   public class InternalDefinition : Definition
   {
-    public InternalDefinition( string Name, BuiltInParameter Bip = BuiltInParameter.INVALID ) : base( Name )
+    readonly ForgeTypeId m_Type;
+
+    public InternalDefinition( string Name, BuiltInParameter Bip = BuiltInParameter.INVALID, ForgeTypeId Type = null ) : base( Name )
     {
       BuiltInParameter = Bip;
+      m_Type = Type ?? SpecTypeId.Length;
     }
     public BuiltInParameter BuiltInParameter { get; }
 
-    /// <summary>
-    /// A family's own parameter is a length, the kind a family's dimensions are.
-    /// </summary>
     public override ForgeTypeId GetDataType()
     {
-      return SpecTypeId.Length;
+      return m_Type;
     }
   }
 }

@@ -18,6 +18,7 @@ namespace Autodesk.Revit.DB
   public static class SpecTypeId
   {
     public static ForgeTypeId Length { get; } = new ForgeTypeId( "spec:length" );
+    public static ForgeTypeId Angle { get; } = new ForgeTypeId( "spec:angle" );
     public static ForgeTypeId Number { get; } = new ForgeTypeId( "spec:number" );
 
     public static class String

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
 using RalriZo;
 using RalriZo.Exceptions;
 using RevitHost;
@@ -62,6 +63,39 @@ namespace Tests.RalriZo
       Assert.Equal( "KM LiraKm", LiraKm[0] );
       Assert.Contains( "BARS 3", LiraKm );
       Assert.Contains( "SECTIONS 2", LiraKm );
+    }
+
+    [Fact]
+    public void ReleaseAtTheStartOfAColumnDrawnDownwardsStaysAtItsTop()
+    {
+      Document Doc = ModelReader.Read( "Column.rvt", new[]
+      {
+        "symbol column RectColumn:400x400 LIRA-SAPR_ProfileType=S0 B=1.31233595800525 H=1.31233595800525",
+        "column RectColumn:400x400 5 5 10 5 5 0",
+      } );
+      // The rotation about y released at the start.
+      Transaction Tr = new Transaction( Doc, "Release" );
+      Tr.Start();
+      new FilteredElementCollector( Doc ).OfClass( typeof(AnalyticalMember) ).First().get_Parameter( (BuiltInParameter)(-1001521) ).Set( 1 );
+      Tr.Commit();
+
+      string[] S2L = ExportS2L( Start( Doc ), false );
+
+      Assert.Contains( S2L, s => s.StartsWith( "BAR " ) && s.Contains( "BEG=1524 1524 0 END=1524 1524 3048 " ) && s.EndsWith( " X21=4096" ) );
+    }
+
+    [Fact]
+    public void AnAngleParameterOfTheTypeIsTakenInRadians()
+    {
+      Document Doc = ModelReader.Read( "Angle.rvt", new[]
+      {
+        "symbol beam RectBeam:300x600 LIRA-SAPR_ProfileType=S0 B=0.984251968503937 H=1.96850393700787 Fi:angle=0.5",
+        "beam RectBeam:300x600 0 0 0 10 0 0",
+      } );
+
+      string[] S2L = ExportS2L( Start( Doc ), false );
+
+      Assert.Contains( S2L, s => s.StartsWith( "BAR " ) && s.Contains( " FI=28.6478897565412 " ) );
     }
 
     [Fact]

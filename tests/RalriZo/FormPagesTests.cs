@@ -141,6 +141,36 @@ namespace Tests.RalriZo
     }
 
     [Fact]
+    public void MeshOptionsAndMaterialAppliedToTheFloorGoIntoItsPlate()
+    {
+      m_Doc = RevitHost.ModelReader.Read( "Slab.rvt", new[]
+      {
+        "material Concrete E=3000000 nu=0.2 rho=2.5",
+        "floor Slab200 thk=0.656168 material=Concrete 0 0 10 40 0 10 40 20 10 0 20 10",
+      } );
+      string strKm = Path.Combine( Path.GetTempPath(), "FormPagesTests.LiraKm" );
+      try
+      {
+        Open( "tabPageTriang", new FilteredElementCollector( m_Doc ).OfClass( typeof(Floor) ).First().Id );
+        Ctl<CheckBox>( "checkBoxApplyByDef" ).Checked = false;
+        Ctl<TextBox>( "textBoxMeshStep" ).Text = "0.75";
+        Click( "buttonAssign" );
+        m_Frm.tab.SelectedTab = Ctl<TabPage>( "tabPageMats" );
+        Click( "buttonMatsRefresh" );
+        ListBox Lst = Ctl<ListBox>( "listBoxMats" );
+        Lst.SetSelected( Lst.Items.IndexOf( "Concrete" ), true );
+        Click( "buttonAssignMat" );
+
+        Ctl<ExportToLira>( "m_ExpObj" ).ExportToLiraKmFile( strKm, false );
+        string strPlate = File.ReadAllLines( strKm ).Single( s => s.StartsWith( "PLATE 1 " ) );
+        Assert.Contains( " X11=\"Method=", strPlate );
+        Assert.Contains( "Step=0.75;", strPlate );
+        Assert.Contains( " X16=\"Concrete\"", strPlate );
+      }
+      finally { Close(); File.Delete( strKm ); }
+    }
+
+    [Fact]
     public void CreateParametersBindsThemToMembersAndPanels()
     {
       AnalyticalMember Am = AddMember();

@@ -3,7 +3,8 @@
 // '#' starts a comment. Names hold no spaces.
 //   grid <Name> x1 y1 z1 x2 y2 z2
 //   material <Name> [Param=Value ...]                      (numbers, e.g. E=3000000 nu=0.2 rho=2.5)
-//   symbol beam|column <Family>:<Type> [Param=Value ...]  (a number is a double, other text a string)
+//   symbol beam|column <Family>:<Type> [Param[:Kind]=Value ...]  (a number is a double, other text a string;
+//                                  Kind length (feet, the default), angle (radians) or number)
 //   beam|column <Family>:<Type> x1 y1 z1 x2 y2 z2 [<Material>]
 //   floor <Type> thk=<t> material=<Material> x y z x y z x y z ...
 //   panel <Name> thk=<t> material=<Material> x y z x y z x y z ...
@@ -141,10 +142,25 @@ namespace RevitHost
       {
         string[] NmVal = W[i].Split( new[] { '=' }, 2 );
         if( NmVal.Length != 2 ) throw new FormatException( "Param=Value expected: " + W[i] );
+        string[] NmKind = NmVal[0].Split( ':' );
         double f;
         bool bNum = double.TryParse( NmVal[1], NumberStyles.Float, CultureInfo.InvariantCulture, out f );
-        El.AddParameter( new Parameter( new InternalDefinition( NmVal[0] ), bNum ? StorageType.Double : StorageType.String,
-                                        bNum ? (object)f : NmVal[1] ) );
+        El.AddParameter( new Parameter( new InternalDefinition( NmKind[0], BuiltInParameter.INVALID, Kind( NmKind ) ),
+                                        bNum ? StorageType.Double : StorageType.String, bNum ? (object)f : NmVal[1] ) );
+      }
+    }
+
+    /// <summary>
+    /// The kind after the name's ':' (length, angle or number); a length when none is given.
+    /// </summary>
+    static ForgeTypeId Kind( string[] NmKind )
+    {
+      switch( NmKind.Length == 1 ? "length" : NmKind[1] )
+      {
+        case "length": return SpecTypeId.Length;
+        case "angle": return SpecTypeId.Angle;
+        case "number": return SpecTypeId.Number;
+        default: throw new FormatException( "length, angle or number expected: " + NmKind[1] );
       }
     }
 
