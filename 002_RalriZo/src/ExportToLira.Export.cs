@@ -411,19 +411,26 @@ class BrepFinder
   public void Initialize( UIApplication App ) { m_App = App; }
 
   /// <summary>
-  /// The solids of the element itself (bInstance) or of its family type; Ax becomes the axis of
-  /// the element's analytical member, mm.
+  /// The solids of the element itself (bInstance) or of its family type, each as the array of
+  /// its vertices (the points of its edges, each once, mm); Ax becomes the axis of the element's
+  /// analytical member, mm.
   /// </summary>
   public Array FindBrep( RevitFamilyReference Inst, bool bInstance, ref KM.Line3D Ax )
   {
-    List<Solid> Solids = new List<Solid>();
+    List<KM.Point3D[]> Solids = new List<KM.Point3D[]>();
     Element Src = bInstance ? Inst.El : Inst.Symbol;
     if( Src != null )
     {
       foreach( GeometryObject Obj in Src.get_Geometry( new Options() ) )
       {
         Solid Sld = Obj as Solid;
-        if( Sld != null && Sld.Volume > 0 ) Solids.Add( Sld );
+        if( Sld == null || Sld.Volume <= 0 ) continue;
+        List<KM.Point3D> Pts = new List<KM.Point3D>();
+        foreach( Edge Ed in Sld.Edges )
+        {
+          foreach( XYZ P in Ed.Tessellate() ) if( !Pts.Contains( Contour.Mm( P ) ) ) Pts.Add( Contour.Mm( P ) );
+        }
+        Solids.Add( Pts.ToArray() );
       }
     }
     AnalyticalMember AnMdl = ExportToLira.GetAnalyticalModel( Inst.El ) as AnalyticalMember;

@@ -333,7 +333,7 @@ public partial class ExportToLira : Autodesk.Revit.UI.IExternalCommand
     if( Src != null && IsAnalyticalModelEnabled( AnMdl ) )
     {
       FamilySymbol FamType = Src.Document.GetElement( AnMdl.SectionTypeId ) as FamilySymbol;
-      CreateKmBeams( new RevitFamilyReference( Src.Id, AnMdl, FamType, false) );
+      CreateKmBeams( new RevitFamilyReference( Src.Id, AnMdl, FamType, Src.FacingFlipped) );
     }
   }
   

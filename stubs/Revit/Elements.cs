@@ -30,6 +30,7 @@ namespace Autodesk.Revit.DB
   {
     public FamilyInstance( FamilySymbol Sym, BuiltInCategory Bic ) : base( Sym.Name, Bic ) { Symbol = Sym; }
     public FamilySymbol Symbol { get; }
+    public bool FacingFlipped { get; set; }
   }
 
   public class Material : Element

@@ -1,6 +1,7 @@
 // Stands in for the Revit API (Autodesk.Revit.DB): what the export to the analysis model reads
 // beside the elements themselves: collecting the elements of a class or category (all of them, or
-// those visible in a view), the active view and the elements it hides, and an element's geometry.
+// those visible in a view), the active view and the elements it hides, and an element's geometry
+// (the solids the host gives it: boxes along a line).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -47,11 +48,13 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>
-    /// The host keeps no solids of its elements, so the geometry is empty.
+    /// Host side: the solids of the element's geometry (none unless the host gives it some).
     /// </summary>
+    public List<Solid> Solids { get; } = new List<Solid>();
+
     public GeometryElement get_Geometry( Options Opts )
     {
-      return new GeometryElement();
+      return new GeometryElement( Solids );
     }
   }
 
@@ -97,19 +100,51 @@ namespace Autodesk.Revit.DB
 
   public class GeometryElement : IEnumerable<GeometryObject>
   {
-    readonly List<GeometryObject> m_Objs = new List<GeometryObject>();
+    readonly List<GeometryObject> m_Objs;
 
-    internal GeometryElement() {}
+    internal GeometryElement( IEnumerable<GeometryObject> Objs ) { m_Objs = new List<GeometryObject>( Objs ); }
 
     public IEnumerator<GeometryObject> GetEnumerator() { return m_Objs.GetEnumerator(); }
     IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
   }
 
   /// <summary>
-  /// A solid of an element's geometry; the host gives none.
+  /// A solid of an element's geometry, in feet. The host gives a box along a line, its middle on
+  /// the line: a width across it, level (along x for an upright line), and a height across both.
   /// </summary>
   public class Solid : GeometryObject
   {
+    public Solid( Line Ln, double fWidth, double fHeight )
+    {
+      XYZ P = Ln.GetEndPoint( 0 ), Q = Ln.GetEndPoint( 1 );
+      double dx = Q.X - P.X, dy = Q.Y - P.Y, dz = Q.Z - P.Z, fLen = Math.Sqrt( dx*dx + dy*dy + dz*dz ), fLevel = Math.Sqrt( dx*dx + dy*dy );
+      // The width's direction w and the height's, w x the line's direction.
+      double wx = fLevel > 1e-9 * fLen ? dy / fLevel : 1, wy = fLevel > 1e-9 * fLen ? -dx / fLevel : 0;
+      double hx = wy * dz / fLen, hy = -wx * dz / fLen, hz = (wx * dy - wy * dx) / fLen;
+      List<XYZ> Corners = new List<XYZ>();
+      for( int i = 0; i < 8; i++ )
+      {
+        double s = i & 1, w = ((i >> 1) & 1) - 0.5, h = (i >> 2) - 0.5;
+        Corners.Add( new XYZ( P.X + s*dx + w*fWidth*wx + h*fHeight*hx, P.Y + s*dy + w*fWidth*wy + h*fHeight*hy, P.Z + s*dz + h*fHeight*hz ) );
+      }
+      for( int i = 0; i < 8; i++ )
+      {
+        for( int iBit = 1; iBit < 8; iBit <<= 1 )
+        {
+          if( (i & iBit) == 0 ) Edges.Add( new Edge( Line.CreateBound( Corners[i], Corners[i | iBit] ) ) );
+        }
+      }
+      Volume = fLen * fWidth * fHeight;
+    }
+
     public double Volume { get; }
+    public IList<Edge> Edges { get; } = new List<Edge>();
+  }
+
+  public class Edge
+  {
+    readonly Curve m_Crv;
+    internal Edge( Curve Crv ) { m_Crv = Crv; }
+    public IList<XYZ> Tessellate() { return m_Crv.Tessellate(); }
   }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.Structure;
 using RalriZo;
 using RalriZo.Exceptions;
 using RevitHost;
@@ -38,11 +37,8 @@ namespace Tests.RalriZo
         "symbol column RoundColumn:D400 LIRA-SAPR_ProfileType=S6 D=1.31233595800525",
         "column RoundColumn:D400 0 0 10 0 0 0 Concrete",
         "beam RectBeam:300x600 0 0 10 30 0 10 Concrete",
-        "beam RectBeam:300x600 0 20 10 30 20 10 Concrete",
+        "beam RectBeam:300x600 0 20 10 30 20 10 Concrete hidden",
       } );
-      Element Hidden = new FilteredElementCollector( Doc ).OfClass( typeof(FamilyInstance) ).Last();
-      Doc.ActiveView = Doc.Add( new View( "Level 1" ) );
-      Doc.ActiveView.HideElements( new[] { Hidden.Id } );
       ExportToLira Exp = Start( Doc );
 
       string[] S2L = ExportS2L( Exp, true );
@@ -71,13 +67,8 @@ namespace Tests.RalriZo
       Document Doc = ModelReader.Read( "Column.rvt", new[]
       {
         "symbol column RectColumn:400x400 LIRA-SAPR_ProfileType=S0 B=1.31233595800525 H=1.31233595800525",
-        "column RectColumn:400x400 5 5 10 5 5 0",
+        "column RectColumn:400x400 5 5 10 5 5 0 release=RY1",
       } );
-      // The rotation about y released at the start.
-      Transaction Tr = new Transaction( Doc, "Release" );
-      Tr.Start();
-      new FilteredElementCollector( Doc ).OfClass( typeof(AnalyticalMember) ).First().get_Parameter( (BuiltInParameter)(-1001521) ).Set( 1 );
-      Tr.Commit();
 
       string[] S2L = ExportS2L( Start( Doc ), false );
 
@@ -158,13 +149,15 @@ namespace Tests.RalriZo
     }
 
     [Fact]
-    public void UnmappedTypesGetTheDefaultSectionAndAnErrorEntry()
+    public void UnmappedTypesAreGuessedFromTheirSolidElseGetTheDefaultSectionAndAnErrorEntry()
     {
       Document Doc = ModelReader.Read( "Decor.rvt", new[]
       {
         "symbol beam Decor:Trim",
+        "symbol beam Decor:Box",
         "symbol beam RectBeam:NoHeight LIRA-SAPR_ProfileType=S0 B=0.984251968503937",
         "beam Decor:Trim 0 0 0 10 0 0",
+        "beam Decor:Box 0 10 0 10 10 0 box=0.5x1",
         "beam RectBeam:NoHeight 0 5 0 10 5 0",
       } );
       ExportToLira Exp = Start( Doc );
@@ -172,6 +165,7 @@ namespace Tests.RalriZo
       string[] S2L = ExportS2L( Exp, false );
 
       Assert.Contains( "STD kRectangle B=100 H=100 ", Section( S2L, "Decor:Trim" ) );
+      Assert.Contains( "STD kRectangle B=152.4 H=304.8 ", Section( S2L, "Decor:Box" ) );
       // A required dimension that is missing makes the code fail as if there were none.
       Assert.Contains( "STD kRectangle B=100 H=100 ", Section( S2L, "RectBeam:NoHeight" ) );
       Assert.Equal( new[] { "NoHeight", "Trim" }, Errors( Exp ).Where( e => (e.Key as ExportToLiraException)?.Cause == ExportToLiraException.Coz.kUnkSecType )

@@ -5,17 +5,21 @@
 //   material <Name> [Param=Value ...]                      (numbers, e.g. E=3000000 nu=0.2 rho=2.5)
 //   symbol beam|column <Family>:<Type> [Param[:Kind]=Value ...]  (a number is a double, other text a string;
 //                                  Kind length (feet, the default), angle (radians) or number)
-//   beam|column <Family>:<Type> x1 y1 z1 x2 y2 z2 [<Material>]
+//   beam|column <Family>:<Type> x1 y1 z1 x2 y2 z2 [<Material>] [rot=<radians>] [flip] [release=<End>,...] [box=<w>x<h>] [hidden]
+//                                  (End: DX1 DY1 DZ1 RX1 RY1 RZ1 of the start, DX2 ... RZ2 of the end)
 //   floor <Type> thk=<t> material=<Material> x y z x y z x y z ...
 //   panel <Name> thk=<t> material=<Material> x y z x y z x y z ...
 //   select <Id> [<Id> ...]      (the user's selection: ids in the order elements are added, from 1001)
 // A beam or column is a family instance with its analytical member; a floor gets its analytical
 // panel with the same contour; a panel stands alone. A material with analysis data (parameters)
-// also goes into the modeller's material set.
+// also goes into the modeller's material set. A box=<w>x<h> word of a symbol gives each of its
+// beams or columns that solid, one of a beam or column its own; hidden hides the beam or column
+// in the active view, which the document then has.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 
@@ -35,6 +39,8 @@ namespace RevitHost
     {
       Document Doc = new Document( strTitle );
       Dictionary<string,Element> Named = new Dictionary<string,Element>();
+      Dictionary<string,string> Boxes = new Dictionary<string,string>();
+      List<ElementId> Hidden = new List<ElementId>();
       int iLine = 0;
       foreach( string strRaw in Lines )
       {
@@ -54,11 +60,11 @@ namespace RevitHost
               Sapfir.SapfirApplication.Materials.Add( W[1], W.Length > 2 );
               break;
             case "symbol":
-              AddSymbol( Doc, Named, W );
+              AddSymbol( Doc, Named, Boxes, W );
               break;
             case "beam":
             case "column":
-              AddMember( Doc, Named, W );
+              AddMember( Doc, Named, Boxes, Hidden, W );
               break;
             case "floor":
             case "panel":
@@ -81,31 +87,62 @@ namespace RevitHost
           throw new FormatException( "Line " + iLine + ": " + e.Message, e );
         }
       }
+      if( Hidden.Count > 0 ) (Doc.ActiveView = Doc.Add( new View( "Level 1" ) )).HideElements( Hidden );
       return Doc;
     }
 
-    static void AddSymbol( Document Doc, Dictionary<string,Element> Named, string[] W )
+    static void AddSymbol( Document Doc, Dictionary<string,Element> Named, Dictionary<string,string> Boxes, string[] W )
     {
       string[] FamType = W[2].Split( ':' );
       Family Fam = Named.ContainsKey( FamType[0] ) ? (Family)Named[FamType[0]] : Doc.Add( new Family( FamType[0] ) );
       Named[FamType[0]] = Fam;
       FamilySymbol Sym = Doc.Add( new FamilySymbol( Fam, FamType[1], Category( W[1] ) ) );
-      AddParams( Sym, W, 3 );
+      int iBox = Array.FindIndex( W, w => w.StartsWith( "box=" ) );
+      if( iBox >= 0 ) Boxes[W[2]] = W[iBox].Substring( 4 );
+      AddParams( Sym, W.Where( ( w, i ) => i != iBox ).ToArray(), 3 );
       Named[W[2]] = Sym;
     }
 
-    static void AddMember( Document Doc, Dictionary<string,Element> Named, string[] W )
+    static void AddMember( Document Doc, Dictionary<string,Element> Named, Dictionary<string,string> Boxes, List<ElementId> Hidden, string[] W )
     {
       FamilySymbol Sym = (FamilySymbol)Named[W[1]];
       FamilyInstance Inst = Doc.Add( new FamilyInstance( Sym, Category( W[0] ) ) );
-      AnalyticalMember Am = Doc.Add( new AnalyticalMember( Sym.Name, Line.CreateBound( Pt( W, 2 ), Pt( W, 5 ) ) ) );
+      Line Ln = Line.CreateBound( Pt( W, 2 ), Pt( W, 5 ) );
+      AnalyticalMember Am = Doc.Add( new AnalyticalMember( Sym.Name, Ln ) );
       Am.SectionTypeId = Sym.Id;
-      if( W.Length > 8 ) Am.MaterialId = Named[W[8]].Id;
-      // The end releases of both ends (built-in parameters, 0 = fixed).
+      string strBox, strReleased = "";
+      Boxes.TryGetValue( W[1], out strBox );
+      for( int i = 8; i < W.Length; i++ )
+      {
+        string[] NmVal = W[i].Split( new[] { '=' }, 2 );
+        switch( NmVal.Length == 1 ? W[i] : NmVal[0] + "=" )
+        {
+          case "rot=": Am.CrossSectionRotation = Num( NmVal[1] ); break;
+          case "flip": Inst.FacingFlipped = true; break;
+          case "release=": strReleased = NmVal[1]; break;
+          case "box=": strBox = NmVal[1]; break;
+          case "hidden": Hidden.Add( Inst.Id ); break;
+          default:
+            if( i > 8 || NmVal.Length > 1 ) throw new FormatException( "unknown word " + W[i] );
+            Am.MaterialId = Named[W[i]].Id;
+            break;
+        }
+      }
+      if( strBox != null )
+      {
+        string[] WH = strBox.Split( 'x' );
+        if( WH.Length != 2 ) throw new FormatException( "box=<width>x<height> expected: " + strBox );
+        Inst.Solids.Add( new Solid( Ln, Num( WH[0] ), Num( WH[1] ) ) );
+      }
+      // The end releases of both ends (built-in parameters, 0 = fixed, 1 = released).
+      string[] Ends = { "DX1", "DY1", "DZ1", "RX1", "RY1", "RZ1", "DX2", "DY2", "DZ2", "RX2", "RY2", "RZ2" };
+      List<string> Released = strReleased.Split( new[] { ',' }, StringSplitOptions.RemoveEmptyEntries ).ToList();
       for( int iBip = -1001517; iBip >= -1001528; iBip-- )
       {
-        Am.AddParameter( new Parameter( new InternalDefinition( "Release" + iBip, (BuiltInParameter)iBip ), StorageType.Integer, 0 ) );
+        Am.AddParameter( new Parameter( new InternalDefinition( "Release" + iBip, (BuiltInParameter)iBip ), StorageType.Integer,
+                                        Released.Remove( Ends[-1001517 - iBip] ) ? 1 : 0 ) );
       }
+      if( Released.Count > 0 ) throw new FormatException( "unknown release " + Released[0] );
       AnalyticalToPhysicalAssociationManager.GetAnalyticalToPhysicalAssociationManager( Doc ).AddAssociation( Am.Id, Inst.Id );
     }
 
