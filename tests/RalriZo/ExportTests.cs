@@ -37,11 +37,8 @@ namespace Tests.RalriZo
         "symbol column RoundColumn:D400 LIRA-SAPR_ProfileType=S6 D=1.31233595800525",
         "column RoundColumn:D400 0 0 10 0 0 0 Concrete",
         "beam RectBeam:300x600 0 0 10 30 0 10 Concrete",
-        "beam RectBeam:300x600 0 20 10 30 20 10 Concrete",
+        "beam RectBeam:300x600 0 20 10 30 20 10 Concrete hidden",
       } );
-      Element Hidden = new FilteredElementCollector( Doc ).OfClass( typeof(FamilyInstance) ).Last();
-      Doc.ActiveView = Doc.Add( new View( "Level 1" ) );
-      Doc.ActiveView.HideElements( new[] { Hidden.Id } );
       ExportToLira Exp = Start( Doc );
 
       string[] S2L = ExportS2L( Exp, true );
@@ -62,6 +59,34 @@ namespace Tests.RalriZo
       Assert.Equal( "KM LiraKm", LiraKm[0] );
       Assert.Contains( "BARS 3", LiraKm );
       Assert.Contains( "SECTIONS 2", LiraKm );
+    }
+
+    [Fact]
+    public void ReleaseAtTheStartOfAColumnDrawnDownwardsStaysAtItsTop()
+    {
+      Document Doc = ModelReader.Read( "Column.rvt", new[]
+      {
+        "symbol column RectColumn:400x400 LIRA-SAPR_ProfileType=S0 B=1.31233595800525 H=1.31233595800525",
+        "column RectColumn:400x400 5 5 10 5 5 0 release=RY1",
+      } );
+
+      string[] S2L = ExportS2L( Start( Doc ), false );
+
+      Assert.Contains( S2L, s => s.StartsWith( "BAR " ) && s.Contains( "BEG=1524 1524 0 END=1524 1524 3048 " ) && s.EndsWith( " X21=4096" ) );
+    }
+
+    [Fact]
+    public void AnAngleParameterOfTheTypeIsTakenInRadians()
+    {
+      Document Doc = ModelReader.Read( "Angle.rvt", new[]
+      {
+        "symbol beam RectBeam:300x600 LIRA-SAPR_ProfileType=S0 B=0.984251968503937 H=1.96850393700787 Fi:angle=0.5",
+        "beam RectBeam:300x600 0 0 0 10 0 0",
+      } );
+
+      string[] S2L = ExportS2L( Start( Doc ), false );
+
+      Assert.Contains( S2L, s => s.StartsWith( "BAR " ) && s.Contains( " FI=28.6478897565412 " ) );
     }
 
     [Fact]
@@ -124,13 +149,15 @@ namespace Tests.RalriZo
     }
 
     [Fact]
-    public void UnmappedTypesGetTheDefaultSectionAndAnErrorEntry()
+    public void UnmappedTypesAreGuessedFromTheirSolidElseGetTheDefaultSectionAndAnErrorEntry()
     {
       Document Doc = ModelReader.Read( "Decor.rvt", new[]
       {
         "symbol beam Decor:Trim",
+        "symbol beam Decor:Box",
         "symbol beam RectBeam:NoHeight LIRA-SAPR_ProfileType=S0 B=0.984251968503937",
         "beam Decor:Trim 0 0 0 10 0 0",
+        "beam Decor:Box 0 10 0 10 10 0 box=0.5x1",
         "beam RectBeam:NoHeight 0 5 0 10 5 0",
       } );
       ExportToLira Exp = Start( Doc );
@@ -138,6 +165,7 @@ namespace Tests.RalriZo
       string[] S2L = ExportS2L( Exp, false );
 
       Assert.Contains( "STD kRectangle B=100 H=100 ", Section( S2L, "Decor:Trim" ) );
+      Assert.Contains( "STD kRectangle B=152.4 H=304.8 ", Section( S2L, "Decor:Box" ) );
       // A required dimension that is missing makes the code fail as if there were none.
       Assert.Contains( "STD kRectangle B=100 H=100 ", Section( S2L, "RectBeam:NoHeight" ) );
       Assert.Equal( new[] { "NoHeight", "Trim" }, Errors( Exp ).Where( e => (e.Key as ExportToLiraException)?.Cause == ExportToLiraException.Coz.kUnkSecType )
