@@ -1,6 +1,7 @@
 // Stands in for the Revit API (Autodesk.Revit.DB): the host's IFC export. It writes a plain
 // IFC-like text: a header with the options given and one line for each element of the document.
-// The host keeps no views, so every element counts as visible and the options are only recorded.
+// With VisibleElementsOfCurrentView the elements that the active view hides are left out; the other
+// options are only recorded.
 // Like the host, it needs an open transaction.
 using System.Collections.Generic;
 using System.IO;
@@ -37,8 +38,10 @@ namespace Autodesk.Revit.DB
       Sb.AppendLine( "ENDSEC;" );
       Sb.AppendLine( "DATA;" );
       Sb.AppendLine( "#1=IFCPROJECT('" + Quote( Title ) + "');" );
+      bool bOnlyVisible = Opts.m_Opts.Contains( new KeyValuePair<string,string>( "VisibleElementsOfCurrentView", "true" ) );
       foreach( Element El in m_Els.Values )
       {
+        if( bOnlyVisible && ActiveView != null && El.IsHidden( ActiveView ) ) continue;
         Sb.AppendLine( "#" + El.Id + "=IFC" + El.GetType().Name.ToUpperInvariant() + "('" + Quote( El.Name ) + "');" );
       }
       Sb.AppendLine( "ENDSEC;" );
