@@ -5,17 +5,17 @@ using Xunit;
 
 namespace Tests.Srt
 {
-    public class PictureTests
-    {
-        [Fact]
-        public void PictureAndIconHaveTheRequestedSize()
-        {
-            SrtDbBase db = SrtDbBase.CreateNew(300, false);
-            Size small = SystemInformation.SmallIconSize;
+	public class PictureTests
+	{
+		[Fact]
+		public void PictureAndIconHaveTheRequestedSize()
+		{
+			SrtDbBase Db = SrtDbBase.CreateNew(300, false);
+			Size Small = SystemInformation.SmallIconSize;
 
-            Assert.Equal(new Size(190 * small.Width / 16, 190 * small.Width / 16), db.GetPicture(TableEnum.TeProfiles).Size);
-            Assert.Equal(new Size(486 * small.Width / 16, 500 * small.Height / 16), db.GetPicture(TableEnum.TeCombs).Size);
-            Assert.Equal(small, db.CreateDefIcon().Size);
-        }
-    }
+			Assert.Equal(new Size(190 * Small.Width / 16, 190 * Small.Width / 16), Db.GetPicture(TableEnum.TeProfiles).Size);
+			Assert.Equal(new Size(486 * Small.Width / 16, 500 * Small.Height / 16), Db.GetPicture(TableEnum.TeCombs).Size);
+			Assert.Equal(Small, Db.CreateDefIcon().Size);
+		}
+	}
 }
