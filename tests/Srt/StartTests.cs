@@ -262,5 +262,45 @@ namespace Tests.Srt
 				Assert.Equal(iStates + 1, F.m_Undo.GetUndoStateCount());
 			}
 		}
+
+		// clicks the entry of the Data menu
+		static void DataMenu(MainForm F, string strItem)
+		{
+			ToolStripMenuItem Data = F.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(I => I.Text == "Da&ta");
+			Data.DropDownItems.OfType<ToolStripMenuItem>().Single(I => I.Text == strItem).PerformClick();
+		}
+
+		[Fact]
+		public void DataAutocompleteComputesTheSelectedRows()
+		{
+			using (MainForm F = Open("I20", "I20a"))
+			{
+				for (int i = 0; i < 2; i++)
+				{
+					Cell(F, "H", i).Value = 0.2;
+					Cell(F, "Bf", i).Value = 0.1;
+					Cell(F, "Tw", i).Value = 0.0056;
+					Cell(F, "Tf", i).Value = 0.0085;
+				}
+				F.m_Grid.CurrentCell = Cell(F, "A", 1);
+				DataMenu(F, "&Autocomplete selected rows");
+				Assert.Equal(2 * 0.1 * 0.0085 + (0.2 - 2 * 0.0085) * 0.0056, (double)Cell(F, "A", 1).Value, 12);
+				Assert.Equal(0.0, Cell(F, "A", 0).Value);
+			}
+		}
+
+		[Fact]
+		public void DataValidateMarksTheWrongCellsOfTheSelectedRows()
+		{
+			using (MainForm F = Open("I20"))
+			{
+				Cell(F, "H", 0).Value = 0.2;
+				Cell(F, "Tw", 0).Value = -0.001;
+				F.m_Grid.CurrentCell = Cell(F, "Tw", 0);
+				DataMenu(F, "&Validate selected rows");
+				Assert.Equal("The value must be positive.\n", Cell(F, "Tw", 0).ErrorText);
+				Assert.Equal("", Cell(F, "H", 0).ErrorText);
+			}
+		}
 	}
 }
