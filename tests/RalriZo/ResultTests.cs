@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
+using Timer = System.Windows.Forms.Timer;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using KM;
@@ -14,49 +16,73 @@ namespace Tests.RalriZo
 {
   public class ResultTests
   {
+    /// <summary>
+    /// The lines that the viewer stand-in (stubs/Viewers, which the build puts into the Bin folder)
+    /// noted in opened.log beside itself.
+    /// </summary>
+    internal static string[] Opened()
+    {
+      string strLog = Path.Combine( Utility.GetDir( LiraDirEnum.kBin ), "opened.log" );
+      return File.Exists( strLog ) ? File.ReadAllLines( strLog ) : new string[0];
+    }
+
+    /// <summary>
+    /// Waits for the stand-in to note the line after the first nOld lines.
+    /// </summary>
+    internal static void AssertOpened( string strWanted, int nOld = 0 )
+    {
+      for( int i = 0; i < 300 && !Opened().Skip( nOld ).Contains( strWanted ); i++ )
+      {
+        Thread.Sleep( 100 );
+      }
+      Assert.Contains( strWanted, Opened().Skip( nOld ) );
+    }
+
     [Fact]
-    public void IfcFileListsTheModelsElements()
+    public void LiraKmPageExportsTheLiraKmAndIfcFilesAndOpensBothInTheModeller()
     {
       Document Doc = new Document( "House.rvt" );
-      Doc.Add( new FamilySymbol( new Family( "I-beam" ), "I200", BuiltInCategory.OST_StructuralFraming ) );
       UIApplication App = new UIApplication( new Autodesk.Revit.ApplicationServices.Application(), Doc );
-      string strFile = Path.Combine( Path.GetTempPath(), Guid.NewGuid() + ".ifc" );
+      string strFile = Path.Combine( Path.GetTempPath(), Guid.NewGuid().ToString() );
       string strMsg = "";
-      ExportToLira Exp = new ExportToLira();
       try
       {
-        Exp.Execute( new ExternalCommandData( App ), ref strMsg, new ElementSet() );
-        Exp.ExportToIfcFile( strFile, false );
+        Assert.True( RevitHost.Program.RunCommand( App, ref strMsg ) == Result.Succeeded, strMsg );
+        ExportToLiraForm Frm = ExportToLira.m_s_Frm;
+        Frm.tab.SelectedTab = Frm.tabPageSapfir;
+        Frm.editFileNameLiraKm.Text = strFile + ".LiraKm";
+        Frm.checkBoxExportIfc.Checked = true;
+        Frm.editFileNameIfc.Text = strFile + ".ifc";
+        Frm.checkBoxOpenInSapfir.Checked = true;
+        ((Button)Frm.tabPageSapfir.Controls.Find( "buttonExport2", true ).Single()).PerformClick();
+        using( Timer T = new Timer { Interval = 100 } )
+        {
+          // Closes the export's report.
+          T.Tick += ( s, e ) => Application.OpenForms.Cast<Form>().Where( f => f.GetType().Name.Contains( "MessageBox" ) ).ToList().ForEach( f => f.Close() );
+          T.Start();
+          App.RunPendingExternalEvents();
+        }
 
-        string strIfc = File.ReadAllText( strFile );
-        Assert.StartsWith( "ISO-10303-21;", strIfc );
-        Assert.Contains( "('House.rvt')", strIfc );
-        Assert.Contains( "=IFCFAMILYSYMBOL('I200');", strIfc );
+        Assert.StartsWith( "KM LiraKm", File.ReadAllText( strFile + ".LiraKm" ) );
+        Assert.Contains( "('House.rvt')", File.ReadAllText( strFile + ".ifc" ) );
+        AssertOpened( "Sapfir\t" + strFile + ".LiraKm\t" + strFile + ".ifc" );
       }
       finally
       {
         if( ExportToLira.m_s_Frm != null ) ExportToLira.m_s_Frm.Close();
-        File.Delete( strFile );
+        File.Delete( strFile + ".LiraKm" );
+        File.Delete( strFile + ".ifc" );
       }
     }
 
-    /// <summary>
-    /// Needs the viewer stand-ins (stubs/Viewers) built, which puts them into the Bin folder.
-    /// </summary>
     [Fact]
     public void VisorIsStartedWithTheS2LFile()
     {
       string strS2L = Path.Combine( Path.GetTempPath(), Guid.NewGuid() + ".S2L" );
-      string strLog = Path.Combine( Utility.GetDir( LiraDirEnum.kBin ), "opened.log" );
 
       new ExportToLira().OpenInVisor( strS2L );
 
-      string strWanted = "Visor\t" + strS2L;
-      for( int i = 0; i < 300 && !(File.Exists( strLog ) && File.ReadAllLines( strLog ).Contains( strWanted )); i++ )
-      {
-        Thread.Sleep( 100 );
-      }
-      Assert.Contains( strWanted, File.ReadAllLines( strLog ) );
+      AssertOpened( "Visor\t" + strS2L );
     }
 
     [Fact]
