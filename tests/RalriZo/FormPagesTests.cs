@@ -15,7 +15,7 @@ namespace Tests.RalriZo
 {
   /// <summary>
   /// The form's mesh, settings, parameters and materials pages, driven through their buttons and
-  /// the host's external events.
+  /// the host's external events, and its ini-file buttons and help.
   /// </summary>
   public class FormPagesTests
   {
@@ -186,6 +186,33 @@ namespace Tests.RalriZo
         Assert.Equal( "", Am.get_Parameter( ExportToLiraForm.m_s_GuidSpfMat1 ).AsString() );
       }
       finally { Close(); }
+    }
+
+    [Fact]
+    public void OptionsEditAndF1OpenTheIniFilesAndTheHelpInTheViewer()
+    {
+      string strPath = Environment.GetEnvironmentVariable( "PATH" );
+      string strSett = Utility.GetDir( KM.LiraDirEnum.kSett );
+      Environment.SetEnvironmentVariable( "PATH", Utility.GetDir( KM.LiraDirEnum.kBin ) + Path.PathSeparator + strPath );
+      try
+      {
+        // Earlier runs' lines are passed over.
+        int nOld = ResultTests.Opened().Length;
+        Open( "tabPageLira" );
+        Click( "buttonOptions1" );
+        Click( "buttonEdit1" );
+        typeof(ExportToLiraForm).GetMethod( "ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic ).Invoke( m_Frm, new object[] { new Message(), Keys.F1 } );
+
+        ResultTests.AssertOpened( "notepad\t" + strSett + "\\KmRst.ini", nOld );
+        ResultTests.AssertOpened( "notepad\t" + strSett + "\\RevitProfiles.ini", nOld );
+        // The help opens at the page of the form's tab.
+        ResultTests.AssertOpened( "chmsee\t" + Path.Combine( Utility.GetDir( KM.LiraDirEnum.kUtils ), "LiraFEM.chm" ) + "::/Explain/_EXPL_REVIT.htm#cmd_export_Lira", nOld );
+      }
+      finally
+      {
+        Close();
+        Environment.SetEnvironmentVariable( "PATH", strPath );
+      }
     }
   }
 }
