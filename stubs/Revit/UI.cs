@@ -72,7 +72,6 @@ namespace Autodesk.Revit.UI
   public interface IExternalEventHandler
   {
     void Execute( UIApplication app );
-    string GetName();
   }
 
   public enum ExternalEventRequest { Accepted, Pending, Denied }

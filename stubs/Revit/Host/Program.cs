@@ -42,7 +42,8 @@ namespace RevitHost
     /// </summary>
     public static Result RunCommand( UIApplication App, ref string strMsg )
     {
-      return new ExportToLira().Execute( new ExternalCommandData( App ), ref strMsg, new ElementSet() );
+      IExternalCommand Cmd = new ExportToLira();
+      return Cmd.Execute( new ExternalCommandData( App ), ref strMsg, new ElementSet() );
     }
 
     /// <summary>
