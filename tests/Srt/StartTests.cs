@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Srt;
@@ -50,6 +51,19 @@ namespace Tests.Srt
 				Assert.Same(F.m_Doc.GetTable(TableEnum.TeProfiles), F.m_Grid.DataSource);
 				Assert.NotNull(F.m_Pic.Image);
 				Assert.Equal("Srt - I (new) - Profiles", F.Text);
+			}
+		}
+
+		[Fact]
+		public void AddRowIsOneUndoState()
+		{
+			using (MainForm F = Open())
+			{
+				int iStates = F.m_Undo.GetUndoStateCount();
+				F.AddRow();
+				F.m_Grid.EndEdit();
+				Assert.Equal(iStates + 1, F.m_Undo.GetUndoStateCount());
+				Assert.Equal("Add row", F.m_Undo.GetUndoStateName(0));
 			}
 		}
 
@@ -114,9 +128,12 @@ namespace Tests.Srt
 		{
 			using (MainForm F = Open("I10"))
 			{
+				Cell(F, "H", 0).Value = 100.0;
 				F.m_Grid.CurrentCell = Cell(F, "Name", 0);
+				Cell(F, "H", 0).Selected = true;
 				Assert.False(F.ClearCells());
 				Assert.Equal(new[] { "" }, Names(F));
+				Assert.Equal(0.0, ((SrtProfileI)F.m_Doc.GetTable(TableEnum.TeProfiles)[0]).H);
 			}
 		}
 
@@ -171,6 +188,44 @@ namespace Tests.Srt
 					Assert.False(F.Find("I10", false));
 				}
 				Assert.True(bShown);
+			}
+		}
+
+		// a value that the cell refuses is told, the cell keeps its value and Save as runs after it
+		[Fact]
+		public void RefusedValueIsToldAndTheNextCommandRuns()
+		{
+			string strPath = Path.Combine(Path.GetTempPath(), "SrtRefused" + Guid.NewGuid().ToString("N") + ".srt");
+			try
+			{
+				using (MainForm F = Open("I10"))
+				{
+					Cell(F, "H", 0).Value = 100.0;
+					F.m_Grid.CurrentCell = Cell(F, "H", 0);
+					F.m_Grid.BeginEdit(true);
+					F.m_Grid.EditingControl.Text = "many";
+					Form Box = null;
+					using (Timer T = new Timer { Interval = 200 })
+					{
+						// closes the message box of the refused value
+						T.Tick += (s, e) =>
+						{
+							Box = Box ?? Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name.Contains("MessageBox"));
+							if (Box != null && Box.Visible)
+								Box.Close();
+						};
+						T.Start();
+						Assert.False(F.m_Grid.EndEdit());
+					}
+					Assert.NotNull(Box);
+					Assert.Equal(100.0, ((SrtProfileI)F.m_Doc.GetTable(TableEnum.TeProfiles)[0]).H);
+					Assert.True(F.SaveAs(strPath));
+					Assert.True(File.Exists(strPath));
+				}
+			}
+			finally
+			{
+				File.Delete(strPath);
 			}
 		}
 

@@ -340,7 +340,7 @@ namespace Srt
 						try
 						{
 							// The cleared value depends on the cell's current type: strings become
-							// empty, bools become false, and other non-pointer types get "0". A
+							// empty, bools become false, and other non-pointer types get their type's 0. A
 							// failing cell sets bErrs[0] and the rest are still cleared.
 							Type Tp = cell.Value.GetType();
 							if (Tp == typeof(String))
@@ -353,7 +353,7 @@ namespace Srt
 							}
 							else if (!Tp.IsPointer)
 							{
-								cell.Value = "0";
+								cell.Value = Convert.ChangeType(0, Tp);
 							}
 						}
 						catch (Exception)

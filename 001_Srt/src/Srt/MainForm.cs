@@ -30,6 +30,8 @@ namespace Srt
 		string m_strPath;
 		string m_strFind = "";
 		bool m_bFullWord;
+		// the formatted value of the cell whose editor is open, as the editor began
+		object m_EditValue;
 
 		public MainForm()
 		{
@@ -40,6 +42,8 @@ namespace Srt
 			m_Grid.AllowUserToAddRows = false;
 			m_Grid.AllowUserToDeleteRows = false;
 			m_Grid.CellValueChanged += Grid_CellValueChanged;
+			m_Grid.CellBeginEdit += (s, e) => m_EditValue = m_Grid[e.ColumnIndex, e.RowIndex].FormattedValue;
+			m_Grid.DataError += Grid_DataError;
 			m_Grid.Sorted += Grid_Sorted;
 			m_Pic.Dock = DockStyle.Right;
 			m_Pic.Width = 260;
@@ -649,12 +653,22 @@ namespace Srt
 			NewState(bAllow ? "Allow combinations" : "Forbid combinations");
 		}
 
-		// an edit of the user; changes made with bHandleModified off record their own state
+		// an edit of the user; changes made with bHandleModified off record their own state, and
+		// an editor that ends on the value it began with (Mono's grid reports it too) records none
 		void Grid_CellValueChanged(object sender, DataGridViewCellEventArgs e)
 		{
-			if (m_Doc != null && m_Doc.bHandleModified && e.RowIndex >= 0)
+			bool bSame = m_Grid.IsCurrentCellInEditMode && m_Grid.CurrentCellAddress == new Point(e.ColumnIndex, e.RowIndex) && Equals(m_Grid.CurrentCell.FormattedValue, m_EditValue);
+			if (m_Doc != null && m_Doc.bHandleModified && e.RowIndex >= 0 && !bSame)
 				NewState("Edit " + m_Grid.Columns[e.ColumnIndex].HeaderText);
 			m_Sketch.Invalidate();
+		}
+
+		// a value the grid refuses: says why, as .NET's default dialog does, and puts the cell
+		// back to its value, so that the editor closes and the next command runs
+		void Grid_DataError(object sender, DataGridViewDataErrorEventArgs e)
+		{
+			MessageBox.Show(this, e.Exception.Message, Text);
+			m_Grid.CancelEdit();
 		}
 
 		// a click on a column header sorted the table (only while editing is allowed)
