@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -54,6 +55,35 @@ namespace Tests.Srt
 				Assert.Equal(new[] { "Name", "Ry2" }, TypeDescriptor.GetProperties(Mats[0]).Cast<PropertyDescriptor>().Select(p => p.Name));
 				Assert.Equal(3, Value(Mats, 0, "Ry2"));
 				Assert.False(Db.CanEditCol(TableEnum.TeMaterials, 2));
+			}
+		}
+
+		// a picture pasted into the profiles table is shown, saved and there again after opening
+		[Fact]
+		public void PastedPictureIsShownSavedAndOpened()
+		{
+			string strPath = Path.Combine(Path.GetTempPath(), "SrtPic" + Guid.NewGuid().ToString("N") + ".srt");
+			try
+			{
+				using (MainForm F = new MainForm())
+				using (Bitmap Pic = new Bitmap(8, 6))
+				{
+					IntPtr h = F.Handle;
+					F.NewDoc(MainForm.c_iCustKind);
+					Pic.SetPixel(2, 3, Color.Red);
+					// under the image's type name, which Mono's clipboard carries and .NET's maps to
+					// the image format
+					Clipboard.SetData(typeof(Bitmap).FullName, Pic);
+					F.PastePicture();
+					Assert.Equal(Pic.Size, F.m_Pic.Image.Size);
+					Assert.True(F.SaveAs(strPath));
+					F.OpenFile(strPath);
+					Assert.Equal(Color.Red.ToArgb(), ((Bitmap)F.m_Pic.Image).GetPixel(2, 3).ToArgb());
+				}
+			}
+			finally
+			{
+				File.Delete(strPath);
 			}
 		}
 

@@ -137,6 +137,39 @@ namespace Tests.Srt
 			}
 		}
 
+		// the name and H of the first row copied into the second, then undone
+		[Fact]
+		public void CopiedCellsArePastedIntoAnotherRowAndUndone()
+		{
+			using (MainForm F = Open("I10", "I20"))
+			{
+				Cell(F, "H", 0).Value = 100.0;
+				F.m_Grid.CurrentCell = Cell(F, "Name", 0);
+				Cell(F, "H", 0).Selected = true;
+				F.Copy();
+				F.m_Grid.CurrentCell = Cell(F, "Name", 1);
+				Assert.False(F.Paste());
+				Assert.Equal(new[] { "I10", "I10" }, Names(F));
+				Assert.Equal(100.0, ((SrtProfileI)F.m_Doc.GetTable(TableEnum.TeProfiles)[1]).H);
+				F.UndoToState(0);
+				Assert.Equal(new[] { "I10", "I20" }, Names(F));
+				Assert.Equal(0.0, ((SrtProfileI)F.m_Doc.GetTable(TableEnum.TeProfiles)[1]).H);
+			}
+		}
+
+		[Fact]
+		public void CutEmptiesTheCellsItCopied()
+		{
+			using (MainForm F = Open("I10"))
+			{
+				F.m_Grid.CurrentCell = Cell(F, "Name", 0);
+				Assert.False(F.Cut());
+				Assert.Equal("I10", Clipboard.GetText().TrimEnd());
+				Assert.Equal(new[] { "" }, Names(F));
+				Assert.Equal("Cut", F.m_Undo.GetUndoStateName(0));
+			}
+		}
+
 		[Fact]
 		public void FillDownCopiesTheCurrentValue()
 		{

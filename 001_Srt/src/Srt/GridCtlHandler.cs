@@ -368,6 +368,49 @@ namespace Srt
 			GC.KeepAlive(this);
 			return;
 		}
+		/// <summary>
+		/// Writes the clipboard's text, lines of tab-separated values, into the cells from the
+		/// current one on: a line a row down, its values rightwards in display order; what falls
+		/// outside the grid is dropped. Each value is parsed as the grid parses a typed one, and
+		/// a cell that refuses its value (or is read-only) sets bErrs[0] while the others still
+		/// take theirs.
+		/// </summary>
+		public unsafe void Paste(bool* bErrs)
+		{
+			bErrs[0] = false;
+			if (!CanPaste() || !m_Ctl.EndEdit())
+			{
+				GC.KeepAlive(this);
+				return;
+			}
+			string[] Lines = Clipboard.GetText().Replace("\r\n", "\n").TrimEnd('\n').Split('\n');
+			int iRow = m_Ctl.CurrentCellAddress.Y;
+			for (int i = 0; i < Lines.Length && iRow + i < m_Ctl.RowCount; i++)
+			{
+				DataGridViewColumn Col = m_Ctl.CurrentCell.OwningColumn;
+				foreach (string Value in Lines[i].Split('\t'))
+				{
+					if (Col == null)
+						break;
+					DataGridViewCell C = m_Ctl[Col.Index, iRow + i];
+					try
+					{
+						if (C.ReadOnly)
+							bErrs[0] = true;
+						else
+							C.Value = C.ParseFormattedValue(Value, C.InheritedStyle, null, null);
+					}
+					catch (Exception)
+					{
+						bErrs[0] = true;
+					}
+					Col = NextColumn(Col);
+				}
+				AfterRowEdit(iRow + i);
+			}
+			m_Ctl.Refresh();
+			GC.KeepAlive(this);
+		}
 		public void NewLine()
 		{
 			try

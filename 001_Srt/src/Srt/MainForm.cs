@@ -41,6 +41,8 @@ namespace Srt
 			// or double the bound rows
 			m_Grid.AllowUserToAddRows = false;
 			m_Grid.AllowUserToDeleteRows = false;
+			// Copy puts the selected cells alone on the clipboard, as Paste reads them
+			m_Grid.ClipboardCopyMode = DataGridViewClipboardCopyMode.EnableWithoutHeaderText;
 			m_Grid.CellValueChanged += Grid_CellValueChanged;
 			m_Grid.CellBeginEdit += (s, e) => m_EditValue = m_Grid[e.ColumnIndex, e.RowIndex].FormattedValue;
 			m_Grid.DataError += Grid_DataError;
@@ -80,10 +82,11 @@ namespace Srt
 		}
 
 #region Menus
-		// adds an item running f; fEnabled and fChecked are asked again each time a menu opens
-		ToolStripMenuItem Item(ToolStripItemCollection Items, string strText, Action f, Func<bool> fEnabled = null, Func<bool> fChecked = null)
+		// adds an item running f; fEnabled and fChecked are asked again each time a menu opens or
+		// a Ctrl key is pressed; eKeys is set before the item is added, as Mono takes it then only
+		ToolStripMenuItem Item(ToolStripItemCollection Items, string strText, Action f, Func<bool> fEnabled = null, Func<bool> fChecked = null, Keys eKeys = Keys.None)
 		{
-			ToolStripMenuItem I = new ToolStripMenuItem(strText);
+			ToolStripMenuItem I = new ToolStripMenuItem(strText) { ShortcutKeys = eKeys };
 			if (f != null)
 				I.Click += (s, e) => f();
 			if (fEnabled != null)
@@ -127,6 +130,12 @@ namespace Srt
 			AddGridItems(Edit);
 			AddGridItems(m_GridMenu.Items);
 			m_GridMenu.Opening += (s, e) => UpdateMenus();
+			// the picture panel's menu: a custom database keeps a picture for each table (Mono's
+			// clipboard carries an image only under its type's name)
+			ContextMenuStrip PicMenu = new ContextMenuStrip();
+			Item(PicMenu.Items, "&Paste picture", PastePicture, () => Clipboard.ContainsImage() || Clipboard.ContainsData(typeof(Bitmap).FullName));
+			PicMenu.Opening += (s, e) => UpdateMenus();
+			m_Pic.ContextMenuStrip = PicMenu;
 
 			ToolStripItemCollection Table = TopMenu("&Table").DropDownItems;
 			for (int i = 0; i < s_strTables.Length; i++)
@@ -169,14 +178,27 @@ namespace Srt
 			Func<bool> fRows = () => m_Doc.bAllowEdit && m_Doc.AllowAddRows(m_Handler.eMode);
 			Func<bool> fCombs = () => m_Handler.eMode == TableEnum.TeCombs && m_Doc.CanCombBeAllowed();
 			Item(Items, "Allow &editing", () => AllowEdit(!m_Doc.bAllowEdit), () => true, fEdit);
+			Item(Items, "Cu&t", () => ReportCells(Cut()), m_Handler.CanCut, null, Keys.Control | Keys.X);
+			Item(Items, "C&opy", Copy, m_Handler.CanCopy, null, Keys.Control | Keys.C);
+			Item(Items, "&Paste", () => ReportCells(Paste()), m_Handler.CanPaste, null, Keys.Control | Keys.V);
 			Item(Items, "&Add row", AddRow, fRows);
 			Item(Items, "&Delete rows", DeleteRows, fRows);
-			Item(Items, "&Clear cells", () => { if (ClearCells()) MessageBox.Show(this, Module1.Str(230), Text); }, fEdit);
+			Item(Items, "&Clear cells", () => ReportCells(ClearCells()), fEdit);
 			Item(Items, "Fill do&wn", FillDown, () => m_Doc.bAllowEdit && m_Handler.CanFillDown());
 			Item(Items, "&Find...", FindDlg, () => true);
 			Item(Items, "&Go to name...", GoToDlg, () => true);
 			Item(Items, "Allow com&binations", () => AllowCombs(true), fCombs);
 			Item(Items, "Forbid comb&inations", () => AllowCombs(false), fCombs);
+		}
+
+		// a Ctrl shortcut runs by the enabled states of now, not of the menus' last opening; the
+		// Ctrl key alone asks nothing, as Mono loses the modifier of the next key if the
+		// clipboard is asked then
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			if ((keyData & Keys.Control) != 0 && (keyData & Keys.KeyCode) != Keys.ControlKey)
+				UpdateMenus();
+			return base.ProcessCmdKey(ref msg, keyData);
 		}
 
 		void UpdateMenus()
@@ -382,8 +404,8 @@ namespace Srt
 			}
 			TableEnum eMode = m_Handler.eMode;
 			Text = "Srt - " + (m_strPath ?? (m_Doc is SrtDbCust ? "Custom" : m_Doc.Notes.eProfType.ToString()) + " (new)") + " - " + s_strTables[(int)eMode];
-			// GetPicture draws profiles and combinations only
-			m_Pic.Image = eMode == TableEnum.TeMaterials ? null : m_Doc.GetPicture(eMode);
+			// the standard kinds' GetPicture draws profiles and combinations only
+			m_Pic.Image = eMode == TableEnum.TeMaterials && !(m_Doc is SrtDbCust) ? null : m_Doc.GetPicture(eMode);
 			m_Sketch.Invalidate();
 		}
 
@@ -601,14 +623,55 @@ namespace Srt
 			NewState("Delete rows");
 		}
 
-		// returns true when some cell could not be cleared
-		internal bool ClearCells()
+		// returns true when some cell could not be cleared; Cut records its own state name
+		internal bool ClearCells(string strState = "Clear cells")
 		{
 			bool bErr;
 			using (new SwitchOffBool(m_Doc.bHandleModified))
 				m_Handler.ClearSelectedCells(&bErr);
-			NewState("Clear cells");
+			NewState(strState);
 			return bErr;
+		}
+
+		// tells that some cells could not take their values (Clear cells, Cut, Paste)
+		void ReportCells(bool bErr)
+		{
+			if (bErr)
+				MessageBox.Show(this, Module1.Str(230), Text);
+		}
+
+		// puts the selected cells on the clipboard as text (none are selected when the current
+		// cell was deselected)
+		internal void Copy()
+		{
+			DataObject Data = m_Grid.GetClipboardContent();
+			if (Data != null)
+				Clipboard.SetDataObject(Data);
+		}
+
+		// copies the selected cells, then clears them; returns true when some cell could not be
+		// cleared
+		internal bool Cut()
+		{
+			Copy();
+			return ClearCells("Cut");
+		}
+
+		// returns true when some cell refused its value
+		internal bool Paste()
+		{
+			bool bErr;
+			using (new SwitchOffBool(m_Doc.bHandleModified))
+				m_Handler.Paste(&bErr);
+			NewState("Paste");
+			return bErr;
+		}
+
+		// the picture of the current table from the clipboard; it is not part of the undo states
+		internal void PastePicture()
+		{
+			if (m_Doc.SetPictureFromClipboard(m_Handler.eMode))
+				UpdateView();
 		}
 
 		internal void FillDown()

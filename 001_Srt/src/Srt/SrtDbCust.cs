@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
@@ -81,17 +82,24 @@ namespace Srt
 			return true;
 		}
 
+		// the picture pasted for the table, if any
 		public override Image GetPicture(TableEnum eT)
 		{
-			return null;
+			return m_Img[(int)eT];
 		}
 		public override Image CreateDefIcon()
 		{
 			return new Bitmap(SystemInformation.SmallIconSize.Width, SystemInformation.SmallIconSize.Height);
 		}
+		// the clipboard's image becomes the table's picture; Mono's clipboard carries no image
+		// format, only an image under its type's name and within one process
 		public override bool SetPictureFromClipboard(TableEnum eT)
 		{
-			return false;
+			Image Img = Clipboard.GetImage() ?? Clipboard.GetData(typeof(Bitmap).FullName) as Image;
+			if (Img == null)
+				return false;
+			m_Img[(int)eT] = Img;
+			return true;
 		}
 		public override List<List<SrtPoint>> GetSketch(object Prof)
 		{
@@ -218,7 +226,7 @@ namespace Srt
 		/// Code 0 and the notes, then a block per table: int n, n x (string title, string
 		/// description, int ColumnEnum, string units category, string units kind); int rows, per
 		/// row the material's name or the combination's profile and material indices, then the
-		/// values of the columns.
+		/// values of the columns; and a block of the table's picture (PNG), when it has one.
 		/// </summary>
 		public override void SaveToFile(char* szPath)
 		{
@@ -264,6 +272,12 @@ namespace Srt
 					}
 				}
 				Wr.SetBlock(s_strTags[(int)eT], S.ToArray());
+				if (m_Img[(int)eT] != null)
+				{
+					MemoryStream P = new MemoryStream();
+					m_Img[(int)eT].Save(P, ImageFormat.Png);
+					Wr.SetBlock(s_strTags[(int)eT] + "Picture", P.ToArray());
+				}
 			}
 			Wr.Save(new string(szPath));
 		}
@@ -274,6 +288,9 @@ namespace Srt
 			ReadNotes(Rd);
 			for (TableEnum eT = TableEnum.TeProfiles; eT <= TableEnum.TeCombs; eT++)
 			{
+				byte[] Pic = Rd.GetBlock(s_strTags[(int)eT] + "Picture");
+				if (Pic != null)
+					m_Img[(int)eT] = new Bitmap(new MemoryStream(Pic));
 				byte[] Data = Rd.GetBlock(s_strTags[(int)eT]);
 				if (Data == null)
 					continue;
