@@ -340,7 +340,7 @@ namespace Srt
 						try
 						{
 							// The cleared value depends on the cell's current type: strings become
-							// empty, bools become false, and other non-pointer types get "0". A
+							// empty, bools become false, and other non-pointer types get their type's 0. A
 							// failing cell sets bErrs[0] and the rest are still cleared.
 							Type Tp = cell.Value.GetType();
 							if (Tp == typeof(String))
@@ -353,7 +353,7 @@ namespace Srt
 							}
 							else if (!Tp.IsPointer)
 							{
-								cell.Value = "0";
+								cell.Value = Convert.ChangeType(0, Tp);
 							}
 						}
 						catch (Exception)
@@ -367,6 +367,49 @@ namespace Srt
 			}
 			GC.KeepAlive(this);
 			return;
+		}
+		/// <summary>
+		/// Writes the clipboard's text, lines of tab-separated values, into the cells from the
+		/// current one on: a line a row down, its values rightwards in display order; what falls
+		/// outside the grid is dropped. Each value is parsed as the grid parses a typed one, and
+		/// a cell that refuses its value (or is read-only) sets bErrs[0] while the others still
+		/// take theirs.
+		/// </summary>
+		public unsafe void Paste(bool* bErrs)
+		{
+			bErrs[0] = false;
+			if (!CanPaste() || !m_Ctl.EndEdit())
+			{
+				GC.KeepAlive(this);
+				return;
+			}
+			string[] Lines = Clipboard.GetText().Replace("\r\n", "\n").TrimEnd('\n').Split('\n');
+			int iRow = m_Ctl.CurrentCellAddress.Y;
+			for (int i = 0; i < Lines.Length && iRow + i < m_Ctl.RowCount; i++)
+			{
+				DataGridViewColumn Col = m_Ctl.CurrentCell.OwningColumn;
+				foreach (string Value in Lines[i].Split('\t'))
+				{
+					if (Col == null)
+						break;
+					DataGridViewCell C = m_Ctl[Col.Index, iRow + i];
+					try
+					{
+						if (C.ReadOnly)
+							bErrs[0] = true;
+						else
+							C.Value = C.ParseFormattedValue(Value, C.InheritedStyle, null, null);
+					}
+					catch (Exception)
+					{
+						bErrs[0] = true;
+					}
+					Col = NextColumn(Col);
+				}
+				AfterRowEdit(iRow + i);
+			}
+			m_Ctl.Refresh();
+			GC.KeepAlive(this);
 		}
 		public void NewLine()
 		{
