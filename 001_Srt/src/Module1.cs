@@ -125,14 +125,11 @@ internal partial class Module1
         CEditAutocompleteSettDlg* secondValue = (CEditAutocompleteSettDlg*)((IntPtr)(void*)self + 192);
         NativeMethods.DDX_Text(pDX, 1092, (double*)secondValue);
         NativeMethods.DDV_MinMaxDouble(pDX, (double*)secondValue, 1E-30, 1E+30);
-        // Controls 1095 and 1096 both exchange the same string field, so on save the value from
-        // 1096, read later, is the one kept.
-        CEditAutocompleteSettDlg* sharedText = (CEditAutocompleteSettDlg*)((IntPtr)(void*)self + 216);
-        NativeMethods.DDX_Text(pDX, 1095, (ATL.FileNameString*)sharedText);
+        NativeMethods.DDX_Text(pDX, 1095, (ATL.FileNameString*)((IntPtr)(void*)self + 200));
         CEditAutocompleteSettDlg* thirdValue = (CEditAutocompleteSettDlg*)((IntPtr)(void*)self + 208);
         NativeMethods.DDX_Text(pDX, 1093, (double*)thirdValue);
         NativeMethods.DDV_MinMaxDouble(pDX, (double*)thirdValue, 1E-30, 1E+30);
-        NativeMethods.DDX_Text(pDX, 1096, (ATL.FileNameString*)sharedText);
+        NativeMethods.DDX_Text(pDX, 1096, (ATL.FileNameString*)((IntPtr)(void*)self + 216));
         CEditAutocompleteSettDlg* fourthValue = (CEditAutocompleteSettDlg*)((IntPtr)(void*)self + 224);
         NativeMethods.DDX_Text(pDX, 1094, (double*)fourthValue);
         NativeMethods.DDV_MinMaxDouble(pDX, (double*)fourthValue, 1E-30, 1E+30);

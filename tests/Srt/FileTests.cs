@@ -79,6 +79,21 @@ namespace Tests.Srt
 			}
 		}
 
+		// the record keeps cm in a float: 2.864 m comes back as 2.864, not as the float's 2.86399984
+		[Fact]
+		public void ClikeL0ComesBackWithItsDecimals()
+		{
+			SrtDbBase Db = SrtDbBase.CreateNew(1000, true);
+			Db.AddRows(TableEnum.TeProfiles, 1);
+			SrtProfileClike Prof = (SrtProfileClike)Db.GetTable(TableEnum.TeProfiles)[0];
+			Prof.Name = "C1";
+			Prof.SetKccFile("");
+			Prof.L0 = 2.864;
+
+			using (SrtDbBase Back = SaveAndOpen(Db, Path.Combine(m_Dir, "l0.srt")))
+				Assert.Equal(2.864, ((SrtProfileClike)Back.GetTable(TableEnum.TeProfiles)[0]).L0, 12);
+		}
+
 		[Theory]
 		[InlineData(1)]
 		[InlineData(4)]

@@ -648,11 +648,12 @@ namespace Srt
 		protected static bool Equal(double A, double B)
 		{
 			double sum = A + B;
-			// Relative tolerance against the mean of the two values: 100 and 100.00005 give
-			// 0.00005 / 100.000025, about 5e-7, so they are equal. A zero sum (both zero, or A ==
-			// -B) skips the division and falls back to exact equality, so 1 and -1 are unequal.
+			// Relative tolerance against the size of the mean of the two values: 100 and 100.00005
+			// give 0.00005 / 100.000025, about 5e-7, so they are equal, and so are -100 and
+			// -100.00005. A zero sum (both zero, or A == -B) skips the division and falls back to
+			// exact equality, so 1 and -1 are unequal.
 			if (sum != 0.0)
-				return Abs(A - B) / (sum * 0.5) < 1e-06;
+				return Abs(A - B) / Abs(sum * 0.5) < 1e-06;
 
 			return A == B;
 		}
@@ -709,6 +710,7 @@ namespace Srt
 				Equal(a[27], b[27]) &&
 				Equal(a[8], b[8]) &&
 				Equal(a[28], b[28]) &&
+				Equal(a[29], b[29]) &&
 				Equal(a[9], b[9]) &&
 				Equal(a[36], b[36]) &&
 				Equal(a[10], b[10]) &&

@@ -266,22 +266,25 @@ internal unsafe abstract partial class SrtDbBase : IUndoable, IDisposable {
         Bноф.Serialize(Name, this.m_Profs);
         Bноф.Serialize(Name, this.m_Mats);
         Bноф.Serialize(Name, this.m_Combs);
-        // составим Id профилей
+        // составим Id профилей: the place of each row, since hash codes may repeat
+        Dictionary<Object,Int32> Ids = new Dictionary<Object,Int32>();
         foreach (Object p in this.m_Profs)
         {
-            Int32 i = p.GetHashCode();
+            Int32 i = Ids.Count;
+            Ids.Add(p, i);
             Bw.Write(i);
         }
         foreach (Object p in this.m_Mats)
         {
-            Int32 i = p.GetHashCode();
+            Int32 i = Ids.Count;
+            Ids.Add(p, i);
             Bw.Write(i);
         }
         foreach (SrtCombinationBase p in this.m_Combs)
         {
             Int32 j;
             Int32 i;
-            i = p.m_Prof.GetHashCode(); j = p.m_Mat.GetHashCode();
+            i = Ids[p.m_Prof]; j = Ids[p.m_Mat];
             Bw.Write(i);
             Bw.Write(j);
         }

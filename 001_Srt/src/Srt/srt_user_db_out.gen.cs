@@ -1736,14 +1736,8 @@ namespace Srt
             srtProfileClike.Wx = SrtDbStdBase.Cm3Factor * num22;
             double num23 = Module1.eyo(*(float*)(data + 160));
             srtProfileClike.Wy = SrtDbStdBase.Cm3Factor * num23;
-            // The raw float at offset 164 is read unconverted here; the conversion through
-            // Module1.eyo happens after scaling, on the next line.
-            float num24 = *(float*)(data + 164);
-            // Unlike every other field, L0 is scaled by CmFactor while still a float, narrowed
-            // back to float, and only then passed to Module1.eyo; the other fields pass the raw
-            // float to eyo first and scale the double result. Moving L0 to the common pattern
-            // changes both the order of operations and the precision.
-            srtProfileClike.L0 = Module1.eyo((float)(SrtDbStdBase.CmFactor * num24));
+            double num24 = Module1.eyo(*(float*)(data + 164));
+            srtProfileClike.L0 = SrtDbStdBase.CmFactor * num24;
             double num25 = Module1.eyo(*(float*)(data + 180));
             srtProfileClike.Au = SrtDbStdBase.Cm2Factor * num25;
             double num26 = Module1.eyo(*(float*)(data + 184));
