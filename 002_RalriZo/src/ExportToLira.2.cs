@@ -1303,8 +1303,7 @@ namespace RalriZo
                     Prof.strNote = CalcParameterS(@"Annotation", OtherPropDict, ref ppar);
                     Prof.strNorms = CalcParameterS(@"BuildingCodes", OtherPropDict, ref ppar);
                     Prof.strProf = CalcParameterS(@"LIRA-SAPR_SRT_Designation", OtherPropDict, ref ppar);
-                    // Unlike the other pipe branches, an empty designation is not replaced by the
-                    // type name here.
+                    if (Prof.strProf == null || Prof.strProf == "") Prof.strProf = Inst.Symbol.Name;
                     Prof.Dims.H = CalcParameterF(@"H", ref ppar, DimLimitEnum.kPositive) * 1000;
                     Prof.Dims.Tw = CalcParameterF(@"Tw", ref ppar, DimLimitEnum.kNonNegative) * 1000;
                     SteelProf Prof2 = new SteelProf {eProf = SrtProfEnum.ref_SrtProfEnum_Rect};

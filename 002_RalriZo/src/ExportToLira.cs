@@ -230,7 +230,6 @@ public partial class ExportToLira : Autodesk.Revit.UI.IExternalCommand
     catch( Exception e )
     {
       RetMsg = Properties.Resources.ERR_UNEXPECTED + e.Message;
-      RetMsg = e.Message;
     }
     return Res;
   }
@@ -300,7 +299,7 @@ public partial class ExportToLira : Autodesk.Revit.UI.IExternalCommand
       Str = Properties.Resources.ERR_UNEXPECTED + e.Message;
       if( e.Message != null && e.Message == "" )
       {
-        Str = e.Message;
+        Str = Properties.Resources.ERR_UNEXPECTED;
       }
       MessageBox.Show( Str, Properties.Resources.APP_TITLE );
     }

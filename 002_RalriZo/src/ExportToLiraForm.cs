@@ -623,9 +623,8 @@ namespace RalriZo
 			Schema schema = GetOrCreateDefParsEStorageSchema();
 
 			// A fresh Entity replaces the one already stored on ProjectInformation for this
-			// schema. Any field not set here does not keep its earlier stored value; this applies
-			// to BarDivStep and TriOpts when m_bDefault is false. The caller must hold an open
-			// transaction.
+			// schema. When m_bDefault is false, BarDivStep and TriOpts keep their stored values.
+			// The caller must hold an open transaction.
 			Entity entity = new Entity(schema);
 			Field barDivStep, triOpts;
 			if (m_bDefault)
@@ -635,6 +634,18 @@ namespace RalriZo
 
 				triOpts = schema.GetField("TriOpts");
 				entity.Set<string>(triOpts, m.GetTriOptsStr());
+			}
+			else
+			{
+				Entity stored = m_App.ActiveUIDocument.Document.ProjectInformation.GetEntity(schema);
+				if (stored != null && stored.IsValid())
+				{
+					barDivStep = schema.GetField("BarDivStep");
+					entity.Set<string>(barDivStep, stored.Get<string>(barDivStep));
+
+					triOpts = schema.GetField("TriOpts");
+					entity.Set<string>(triOpts, stored.Get<string>(triOpts));
+				}
 			}
 			
 			Field epsIsc = schema.GetField("EpsIsc");
@@ -1501,6 +1512,7 @@ namespace RalriZo
 			this.checkBoxOpenInVisor.Name = "checkBoxOpenInVisor";
 			this.toolTip1.SetToolTip(this.checkBoxOpenInVisor, resources.GetString("checkBoxOpenInVisor.ToolTip"));
 			this.checkBoxOpenInVisor.UseVisualStyleBackColor = true;
+			this.checkBoxOpenInVisor.CheckedChanged += new System.EventHandler(this.checkBoxOpenInVisor_CheckedChanged);
 
 			// checkBoxDoIntersect
 			resources.ApplyResources(this.checkBoxDoIntersect, "checkBoxDoIntersect");

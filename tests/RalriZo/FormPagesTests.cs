@@ -66,6 +66,12 @@ namespace Tests.RalriZo
       AnalyticalMember Am = AddMember();
       try
       {
+        // Applied by default, the step becomes the project's; it stays so while steps are applied
+        // only to the selection.
+        Open( "tabPageTriang" );
+        Ctl<TextBox>( "textBoxDivideBars" ).Text = "2";
+        Click( "buttonAssign" );
+        Close();
         Open( "tabPageTriang", Am.Id );
         Ctl<CheckBox>( "checkBoxApplyByDef" ).Checked = false;
         Ctl<TextBox>( "textBoxDivideBars" ).Text = "1.5";
@@ -79,6 +85,8 @@ namespace Tests.RalriZo
 
         Click( "buttonReset" );
         Assert.Equal( 0, Am.get_Parameter( ExportToLiraForm.m_s_GuidDefBarLen ).AsDouble() );
+        Schema Sch = ExportToLiraForm.GetOrCreateDefParsEStorageSchema();
+        Assert.Equal( "2", m_Doc.ProjectInformation.GetEntity( Sch ).Get<string>( Sch.GetField( "BarDivStep" ) ) );
       }
       finally { Close(); }
     }
