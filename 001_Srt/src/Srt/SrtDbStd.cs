@@ -266,7 +266,8 @@ internal unsafe abstract partial class SrtDbBase : IUndoable, IDisposable {
         Bноф.Serialize(Name, this.m_Profs);
         Bноф.Serialize(Name, this.m_Mats);
         Bноф.Serialize(Name, this.m_Combs);
-        // составим Id профилей: the place of each row, since hash codes may repeat
+        // составим Id профилей
+        // an Id is the row's place in the tables; hash codes may repeat
         Dictionary<Object,Int32> Ids = new Dictionary<Object,Int32>();
         foreach (Object p in this.m_Profs)
         {
